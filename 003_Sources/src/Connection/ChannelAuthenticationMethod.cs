@@ -1,0 +1,9 @@
+namespace Nokia.Antares.FiRe.Connection
+{
+    public enum ChannelAuthenticationMethod
+    {
+        None,
+        WebSso,
+        Nol,
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Linq;
+using System.IO;
+using System.Xml.Serialization;
+using System.Reflection;
+using Nokia.NtaBlockLibrary;
+using Nokia.Chi.Product.Nta2.Nokia.Nta2.IsiAdaptation;
+using Nokia.Marvin.Utilities;
+
+namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
+{
+    /// <summary>
+    /// Converts Isi messages to the GsmRXWaitResponse format.
+    /// Also makes sanity checks on the received bytes.
+    /// </summary>
+    public class GsmRXWaitResponseConversion : INta2ResponseSubblockConverter
+    {
+        MarvinTraceSource trace;
+
+        /// <summary>
+        /// Converts Isi to GsmRXWaitResponse
+        /// </summary>
+        /// <param name="bytes">Input bytes from Isi</param>
+        /// <returns>GsmRXWaitResponse</returns>
+        /// <exception cref="System.IO.InvalidDataException">
+        /// Thrown if subblock id doesn't match to the RX_WAIT_RESP
+        /// </exception>
+        public ResponseSubBlock ToResponseSublock(byte[] bytes)
+        {
+            trace = new MarvinTraceSource(MethodInfo.GetCurrentMethod().DeclaringType.Namespace);
+            trace.TraceVerbose("{0} called.", System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name);
+
+            int indexer = 0;
+
+            //check the the parameter ID is correct
+            UInt16 parameterID = HelperFunctions.UMsLsToWord(bytes[indexer], bytes[indexer + 1]);
+            indexer += 2;
+            if (parameterID != 0x1006)
+            {
+                trace.TraceError("In {0}, there is wrong subblock id reseived: 0x{1:X}",
+                    System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name, parameterID);
+                throw new System.IO.InvalidDataException("Wrong subblock id reseived");
+            }
+
+            HelperFunctions.UMsLsToWord(bytes[indexer], bytes[indexer + 1]);
+            indexer += 2;
+
+            //Format into cws response object.
+            GsmRXWaitResponse gsmResponse = new GsmRXWaitResponse();
+            gsmResponse.Status = HelperFunctions.MsLsToWord(bytes[indexer], bytes[indexer + 1]);
+            indexer += 2;
+
+            gsmResponse.Info = HelperFunctions.MsLsToWord(bytes[indexer], bytes[indexer + 1]);
+            indexer += 2;
+
+            gsmResponse.RFBand = (GsmBand)(UInt16)HelperFunctions.MsLsToWord(bytes[indexer], bytes[indexer + 1]);
+            indexer += 2;
+
+            gsmResponse.Channel = HelperFunctions.UMsLsToWord(bytes[indexer], bytes[indexer + 1]);
+            indexer += 2;
+
+            gsmResponse.RSSIValue = HelperFunctions.MsLsToWord(bytes[indexer], bytes[indexer + 1]);
+
+            return gsmResponse;
+        }
+    }
+}

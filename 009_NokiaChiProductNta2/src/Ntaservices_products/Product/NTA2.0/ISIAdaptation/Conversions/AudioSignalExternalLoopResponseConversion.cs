@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using Nokia.Chi.Product.Nta2.Nokia.Nta2.IsiAdaptation;
+using Nokia.NtaBlockLibrary;
+using Nokia.Marvin.Utilities;
+using System.Reflection;
+using Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation;
+using System.IO;
+
+namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
+{
+    public class AudioSignalExternalLoopResponseConversion : INta2ResponseSubblockConverter
+    {
+        MarvinTraceSource trace;
+        public ResponseSubBlock ToResponseSublock(byte[] bytes)
+        {
+            MethodBase currentMethod = MethodBase.GetCurrentMethod();
+            this.trace = new MarvinTraceSource(currentMethod.DeclaringType.Namespace);
+            this.trace.TraceVerbose("{0} called.", MethodBase.GetCurrentMethod().DeclaringType.Name);
+
+            uint index = 0;
+            ushort subblockId = HelperFunctions.UMsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+
+            if (subblockId != 0x1614)
+            {
+                this.trace.TraceError("In {0}, there is wrong subblock id reseived: 0x{1:X}", MethodBase.GetCurrentMethod().DeclaringType.Name, subblockId);
+                throw new InvalidDataException("Wrong subblock id reseived");
+            }
+
+            ushort messageLength = HelperFunctions.UMsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+
+            int returnStatus = HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+
+            int returnInfo = HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+            index += 4; // return info + allignment
+
+            int numberOfParsedAudioPoints = HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+
+            List<AudioPoint> audioPointsList = new List<AudioPoint>();
+            for (int i = 0; i < numberOfParsedAudioPoints; i++)
+            {
+                
+                AudioPoint audioPoint = new AudioPoint();
+                audioPoint.AudioFrequency = (ushort)HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+                index += 2;
+                audioPoint.AudioLevel = (ushort)HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+                index += 2;
+                audioPoint.Channel = (AudioChannel)(ushort)HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+                index += 2;
+                index += 2; // two bytes alignment
+                audioPointsList.Add(audioPoint);
+            }
+
+            AudioSignalExternalLoopResponse reply = new AudioSignalExternalLoopResponse(returnStatus, returnInfo, audioPointsList);
+
+            return reply;
+        }
+    }
+}

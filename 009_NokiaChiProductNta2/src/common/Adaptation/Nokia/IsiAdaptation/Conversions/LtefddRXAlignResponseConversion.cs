@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using Nokia.Chi.Product.Nta2.Nokia.Nta2.IsiAdaptation;
+using System.IO;
+using System.Reflection;
+using Nokia.NtaBlockLibrary;
+using Nokia.Marvin.Utilities;
+
+namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
+{
+    public class LtefddRXAlignResponseConversion : INta2ResponseSubblockConverter
+    {
+        private MarvinTraceSource trace;
+
+        public ResponseSubBlock ToResponseSublock(byte[] bytes)
+        {
+            // For Tracing
+            trace = new MarvinTraceSource(MethodBase.GetCurrentMethod().DeclaringType.Namespace);
+            trace.TraceVerbose("{0} called.", MethodBase.GetCurrentMethod().DeclaringType.Name);
+
+            int index = 0;
+
+            ushort subblockId = HelperFunctions.UMsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+
+            if (subblockId != (ushort)MessageSubBlock_PS_LTEFDD_CAL_RESP.RX_ALIGN_RESP)
+            {
+                trace.TraceError("In {0}, there is wrong subblock id reseived: 0x{1:X}",
+                    MethodBase.GetCurrentMethod().DeclaringType.Name, subblockId);
+                throw new InvalidDataException("Wrong subblock id reseived");
+            }
+
+            // message length
+            HelperFunctions.UMsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+
+            var responseSubBlock = new LtefddRXAlignResponse();
+
+            responseSubBlock.Status = HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+            responseSubBlock.Info = HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+
+            short resultArraySize = HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+
+            responseSubBlock.Data = new List<UInt16>(resultArraySize);
+            for (int i = 0; i < resultArraySize; i++)
+			{
+                responseSubBlock.Data.Add(HelperFunctions.UMsLsToWord(bytes[index], bytes[index + 1]));
+                index += 2;
+			}
+
+            return responseSubBlock;
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using Nokia.Chi.Product.Nta2.Nokia.Nta2.IsiAdaptation;
+using Nokia.NtaBlockLibrary;
+using System.IO;
+using System.Reflection;
+using Nokia.Marvin.Utilities;
+
+namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
+{
+    public class LtefddRXIqResponseConversion : INta2ResponseSubblockConverter
+    {
+        private MarvinTraceSource trace;
+        public ResponseSubBlock ToResponseSublock(byte[] bytes)
+        {
+            // For Tracing
+            trace = new MarvinTraceSource(MethodBase.GetCurrentMethod().DeclaringType.Namespace);
+            trace.TraceVerbose("{0} called.", MethodBase.GetCurrentMethod().DeclaringType.Name);
+
+            int index = 0;
+
+            ushort subblockId = HelperFunctions.UMsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+
+            if (subblockId != (ushort)MessageSubBlock_PS_LTEFDD_CAL_RESP.RX_IQ_RESP)
+            {
+                trace.TraceError("In {0}, there is wrong subblock id reseived: 0x{1:X}",
+                    MethodBase.GetCurrentMethod().DeclaringType.Name, subblockId);
+                throw new InvalidDataException("Wrong subblock id reseived");
+            }
+
+            ushort subblockLength = HelperFunctions.UMsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+
+            var responseSubBlock = new LtefddRXIqResponse();
+            responseSubBlock.Status = HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+            responseSubBlock.Info = HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+
+            responseSubBlock.RFBand = 
+                (LteBand)(ushort)HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+            responseSubBlock.LteChannel = HelperFunctions.UMsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+
+            responseSubBlock.IQSelect =
+            (IQSelect)(ushort)HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+
+            int sampleCount = HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+            index += 2;
+            
+            responseSubBlock.I_samples = new List<short>(sampleCount);
+            responseSubBlock.Q_samples = new List<short>(sampleCount);
+            for (int i = 0; i < sampleCount; i++)
+            {
+                responseSubBlock.I_samples.Add(HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]));
+                index += 2;
+                responseSubBlock.Q_samples.Add(HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]));
+                index += 2;
+            }
+
+            return responseSubBlock;
+        }
+    }
+}

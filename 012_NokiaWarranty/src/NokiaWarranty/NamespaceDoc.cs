@@ -1,0 +1,8 @@
+using Nokia.Antares.Warranty;
+
+namespace Nokia.Antares.Warranty
+{
+    class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Nokia.Antares.Wp8.CurrentMeasurement
+{
+    class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Nokia.Antares.Wp8.KeypadTest
+{
+    class NamespaceDoc
+    {
+    }
+}

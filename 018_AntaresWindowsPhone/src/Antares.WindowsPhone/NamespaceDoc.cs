@@ -1,0 +1,6 @@
+namespace Nokia.Antares.Wp8
+{
+    class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.CompilerServices;
+
+namespace Nokia.Antares.Wp8.Connectivity
+{
+    [CompilerGenerated]
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace Nokia.Antares.Wp8.Connectivity
+{
+    [Wp8Contract]
+    public sealed class RefreshSelectedConnectionCommand : Nokia.Antares.Command.Command
+    {
+        [Dependency]
+        internal SelectedConnection SelectedConnection;
+        protected override void ExecuteCore()
+        {
+            SelectedConnection.ConnectedDevice = SelectedConnection.ConnectedDevice;
+        }
+    }
+}

@@ -1,0 +1,84 @@
+#region Using Directives
+using System;
+using System.Collections.Generic;
+using Nokia.Antares.Command;
+using Nokia.Antares.Wp8.Exception;
+using Nokia.Chi.Product.Nta2;
+using Nokia.Chi.Product.Nta2.Nokia.Nta2.IsiAdaptation.Converter;
+using Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions;
+using Nokia.NtaBlockLibrary;
+#endregion
+
+namespace Nokia.Antares.Wp8.AudioTest
+{
+    /// <summary>
+    /// Plays a file that was generated earlier.
+    /// </summary>
+    [PhoneMode(someMode: PhoneMode.ChiMode)]
+    [Wp8Contract]
+    public sealed class GenerateAudioSignalCommand : Command
+    {
+        private static readonly TimeSpan SendTimeout = TimeSpan.FromMilliseconds(5000);
+        private static readonly TimeSpan WaitTimeout = TimeSpan.FromMilliseconds(5000);
+        private readonly TimeSpan playTime;
+        private readonly AudioPlayerOutputSource audioPlayerOutputSource;
+        private readonly ushort volume;
+        private readonly ushort frequency;
+
+        public GenerateAudioSignalCommand(AudioPlayerOutputSource audioPlayerOutputSource, ushort volume, ushort frequency, TimeSpan playTime)
+        {
+            this.playTime = playTime;
+            this.audioPlayerOutputSource = audioPlayerOutputSource;
+            this.frequency = frequency;
+            this.volume = volume;
+        }
+
+        [Dependency()]
+        internal Wp8ComponentsFactory Factory;
+
+        /// <summary>
+        /// Execution of the action, all the commands for this action are here.
+        /// </summary>
+        protected override void ExecuteCore()
+        {
+            IChiNta2 controller;
+            IsiConverter converter = new IsiConverter();
+            converter.AddSubblockConverters(ChiNta2AudioConversions.INta2AudioSubblockConverterConverters);
+            converter.AddResponseConverters(ChiNta2AudioConversions.INta2AudioResponseSubblocConverters);
+
+            using (this.Factory.Create(out controller, converter))
+            {
+                var request = new AudioSignalGenerateRequest();
+                request.OutputChannel = (AudioOutputChannel)(ushort)this.audioPlayerOutputSource;
+                request.OutputGain = 1000;
+                request.Time = (ushort)this.playTime.TotalMilliseconds;
+                request.AudioPoints = new List<AudioPoint>
+                {
+                    new AudioPoint(AudioChannel.Both, this.frequency, this.volume)
+                };
+
+                var seq = new BlockSequence();
+                var item = new BlockItem("AudioRequest", request);
+                seq.Items.Add(item);
+
+                var sendResult = controller.SendSequenceRequest(seq, SendTimeout);
+                var status = (DeviceTestErrorReason)sendResult.Status;
+                if (status != DeviceTestErrorReason.TestStarted)
+                {
+                    throw new DeviceTestResponseException(
+                        status, 
+                        string.Format("AudioSignalGenerateRequest(SendSequenceRequest): Not OK status received: {0}", status.ToString()));
+                }
+
+                var response = controller.WaitForResults(TimeSpan.FromMilliseconds(this.playTime.TotalMilliseconds + WaitTimeout.TotalMilliseconds));
+                if (response.Status != 0)
+                {
+                    status = (DeviceTestErrorReason)response.Status;
+                    throw new DeviceTestResponseException(
+                        status,
+                        string.Format("AudioSignalGenerateRequest(WaitForResults): Not OK status received: {0}", status.ToString()));
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using Nokia.Antares.Wp8.Exception;
+using Nokia.Chi.Product.Camera;
+
+namespace Nokia.Antares.Wp8.CameraTest
+{
+    /// <summary>
+    /// Perform brightness test on Main or Front camera.
+    /// </summary>
+    [Wp8Contract]
+    [PhoneMode(PhoneMode.Local)]
+    public sealed class StartCameraBrightnessTestCommand : Nokia.Antares.Command.Command
+    {
+        private readonly int cameraId;
+
+        [Dependency]
+        internal Wp8ComponentsFactory Factory;
+
+        /// <summary>
+        /// Perform brightness test on Main or Front camera.
+        /// </summary>
+        /// <param name="cameraId">Camera id.</param>
+        public StartCameraBrightnessTestCommand(int cameraId = (int) CameraId.MainCamera)
+        {
+            this.cameraId = cameraId;
+        }
+
+        protected override void ExecuteCore()
+        {
+            IChiCamera chiCameraComponent;
+            using (Factory.Create(out chiCameraComponent))
+            {
+                var response = chiCameraComponent.RunTest(
+                    cameraId, (int) FactoryModeRunTestCommands.Brightness);
+                if (response != (int)DeviceTestErrorReason.Passed)
+                {
+                    throw new DeviceTestResponseException(
+                        (DeviceTestErrorReason)response, "Failed to perform brightness test on camera.");
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Nokia.Antares.Command;
+
+namespace Nokia.Antares.Wp8.TouchTest
+{
+    /// <summary>
+    /// Stops Touchpad test in connected Nokia phone
+    /// Requires Service Mode
+    /// </summary>
+    [PhoneMode(PhoneMode.ServiceMode)]
+    [Wp8Contract]
+    public sealed class StopTouchTestCommand : Command.Command
+    {
+        [Dependency]
+        internal Wp8ComponentsFactory Factory = null;
+
+        /// <summary>
+        /// Executes command
+        /// </summary>
+        protected override void ExecuteCore()
+        {
+            Chi.Product.UserInterface.IChiUserInterface userInterface;
+            using (Factory.Create(out userInterface))
+            {
+                userInterface.TouchTestStop();
+            }
+        }
+    }
+}

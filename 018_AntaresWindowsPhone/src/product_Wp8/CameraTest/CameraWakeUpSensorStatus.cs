@@ -1,0 +1,18 @@
+namespace Nokia.Antares.Wp8.CameraTest
+{
+    /// <summary>
+    /// Status of the Custom CWS sensor that can wake up the NTA program for camera tests. 
+    /// </summary>
+    public enum CameraWakeUpSensorStatus
+    {
+        /// <summary>
+        /// Camera cover is closed.
+        /// </summary> 
+        Closed,
+
+        /// <summary>
+        /// Camera cover is open.
+        /// </summary>
+        Open
+    }
+}

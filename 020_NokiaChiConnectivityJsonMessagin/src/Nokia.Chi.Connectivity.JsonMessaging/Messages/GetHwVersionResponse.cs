@@ -1,0 +1,23 @@
+namespace Nokia.Chi.Connectivity.JsonMessaging.Messages
+{
+    using Nokia.Chi.Connectivity.ProtocolParsers.JsonRpc_20;
+    using Newtonsoft.Json.Linq;
+
+    public class GetHwVersionResponse : JsonRpcResponse
+    {
+        public GetHwVersionResponse(JsonRpcResponse response)
+        {
+            this.Id = response.Id;
+            this.Result = response.Result;
+            this.Error = response.Error;
+        }
+
+        public string ParseReadResult()
+        {
+            string result = this.Result.ToString();
+            JObject jsonObject = JObject.Parse(result);
+
+            return (string)jsonObject.SelectToken("HWVersion");
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Nokia.Lucid.GenericStream;
+
+using Nokia.Murzim;
+using Nokia.Murzim.Connectivity;
+namespace Nokia.Lucid.Integration.Murzim
+{
+	public interface ILucidStreamMessaging : IMurzimMessaging, IReleasable, IInitializable
+	{
+		GenericStream.GenericStream Stream { get; }
+
+		void SetStream (GenericStream.GenericStream stream);
+	}
+}

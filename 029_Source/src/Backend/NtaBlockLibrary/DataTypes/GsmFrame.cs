@@ -1,0 +1,8 @@
+namespace Nokia.NtaBlockLibrary
+{
+   public class GsmFrame
+    {
+       public GsmFrame()
+       { }
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using System.ComponentModel;                          
+using System.Xml.Serialization; 
+
+using Nokia.NtaBlockLibrary.UISupport;
+
+namespace Nokia.NtaBlockLibrary
+{	
+	/// <summary>
+	/// Class for sub block using a list of several RX points.
+	/// </summary>
+	[Serializable()]
+    [TypeConverter(typeof(Nokia.NtaBlockLibrary.UISupport.PropertySorter))]
+    public abstract class WcdmaSubBlockPoints : SubBlock, ISerializable
+	{
+		// serialized on equipment
+		[NonSerializedAttribute()]
+		List<WcdmaRXPoint> points = new List<WcdmaRXPoint>();
+
+		/// <summary>
+		/// Constructor using current state as configuration.
+		/// </summary>
+        public WcdmaSubBlockPoints()
+		{
+		}
+
+        /// <summary>
+        /// Constructor using given points as configuration.
+        /// </summary>
+        /// <param name="points">Points.</param>
+        public WcdmaSubBlockPoints(List<WcdmaRXPoint> points)
+        {
+            this.Points = points;
+		}
+
+		/// <summary>
+        /// List of WCDMA RX Points
+		/// </summary>
+		/// 
+        [Description("Points on which to perform operation")]
+        [PropertyOrder(2)]
+        public List<WcdmaRXPoint> Points
+		{
+			get { return this.points; }
+			set { this.points = value; }
+		}
+
+        [Description("Number of points used in operation")]
+        [PropertyOrder(1)]
+		public UInt16 NumberOfPoints
+		{
+			get
+			{ 
+				return (ushort)this.points.Count;
+			}
+		}	
+
+		#region ISerializable Members
+		/// <summary>
+		/// <para>This is now an INTERNAL method.</para>
+		/// <para>DO NOT CALL THIS METHOD DIRECTLY.</para>
+		/// </summary>
+		/// <param name="info"><para>This is now an INTERNAL method.</para>
+		/// <para>DO NOT CALL THIS METHOD DIRECTLY.</para></param>
+		/// <param name="context"><para>This is now an INTERNAL method.</para>
+		/// <para>DO NOT CALL THIS METHOD DIRECTLY.</para></param>
+		public void GetObjectData (SerializationInfo info, StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+
+			info.AddValue( "pointListSizeSerialized", this.points.Count, typeof(uint));
+
+			// loop over points and serialize those;
+			int i = 0; 
+			foreach (WcdmaRXPoint item in this.points)
+			{
+				info.AddValue( "WcdmaRXPoint" + i.ToString(), item, typeof(WcdmaRXPoint));
+				i++;
+			}	
+		}
+
+		//the secondary constructor
+		// information is used from the serialized object
+		/// <summary>
+		/// Secondary constructor to reconstruct the serialized object.
+		/// </summary>
+		/// <param name="info"><para>This is now an INTERNAL method.</para>
+		/// <para>DO NOT CALL THIS METHOD DIRECTLY.</para></param>
+		/// <param name="context"><para>This is now an INTERNAL method.</para>
+		/// <para>DO NOT CALL THIS METHOD DIRECTLY.</para></param>
+		protected WcdmaSubBlockPoints(SerializationInfo info, StreamingContext context)
+			:base (info, context)
+		{
+			//first get the size of the list
+			uint numOfItems = (uint)info.GetUInt32("pointListSizeSerialized");
+
+			// update list with blank objects
+            this.points = new List<WcdmaRXPoint>();
+
+			// loop over serialized objects and add them to our object
+			for (int i = 0; i < numOfItems; i++) 
+			{
+				// get serialized object
+				WcdmaRXPoint point = (WcdmaRXPoint)info.GetValue( "WcdmaRXPoint" + i.ToString(), typeof(WcdmaRXPoint));
+
+				// and add it to our list
+				this.points.Add(point);
+			
+			}
+		}
+		#endregion
+	}
+}
