@@ -315,7 +315,7 @@ namespace Nokia.Antares
 
             var result = "N/A";
             string error = string.Empty;
-            WriteEvent(TraceEventType.Information, string.Format("Execute query: {0}", query.GetType().FullName), null);
+            WriteEvent(TraceEventType.Information, null, string.Format("Execute query: {0}", query.GetType().FullName));
             try
             {
                 query.Execute(token);
@@ -635,7 +635,7 @@ namespace Nokia.Antares
             Type actionType = action.GetType();
             var attributes = Attribute.GetCustomAttributes(actionType);
 
-            var unfulfilledDependencies = attributes.OfType<ContractAttribute>().Where(attribute => !modules.Any(supportModule => supportModule.VerifyContract(attribute) || attribute is SDKContractAttribute)).ToList();
+            var unfulfilledDependencies = attributes.OfType<ContractAttribute>().Where(attribute => !(attribute is SDKContractAttribute || modules.Any(supportModule => supportModule.VerifyContract(attribute)))).ToList();
 
             if (unfulfilledDependencies.Any())
             {

@@ -1,0 +1,143 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Nokia.Antares.Activity;
+using Nokia.Antares.Command;
+using Nokia.Antares.Query;
+
+namespace Nokia.Antares.Start
+{
+    /// <summary>
+    /// The client program: hosts the support modules in an <see cref="ActionContext"/> and executes the actions
+    /// typed on standard input, one a line: "ActionClassName [arg ...]". Ctrl+C cancels the running action.
+    /// </summary>
+    public static class Program
+    {
+        /// <summary>
+        /// Cancellation of the running action.
+        /// </summary>
+        private static CancellationTokenSource cancellation = new CancellationTokenSource();
+
+        /// <summary>
+        /// Runs the program until the input ends.
+        /// </summary>
+        public static void Main()
+        {
+            using (var context = new ActionContext())
+            {
+                context.GetEventPipe().Subscribe(e => Console.WriteLine("Event {0}: {1}", e.GetType().Name, DescribeProperties(e)));
+                Console.CancelKeyPress += (sender, e) => { e.Cancel = true; cancellation.Cancel(); };
+                Console.WriteLine("Antares: type <ActionClassName> [arg ...], one a line; end of input quits.");
+
+                string line;
+                while ((line = Console.ReadLine()) != null)
+                {
+                    var words = Regex.Matches(line, "\"[^\"]*\"|\\S+").Cast<Match>().Select(m => m.Value.Trim('"')).ToArray();
+                    if (words.Length == 0)
+                    {
+                        continue;
+                    }
+
+                    cancellation = new CancellationTokenSource();
+                    try
+                    {
+                        var action = CreateAction(words[0], words.Skip(1).ToArray());
+                        Execute(context, action, cancellation.Token);
+                        var result = action.GetType().GetProperty("Result");
+                        Console.WriteLine(result == null ? "Done" : "Result: " + Describe(result.GetValue(action, null)));
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine("Error: " + (ex is TargetInvocationException ? ex.InnerException : ex).Message);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Creates the named action with the constructor that takes the given arguments.
+        /// </summary>
+        /// <param name="name">The action's class name, or its full name.</param>
+        /// <param name="arguments">The constructor arguments as text.</param>
+        /// <returns>The action.</returns>
+        private static IAction CreateAction(string name, string[] arguments)
+        {
+            var types = AppDomain.CurrentDomain.GetAssemblies()
+                .Where(assembly => assembly.GetName().Name.StartsWith("Nokia.", StringComparison.Ordinal))
+                .SelectMany(assembly => assembly.GetTypes())
+                .Where(type => typeof(IAction).IsAssignableFrom(type) && !type.IsAbstract && (type.Name == name || type.FullName == name))
+                .ToList();
+            if (types.Count != 1)
+            {
+                throw new ArgumentException(string.Format(types.Count == 0 ? "Unknown action '{0}'." : "Action '{0}' is ambiguous: type its full name.", name));
+            }
+
+            foreach (var constructor in types[0].GetConstructors().Where(c => c.GetParameters().Length == arguments.Length))
+            {
+                try
+                {
+                    var values = constructor.GetParameters().Select((p, i) => TypeDescriptor.GetConverter(p.ParameterType).ConvertFromInvariantString(arguments[i])).ToArray();
+                    return (IAction)constructor.Invoke(values);
+                }
+                catch (Exception ex) when (!(ex is TargetInvocationException))
+                {
+                    // The text does not fit this constructor's parameter types: try the next one.
+                }
+            }
+
+            throw new ArgumentException(string.Format("{0} has no constructor that takes these {1} argument(s).", name, arguments.Length));
+        }
+
+        /// <summary>
+        /// Executes the action through the context.
+        /// </summary>
+        /// <param name="context">The context.</param>
+        /// <param name="action">The action.</param>
+        /// <param name="token">The cancellation token.</param>
+        private static void Execute(ActionContext context, IAction action, CancellationToken token)
+        {
+            if (action is IActivity)
+            {
+                context.Execute((IActivity)action, token);
+            }
+            else if (action is ICommand)
+            {
+                context.Execute((ICommand)action, token);
+            }
+            else
+            {
+                context.Execute((IQuery)action, token);
+            }
+        }
+
+        /// <summary>
+        /// Describes a value: a collection item by item, anything else as its text.
+        /// </summary>
+        /// <param name="value">The value.</param>
+        /// <returns>The description.</returns>
+        private static string Describe(object value)
+        {
+            if (value == null)
+            {
+                return "null";
+            }
+
+            var items = value as IEnumerable;
+            return items == null || value is string ? value.ToString() : string.Join(", ", items.Cast<object>().Select(Describe));
+        }
+
+        /// <summary>
+        /// Describes an object's public properties.
+        /// </summary>
+        /// <param name="value">The object.</param>
+        /// <returns>The description.</returns>
+        private static string DescribeProperties(object value)
+        {
+            return string.Join(", ", value.GetType().GetProperties().Select(p => p.Name + "=" + Describe(p.GetValue(value, null))));
+        }
+    }
+}
