@@ -90,12 +90,7 @@ namespace Nokia.Tests.Antares
 
             Tracer<ActionContextTests>.WriteInformation("traced {0}", missing);
 
-            string log;
-            using (var stream = new FileStream(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "antares-trace.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            {
-                log = new StreamReader(stream).ReadToEnd();
-            }
-
+            var log = TraceLog.Text;
             Assert.Contains(", Execute query: Nokia.Antares.Untestable.GetFileStreamQuery, \n", log.Replace(Environment.NewLine, "\n"));
             Assert.Contains(missing + "\", Error occur during query Nokia.Antares.Untestable.GetFileStreamQuery execution!", log);
             Assert.Contains("ActionContextTests: traced " + missing, log);
