@@ -8,6 +8,7 @@ using System.Threading;
 using Nokia.Antares.Activity;
 using Nokia.Antares.Command;
 using Nokia.Antares.Query;
+using Nokia.Antares.Warranty;
 
 namespace Nokia.Antares.Start
 {
@@ -29,6 +30,7 @@ namespace Nokia.Antares.Start
         {
             using (var context = new ActionContext())
             {
+                context.Load<WarrantySupportModule>();
                 context.GetEventPipe().Subscribe(e => Console.WriteLine("Event {0}: {1}", e.GetType().Name, DescribeProperties(e)));
                 Console.CancelKeyPress += (sender, e) => { e.Cancel = true; cancellation.Cancel(); };
                 Console.WriteLine("Antares: type <ActionClassName> [arg ...], one a line; end of input quits.");
@@ -52,7 +54,13 @@ namespace Nokia.Antares.Start
                     }
                     catch (Exception ex)
                     {
-                        Console.WriteLine("Error: " + (ex is TargetInvocationException ? ex.InnerException : ex).Message);
+                        var error = "Error:";
+                        for (var cause = ex is TargetInvocationException ? ex.InnerException : ex; cause != null; cause = cause.InnerException)
+                        {
+                            error += " " + cause.Message;
+                        }
+
+                        Console.WriteLine(error);
                     }
                 }
             }
@@ -76,11 +84,11 @@ namespace Nokia.Antares.Start
                 throw new ArgumentException(string.Format(types.Count == 0 ? "Unknown action '{0}'." : "Action '{0}' is ambiguous: type its full name.", name));
             }
 
-            foreach (var constructor in types[0].GetConstructors().Where(c => c.GetParameters().Length == arguments.Length))
+            foreach (var constructor in types[0].GetConstructors().Where(c => c.GetParameters().Count(p => !p.IsOptional) <= arguments.Length && arguments.Length <= c.GetParameters().Length))
             {
                 try
                 {
-                    var values = constructor.GetParameters().Select((p, i) => TypeDescriptor.GetConverter(p.ParameterType).ConvertFromInvariantString(arguments[i])).ToArray();
+                    var values = constructor.GetParameters().Select((p, i) => i < arguments.Length ? TypeDescriptor.GetConverter(p.ParameterType).ConvertFromInvariantString(arguments[i]) : p.DefaultValue).ToArray();
                     return (IAction)constructor.Invoke(values);
                 }
                 catch (Exception ex) when (!(ex is TargetInvocationException))

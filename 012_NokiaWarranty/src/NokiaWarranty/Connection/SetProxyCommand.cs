@@ -4,7 +4,7 @@ using Nokia.Antares.Command;
 namespace Nokia.Antares.Warranty.Connection
 {
     [WarrantyContract]
-    public class SetProxyCommand : Command
+    public class SetProxyCommand : Command.Command
     {
         [Dependency]
         internal ProxyProperties ProxyProperties;

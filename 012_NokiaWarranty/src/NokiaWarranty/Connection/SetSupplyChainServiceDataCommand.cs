@@ -5,7 +5,7 @@ using Nokia.Antares.Command;
 namespace Nokia.Antares.Warranty.Connection
 {
     [WarrantyContract]
-    public class SetSupplyChainServiceDataCommand : Command
+    public class SetSupplyChainServiceDataCommand : Command.Command
     {
         [Dependency]
         internal SupplyChainProperties SupplyChainProperties;
