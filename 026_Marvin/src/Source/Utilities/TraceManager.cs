@@ -163,7 +163,7 @@ namespace Nokia.Marvin.Utilities
         {
             item.Switch.Level = SourceLevels.All;
 
-            if (TracingEnabled)
+            if (TracingEnabled && Listener != null)
                 item.Listeners.Add(Listener);
         }
 

@@ -185,7 +185,7 @@ namespace Nokia.Marvin.Utilities.UI
                         }
                     }
                 }
-                if (ctrl.Controls[5] is PropertyGrid)
+                if (ctrl.Controls.Count > 5 && ctrl.Controls[5] is PropertyGrid)
                 {
                     propertyGrid = ctrl.Controls[5] as PropertyGrid;
                 }
@@ -208,6 +208,7 @@ namespace Nokia.Marvin.Utilities.UI
         {
             FieldInfo fi = typeof(PropertyGrid).GetField("gridView",
                BindingFlags.Instance | BindingFlags.NonPublic);
+            if (fi == null) return; // Mono's PropertyGrid has no gridView
             fi.FieldType.GetMethod("MoveSplitterTo",
                BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fi.GetValue(grid), new object[] { x });
         }

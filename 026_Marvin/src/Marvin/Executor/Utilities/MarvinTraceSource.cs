@@ -11,6 +11,7 @@ namespace Nokia.Marvin.Utilities
             if (TraceManager.Instance.TracingEnabled)
             {
                 TraceManager.Instance.TraceSources.Add(this);
+                TraceManager.Instance.SetListener(this);
             }
         }	
         

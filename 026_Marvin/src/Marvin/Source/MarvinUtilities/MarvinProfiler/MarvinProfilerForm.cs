@@ -415,7 +415,7 @@ namespace Nokia.Marvin.Utilities
         private void SaveAsBrowseBtn_Click(object sender, EventArgs e)
         {
             SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
-            saveFileDialog.InitialDirectory = System.Environment.SpecialFolder.Desktop.ToString();
+            saveFileDialog.InitialDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
             saveFileDialog.Filter = "Offline Profile extension (*.OflPro)|*.OflPro";
             saveFileDialog.Title = "Saving Marvin Offline Profile";
             saveFileDialog.FilterIndex = 1;

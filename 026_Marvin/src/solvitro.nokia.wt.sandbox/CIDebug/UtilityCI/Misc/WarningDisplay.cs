@@ -118,7 +118,7 @@ namespace Nokia.Marvin.Utilities.UI
 
         public void RemoveWarningMessage(string key)
         {
-            if (DisplayMessage.Count == 1)
+            if (DisplayMessage.Count == 1 && DisplayMessage.ContainsKey(key))
             {
                 lastmessage = DisplayMessage[key].ToString();
                 lastColor = DisplayColor[key];
