@@ -18,7 +18,7 @@ namespace Nokia.NtaBlockLibrary.Utility
         }
         public static ushort ConvertDoubleToQ8(double dataInDouble)
         {        
-            ushort data = (ushort)Math.Round(dataInDouble * 256);
+            ushort data = (ushort)(int)Math.Round(dataInDouble * 256);
             
             return data;
         }

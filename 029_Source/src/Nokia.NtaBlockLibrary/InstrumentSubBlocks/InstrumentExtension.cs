@@ -34,6 +34,8 @@ namespace Nokia.NtaBlockLibrary.InstrumentSubBlocks
     [XmlInclude(typeof(WcdmaTXOutputPowerMeasure))]
     [XmlInclude(typeof(LteRXThroughputMeasure))]
     [XmlInclude(typeof(LteRXLevelMeasure))]
+    [XmlInclude(typeof(TdscdmaRXLevelMeasure))]
+    [XmlInclude(typeof(Cdma2kRXLevelMeasure))]
     [XmlInclude(typeof(TdscdmaTXEvmMeasure))]
     [XmlInclude(typeof(RXArbFile))]
     [XmlInclude(typeof(TXPowerMeasure))]

@@ -25,9 +25,9 @@ namespace Nokia.NtaBlockLibrary.InstrumentSubBlocks
         public RXCW(double frequencyOffset) : this(frequencyOffset, null, null) { }
 
         [PropertyOrder(0)]
-        public override Nokia.NtaBlockLibrary.InstrumentExtensionType InstrumentExtentionType
+        public override Nokia.NtaBlockLibrary.InstrumentSubBlocks.InstrumentExtensionType InstrumentExtentionType
         {
-            get { return Nokia.NtaBlockLibrary.InstrumentExtensionType.RXCW; }
+            get { return Nokia.NtaBlockLibrary.InstrumentSubBlocks.InstrumentExtensionType.RXCW; }
         }
 
         [PropertyOrder(1)]

@@ -33,9 +33,9 @@ namespace Nokia.NtaBlockLibrary.InstrumentSubBlocks
         public UInt32 BER { get; set; }
 
         [PropertyOrder(0)]
-        public override Nokia.NtaBlockLibrary.InstrumentExtensionType InstrumentExtentionType
+        public override Nokia.NtaBlockLibrary.InstrumentSubBlocks.InstrumentExtensionType InstrumentExtentionType
         {
-            get { return Nokia.NtaBlockLibrary.InstrumentExtensionType.WcdmaRXLoopBERMeasure; }
+            get { return Nokia.NtaBlockLibrary.InstrumentSubBlocks.InstrumentExtensionType.WcdmaRXLoopBERMeasure; }
         }
     }
 }

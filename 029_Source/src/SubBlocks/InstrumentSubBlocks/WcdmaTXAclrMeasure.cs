@@ -7,9 +7,9 @@ namespace Nokia.NtaBlockLibrary.InstrumentSubBlocks
     public class WcdmaTXAclrMeasure : InstrumentExtension
     {
         [PropertyOrder(0)]
-        public override Nokia.NtaBlockLibrary.InstrumentExtensionType InstrumentExtentionType
+        public override Nokia.NtaBlockLibrary.InstrumentSubBlocks.InstrumentExtensionType InstrumentExtentionType
         {
-            get { return Nokia.NtaBlockLibrary.InstrumentExtensionType.WcdmaTXAclrMeasure; }
+            get { return Nokia.NtaBlockLibrary.InstrumentSubBlocks.InstrumentExtensionType.WcdmaTXAclrMeasure; }
         }
 
         [PropertyOrder(1)]

@@ -41,9 +41,9 @@ namespace Nokia.NtaBlockLibrary.InstrumentSubBlocks
         public WcdmaTXEvmMeasure() { }
 
         [PropertyOrder(0)]
-        public override Nokia.NtaBlockLibrary.InstrumentExtensionType InstrumentExtentionType
+        public override Nokia.NtaBlockLibrary.InstrumentSubBlocks.InstrumentExtensionType InstrumentExtentionType
         {
-            get { return Nokia.NtaBlockLibrary.InstrumentExtensionType.WcdmaTXEvmMeasure; }
+            get { return Nokia.NtaBlockLibrary.InstrumentSubBlocks.InstrumentExtensionType.WcdmaTXEvmMeasure; }
         }
     }
 }

@@ -321,7 +321,7 @@ namespace Nokia.NtaBlockLibrary
             short chnl;
             for (int i = 0; i < sub.Points.Count; i++)
             {
-                if (Int16.TryParse(sub.Points[i].Channel, out chnl)) return;
+                if (Int16.TryParse(sub.Points[i].Channel, out chnl)) continue;
 
                 string key = sub.Points[i].RFBand.ToString() + "_" + sub.Points[i].Channel;
                 sub.Points[i].Channel = channelLookupTable[key].ToString();
@@ -351,7 +351,7 @@ namespace Nokia.NtaBlockLibrary
             short chnl;
             for (int i = 0; i < sub.Points.Count; i++)
             {
-                if (Int16.TryParse(sub.Points[i].Channel, out chnl)) return;
+                if (Int16.TryParse(sub.Points[i].Channel, out chnl)) continue;
 
                 string key = sub.Points[i].RFBand.ToString() + "_" + sub.Points[i].Channel;
                 sub.Points[i].Channel = channelLookupTable[key].ToString();

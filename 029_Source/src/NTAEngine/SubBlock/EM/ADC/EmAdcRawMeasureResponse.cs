@@ -17,7 +17,7 @@ namespace Nokia.NtaBlockLibrary
 
         #region Construction
 
-        private EmAdcRawMeasureResponse()
+        public EmAdcRawMeasureResponse()
         {
         }
 

@@ -12,7 +12,7 @@ namespace Nokia.NtaBlockLibrary
     {
         private List<AudioMeasList> audioMeasList;
 
-        private AudioMultipleMicMeasureResponse()
+        public AudioMultipleMicMeasureResponse()
         {
         }
 

@@ -33,6 +33,7 @@ namespace Nokia.NtaBlockLibrary.UISupport
                 if (editorService != null)
                 {
                     ushort currentValue = (ushort)Convert.ChangeType(value, context.PropertyDescriptor.PropertyType);
+                    this.enumPropertyEditor.SetCurrentValue(currentValue);
                     editorService.DropDownControl(this.enumPropertyEditor);
                     return this.enumPropertyEditor.GetCurrentValue();
                 }

@@ -36,34 +36,34 @@ namespace Nokia.NtaBlockLibrary.Utility
                         sfMask = LteSubFrames.None;
                         break;
                     case "0":
-                        sfMask = sfMask | LteSubFrames.Subframe0;
+                        sfMask = sfMask | LteSubFrames.SF0;
                         break;
                     case "1":
-                        sfMask = sfMask | LteSubFrames.Subframe1;
+                        sfMask = sfMask | LteSubFrames.SF1;
                         break;
                     case "2":
-                        sfMask = sfMask | LteSubFrames.Subframe2;
+                        sfMask = sfMask | LteSubFrames.SF2;
                         break;
                     case "3":
-                        sfMask = sfMask | LteSubFrames.Subframe3;
+                        sfMask = sfMask | LteSubFrames.SF3;
                         break;
                     case "4":
-                        sfMask = sfMask | LteSubFrames.Subframe4;
+                        sfMask = sfMask | LteSubFrames.SF4;
                         break;
                     case "5":
-                        sfMask = sfMask | LteSubFrames.Subframe5;
+                        sfMask = sfMask | LteSubFrames.SF5;
                         break;
                     case "6":
-                        sfMask = sfMask | LteSubFrames.Subframe6;
+                        sfMask = sfMask | LteSubFrames.SF6;
                         break;
                     case "7":
-                        sfMask = sfMask | LteSubFrames.Subframe7;
+                        sfMask = sfMask | LteSubFrames.SF7;
                         break;
                     case "8":
-                        sfMask = sfMask | LteSubFrames.Subframe8;
+                        sfMask = sfMask | LteSubFrames.SF8;
                         break;
                     case "9":
-                        sfMask = sfMask | LteSubFrames.Subframe9;
+                        sfMask = sfMask | LteSubFrames.SF9;
                         break;
 
                     default:
@@ -106,28 +106,28 @@ namespace Nokia.NtaBlockLibrary.Utility
                         activityMask = GsmTimeSlots.None;
                         break;
                     case "0":
-                        activityMask = activityMask | GsmTimeSlots.TimeSlot0;
+                        activityMask = activityMask | GsmTimeSlots.TS0;
                         break;
                     case "1":
-                        activityMask = activityMask | GsmTimeSlots.TimeSlot1;
+                        activityMask = activityMask | GsmTimeSlots.TS1;
                         break;
                     case "2":
-                        activityMask = activityMask | GsmTimeSlots.TimeSlot2;
+                        activityMask = activityMask | GsmTimeSlots.TS2;
                         break;
                     case "3":
-                        activityMask = activityMask | GsmTimeSlots.TimeSlot3;
+                        activityMask = activityMask | GsmTimeSlots.TS3;
                         break;
                     case "4":
-                        activityMask = activityMask | GsmTimeSlots.TimeSlot4;
+                        activityMask = activityMask | GsmTimeSlots.TS4;
                         break;
                     case "5":
-                        activityMask = activityMask | GsmTimeSlots.TimeSlot5;
+                        activityMask = activityMask | GsmTimeSlots.TS5;
                         break;
                     case "6":
-                        activityMask = activityMask | GsmTimeSlots.TimeSlot6;
+                        activityMask = activityMask | GsmTimeSlots.TS6;
                         break;
                     case "7":
-                        activityMask = activityMask | GsmTimeSlots.TimeSlot7;
+                        activityMask = activityMask | GsmTimeSlots.TS7;
                         break;
 
                     default:
@@ -185,25 +185,25 @@ namespace Nokia.NtaBlockLibrary.Utility
                         activityMask = TdScdmaTimeSlots.None;
                         break;
                     case "0":
-                        activityMask = activityMask | TdScdmaTimeSlots.TimeSlot0;
+                        activityMask = activityMask | TdScdmaTimeSlots.TS0;
                         break;
                     case "1":
-                        activityMask = activityMask | TdScdmaTimeSlots.TimeSlot1;
+                        activityMask = activityMask | TdScdmaTimeSlots.TS1;
                         break;
                     case "2":
-                        activityMask = activityMask | TdScdmaTimeSlots.TimeSlot2;
+                        activityMask = activityMask | TdScdmaTimeSlots.TS2;
                         break;
                     case "3":
-                        activityMask = activityMask | TdScdmaTimeSlots.TimeSlot3;
+                        activityMask = activityMask | TdScdmaTimeSlots.TS3;
                         break;
                     case "4":
-                        activityMask = activityMask | TdScdmaTimeSlots.TimeSlot4;
+                        activityMask = activityMask | TdScdmaTimeSlots.TS4;
                         break;
                     case "5":
-                        activityMask = activityMask | TdScdmaTimeSlots.TimeSlot5;
+                        activityMask = activityMask | TdScdmaTimeSlots.TS5;
                         break;
                     case "6":
-                        activityMask = activityMask | TdScdmaTimeSlots.TimeSlot6;
+                        activityMask = activityMask | TdScdmaTimeSlots.TS6;
                         break;
                     default:
                         throw new ArgumentException("Error in Activity parameter.");

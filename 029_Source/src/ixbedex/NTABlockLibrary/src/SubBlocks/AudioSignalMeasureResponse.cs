@@ -13,7 +13,7 @@ namespace Nokia.NtaBlockLibrary
         private List<AudioPoint> audioPoints;
 
         #region constructors
-        private AudioSignalMeasureResponse()
+        public AudioSignalMeasureResponse()
         {
             
         }
