@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Reflection;
+using System.Linq;
 
 namespace Nokia.NtaBlockLibrary.UISupport
 {
@@ -147,27 +148,25 @@ namespace Nokia.NtaBlockLibrary.UISupport
             createContextMenuStrip();
             foreach (Control control in c_collectionForm.Controls)
             {
-                if (control as TableLayoutPanel != null)
+                // .NET keeps the list box and the property grid in a TableLayoutPanel; Mono puts them on the form itself.
+                foreach (Control control2 in control as TableLayoutPanel != null ? control.Controls.Cast<Control>() : new[] { control })
                 {
-                    foreach (Control control2 in control.Controls)
+                    if (control2 as ListBox != null)
                     {
-                        if (control2 as ListBox != null)
-                        {
-                            collectionListBox = (ListBox)control2;
-                            collectionListBox.SelectionMode = SelectionMode.One;
-                            collectionListBox.MouseDown += new MouseEventHandler(OnListBoxMouseDown);
-                            collectionListBox.MouseUp += new MouseEventHandler(collectionListBox_MouseUp);
-                            collectionListBox.AllowDrop = true;
-                            collectionListBox.DragEnter += new DragEventHandler(collectionListBox_DragEnter);
-                            collectionListBox.DragDrop += new DragEventHandler(collectionListBox_DragDrop);
-                            collectionListBox.SelectedIndexChanged += new EventHandler(collectionListBox_SelectedIndexChanged);
-                            collectionListBox.ContextMenuStrip = contextMenuStrip1;
-                        }
+                        collectionListBox = (ListBox)control2;
+                        collectionListBox.SelectionMode = SelectionMode.One;
+                        collectionListBox.MouseDown += new MouseEventHandler(OnListBoxMouseDown);
+                        collectionListBox.MouseUp += new MouseEventHandler(collectionListBox_MouseUp);
+                        collectionListBox.AllowDrop = true;
+                        collectionListBox.DragEnter += new DragEventHandler(collectionListBox_DragEnter);
+                        collectionListBox.DragDrop += new DragEventHandler(collectionListBox_DragDrop);
+                        collectionListBox.SelectedIndexChanged += new EventHandler(collectionListBox_SelectedIndexChanged);
+                        collectionListBox.ContextMenuStrip = contextMenuStrip1;
                     }
-                }
-                if (control.Controls[5] as PropertyGrid != null)
-                {
-                    propertyGrid = control.Controls[5] as PropertyGrid;
+                    if (control2 as PropertyGrid != null)
+                    {
+                        propertyGrid = control2 as PropertyGrid;
+                    }
                 }
             }
             // make the description area visible
@@ -191,6 +190,8 @@ namespace Nokia.NtaBlockLibrary.UISupport
         {
             FieldInfo info = typeof(PropertyGrid).GetField("gridView", 
                 BindingFlags.Instance | BindingFlags.NonPublic);
+            if (info == null)
+                return;     // Mono's PropertyGrid has no gridView to move.
             MethodInfo s = info.FieldType.GetMethod("MoveSplitterTo",
                 BindingFlags.Instance | BindingFlags.NonPublic);
             s.Invoke(info.GetValue(grid), new object[] { x });

@@ -479,7 +479,7 @@ namespace Nokia.NtaBlockLibrary.UISupport
                 }
                 edSvc.DropDownControl(listBox);
             }
-            return index;
+            return listBox.SelectedItem == null ? value : Enum.Parse(typeof(LteBand), listBox.SelectedItem.ToString());
         }
     }
 }
