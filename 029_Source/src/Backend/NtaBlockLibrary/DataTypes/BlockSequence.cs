@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace Nokia.NtaBlockLibrary
 {
+    [System.Xml.Serialization.XmlInclude(typeof(BlockResponse))]
     public class BlockSequence : ICloneable
     {
         int id;
