@@ -9,6 +9,7 @@ using Nokia.Antares.Activity;
 using Nokia.Antares.Command;
 using Nokia.Antares.Query;
 using Nokia.Antares.Warranty;
+using StandIn;
 
 namespace Nokia.Antares.Start
 {
@@ -28,6 +29,13 @@ namespace Nokia.Antares.Start
         /// </summary>
         public static void Main()
         {
+            var phoneFile = Environment.GetEnvironmentVariable("ANTARES_PHONE");
+            if (!string.IsNullOrEmpty(phoneFile))
+            {
+                var phone = Phone.Load(phoneFile);
+                Console.WriteLine("Phone {0} ({1} mode): {2}", phone.Description, phone.Mode, string.Join(" ", phone.DevicePaths));
+            }
+
             using (var context = new ActionContext())
             {
                 context.Load<WarrantySupportModule>();

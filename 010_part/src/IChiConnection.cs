@@ -6,9 +6,10 @@ namespace Nokia.Chi.Connectivity
     public enum ConnectionType
     {
         UnknownConnection,
-        FuseConnection,
-        LucidConnection,
-        PCTestServer
+        Fuse,
+        Lucid,
+        PCTestServer,
+        USB = PCTestServer
     }
 
     /// <summary>

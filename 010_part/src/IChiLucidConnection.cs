@@ -6,7 +6,7 @@ namespace Nokia.Chi.Connectivity
     /// <summary>
     /// This interface contains all methods for Lucid trace connection
     /// </summary>
-    public interface IChiLucidConnection : IInitializable, IReleasable
+    public interface IChiLucidConnection : IChiConnection, IInitializable, IReleasable
     {
         /// <summary>
         /// This property is to get/set Lucid device io instance

@@ -1498,7 +1498,7 @@ namespace Nokia.Lucid.Integration.Murzim {
     /// <summary>
     /// Represents a Lucid messaging component.
     /// </summary>
-    public interface ILucidMessaging : IMurzimMessaging, IReleasable, IInitializable {
+    public interface ILucidMessaging : IMurzimMessaging, IReleasable, IInitializable, System.IDisposable {
         /// <summary>
         /// Configures the instance for the specified Lucid input-output object.
         /// </summary>

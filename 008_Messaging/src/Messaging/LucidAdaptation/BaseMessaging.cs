@@ -13,6 +13,7 @@ namespace Nokia.Chi.Connectivity
     using Nokia.Lucid.IsiStream;
     using Nokia.Lucid.UsbDeviceIo;
     using Nokia.Marvin.Utilities;
+    using IsiMessage = Nokia.Lucid.IsiStream.IsiMessage;
 
     /// <summary>
     ///     BaseMessaging class.

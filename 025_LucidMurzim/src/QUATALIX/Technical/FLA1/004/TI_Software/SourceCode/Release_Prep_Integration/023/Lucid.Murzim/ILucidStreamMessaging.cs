@@ -4,7 +4,7 @@ using Nokia.Murzim;
 using Nokia.Murzim.Connectivity;
 namespace Nokia.Lucid.Integration.Murzim
 {
-	public interface ILucidStreamMessaging : IMurzimMessaging, IReleasable, IInitializable
+	public interface ILucidStreamMessaging : IMurzimMessaging, IReleasable, IInitializable, System.IDisposable
 	{
 		GenericStream.GenericStream Stream { get; }
 

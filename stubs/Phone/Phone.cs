@@ -1,0 +1,241 @@
+// Stand-in for the phone, a device that is not here. It shows the USB interfaces a real WP8 phone shows (device paths
+// with vid/pid/mi_xx, the bus-reported description such as "RM-914 | Lumia 520") for its current mode, records every
+// message sent to it and answers each with the next reply from the list its caller gave; with none left it stays
+// silent, so the caller's own timeout fires. Tests set it up in code; Phone.Load reads it from a file (README: format).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+
+namespace StandIn
+{
+    /// <summary>
+    /// A phone on USB (stand-in).
+    /// </summary>
+    public sealed class Phone
+    {
+        /// <summary>
+        /// The phones that are plugged in.
+        /// </summary>
+        private static readonly List<Phone> Plugged = new List<Phone>();
+
+        /// <summary>
+        /// The USB product id of each mode (vendor 0421).
+        /// </summary>
+        private static readonly Dictionary<string, string> ProductIds = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "Normal", "0661" }, { "Test", "0660" }, { "Uefi", "066E" }
+        };
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="Phone"/> class; it is not plugged in yet.
+        /// </summary>
+        /// <param name="description">The bus-reported description, e.g. "RM-914 | Lumia 520".</param>
+        /// <param name="mode">The mode: Normal, Test or Uefi (USB product id 0661, 0660, 066E).</param>
+        /// <param name="serial">The instance part of its device paths, unique per phone.</param>
+        /// <param name="interfaces">Its USB interface numbers (mi_xx), e.g. 2 (NCSD), 4 (JSON), 5 (ISI), 6 (DIAG).</param>
+        public Phone(string description, string mode, string serial, params int[] interfaces)
+        {
+            this.Description = description;
+            this.Serial = serial;
+            this.Interfaces = interfaces;
+            this.Replies = new List<byte[]>();
+            this.Received = new List<byte[]>();
+            this.SetMode(mode);
+        }
+
+        /// <summary>
+        /// Raised when a phone's interfaces come (true) or go (false).
+        /// </summary>
+        public static event Action<Phone, bool> PlugChanged;
+
+        /// <summary>
+        /// Gets the phones that are plugged in.
+        /// </summary>
+        public static IList<Phone> Present
+        {
+            get { lock (Plugged) { return Plugged.ToList(); } }
+        }
+
+        /// <summary>
+        /// Gets the bus-reported device description.
+        /// </summary>
+        public string Description { get; private set; }
+
+        /// <summary>
+        /// Gets the current mode (Normal, Test or Uefi).
+        /// </summary>
+        public string Mode { get; private set; }
+
+        /// <summary>
+        /// Gets the instance part of the device paths.
+        /// </summary>
+        public string Serial { get; private set; }
+
+        /// <summary>
+        /// Gets the USB interface numbers.
+        /// </summary>
+        public int[] Interfaces { get; private set; }
+
+        /// <summary>
+        /// Gets the replies still to give, in order (the caller adds them).
+        /// </summary>
+        public List<byte[]> Replies { get; private set; }
+
+        /// <summary>
+        /// Gets every message sent to the phone, in order.
+        /// </summary>
+        public List<byte[]> Received { get; private set; }
+
+        /// <summary>
+        /// Gets the device paths of its USB interfaces, e.g. <c>\\?\usb#vid_0421&amp;pid_0661&amp;mi_04#serial&amp;0004#{guid}</c>.
+        /// </summary>
+        public IEnumerable<string> DevicePaths
+        {
+            get { return this.Interfaces.Select(mi => string.Format(CultureInfo.InvariantCulture, @"\\?\usb#vid_0421&pid_{0}&mi_{1:00}#{2}&{1:0000}#{{0fd3b15c-d457-45d8-a779-c2b2c9f9d0fd}}", this.ProductId.ToLowerInvariant(), mi, this.Serial)); }
+        }
+
+        /// <summary>
+        /// Gets the USB product id of the current mode.
+        /// </summary>
+        public string ProductId
+        {
+            get { return ProductIds[this.Mode]; }
+        }
+
+        /// <summary>
+        /// Finds the plugged-in phone that shows the device path.
+        /// </summary>
+        /// <param name="devicePath">The device path.</param>
+        /// <returns>The phone, or null.</returns>
+        public static Phone Find(string devicePath)
+        {
+            return Present.FirstOrDefault(p => p.DevicePaths.Contains(devicePath, StringComparer.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Reads a phone from a file and plugs it in. One setting a line, "name value": description, mode, serial,
+        /// interfaces (numbers), then any number of reply (hexadecimal bytes) and text (a reply as ASCII text) lines;
+        /// '#' starts a comment line.
+        /// </summary>
+        /// <param name="path">The file.</param>
+        /// <returns>The phone.</returns>
+        public static Phone Load(string path)
+        {
+            var settings = File.ReadAllLines(path).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#", StringComparison.Ordinal))
+                .Select(l => l.Split(new[] { ' ' }, 2)).Select(w => new KeyValuePair<string, string>(w[0].ToLowerInvariant(), w.Length > 1 ? w[1].Trim() : string.Empty)).ToList();
+            Func<string, string, string> get = (name, defaultValue) => settings.Where(s => s.Key == name).Select(s => s.Value).DefaultIfEmpty(defaultValue).First();
+            var phone = new Phone(
+                get("description", "RM-914 | Lumia 520"),
+                get("mode", "Normal"),
+                get("serial", "6&1a2b3c4d&0"),
+                get("interfaces", "2 4 5 6").Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray());
+            foreach (var setting in settings.Where(s => s.Key == "reply" || s.Key == "text"))
+            {
+                var hex = setting.Value.Replace(" ", string.Empty);
+                phone.Replies.Add(setting.Key == "text"
+                    ? System.Text.Encoding.ASCII.GetBytes(setting.Value)
+                    : Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray());
+            }
+
+            phone.PlugIn();
+            return phone;
+        }
+
+        /// <summary>
+        /// Plugs the phone in: its interfaces appear.
+        /// </summary>
+        public void PlugIn()
+        {
+            lock (Plugged)
+            {
+                if (Plugged.Contains(this))
+                {
+                    return;
+                }
+
+                Plugged.Add(this);
+            }
+
+            this.RaisePlugChanged(true);
+        }
+
+        /// <summary>
+        /// Unplugs the phone: its interfaces go.
+        /// </summary>
+        public void Unplug()
+        {
+            lock (Plugged)
+            {
+                if (!Plugged.Remove(this))
+                {
+                    return;
+                }
+            }
+
+            this.RaisePlugChanged(false);
+        }
+
+        /// <summary>
+        /// Changes the mode, as a phone that reboots into it: the interfaces of the old mode go and the new ones come.
+        /// </summary>
+        /// <param name="mode">The mode: Normal, Test or Uefi.</param>
+        public void SetMode(string mode)
+        {
+            if (!ProductIds.ContainsKey(mode))
+            {
+                throw new ArgumentException("Unknown phone mode: " + mode, "mode");
+            }
+
+            var plugged = Present.Contains(this);
+            this.Unplug();
+            this.Mode = mode;
+            if (plugged)
+            {
+                this.PlugIn();
+            }
+        }
+
+        /// <summary>
+        /// Takes a message sent to one of its interfaces: records it and gives the next reply.
+        /// </summary>
+        /// <param name="devicePath">The interface it came on.</param>
+        /// <param name="message">The message.</param>
+        /// <returns>The reply, or null when no reply is left (the phone stays silent).</returns>
+        /// <exception cref="IOException">The phone does not show that interface (any more).</exception>
+        public byte[] Answer(string devicePath, byte[] message)
+        {
+            if (Find(devicePath) != this)
+            {
+                throw new IOException("The device is not connected: " + devicePath);
+            }
+
+            lock (this.Replies)
+            {
+                this.Received.Add(message);
+                if (this.Replies.Count == 0)
+                {
+                    return null;
+                }
+
+                var reply = this.Replies[0];
+                this.Replies.RemoveAt(0);
+                return reply;
+            }
+        }
+
+        /// <summary>
+        /// Raises <see cref="PlugChanged"/>.
+        /// </summary>
+        /// <param name="plugged">Whether the interfaces came.</param>
+        private void RaisePlugChanged(bool plugged)
+        {
+            var handler = PlugChanged;
+            if (handler != null)
+            {
+                handler(this, plugged);
+            }
+        }
+    }
+}
