@@ -48,8 +48,10 @@ namespace Nokia.NtaBlockLibrary.InstrumentSubBlocks
         TdscdmaTXCLPCMeasure,
         AudioCWSignal = 100,
         AudioThdMeasure,
-        InstrumentSpecific
-                              
+        InstrumentSpecific,
+
+        // The item is not sent as a sub block of the NTA2 sequence message.
+        isLastSbInThisMsg
     }
 
     public enum ModulationCodeScheme : ushort

@@ -270,7 +270,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
 																						 new GsmRxGainResponseConversion());
 			s_INta2RfResponseSubblocConverters.Add(CoreMessages.C4233_G_RX_FREQ_COMP_RESPONSE,
 																						 new GsmRxFreqCompCalibResponseConversion());
-			s_INta2RfResponseSubblocConverters.Add(CoreMessages.C4235_G_RX_SNR_MEAS_RESPONSE,
+			s_INta2RfResponseSubblocConverters.Add(CoreMessages.C4243_G_RX_SNR_MEAS_RESPONSE,
 																						 new GsmRxSnrMeasResponseConversion());
 			s_INta2RfResponseSubblocConverters.Add(CoreMessages.C4203_G_RX_BER_RESPONSE,
 																						 new GsmRxBerResponseConversion());
@@ -278,11 +278,11 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
 																						 new GsmRxWaitV2ResponseConversion());
 			s_INta2RfResponseSubblocConverters.Add(CoreMessages.C4170_L_RX_ALIGN_RESPONSE,
 																						 new LteRxAlingResponseConversion());
-			s_INta2RfResponseSubblocConverters.Add(CoreMessages.C4150_L_RX_IQ_RESPONSE,
+			s_INta2RfResponseSubblocConverters.Add(CoreMessages.C4230_L_RX_IQ_RESPONSE,
 																						 new LteRxIqResponseConversion());
-			s_INta2RfResponseSubblocConverters.Add(CoreMessages.C4146_L_RX_RSSI_RESPONSE,
+			s_INta2RfResponseSubblocConverters.Add(CoreMessages.C4226_L_RX_RSSI_RESPONSE,
 																						 new LteRXRssiResponseConversion());
-			s_INta2RfResponseSubblocConverters.Add(CoreMessages.C4148_L_RX_WAIT_RESPONSE,
+			s_INta2RfResponseSubblocConverters.Add(CoreMessages.C4228_L_RX_WAIT_RESPONSE,
 																						 new LteRXWaitResponseConversion());
 			s_INta2RfResponseSubblocConverters.Add(CoreMessages.C4172_L_TX_ALIGN_RESPONSE,
 																						 new LteTxAlignResponseConversion());

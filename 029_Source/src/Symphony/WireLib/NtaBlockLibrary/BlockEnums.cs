@@ -72,6 +72,14 @@ namespace Nokia.NtaBlockLibrary
     /// <remarks>ie Test_NTA_GSM_BAND_CAL_MODE_GSM_1900 = 3</remarks>
     [XmlEnum("3")]
     GSM1900 = 3,
+
+    // The names that the NTA2 ISI converters use.
+    GsmBand_850 = GSM850,
+    GsmBand_900 = GSM900,
+    GsmBand_1800 = GSM1800,
+    GsmBand_1900 = GSM1900,
+    DCS1800 = GSM1800,
+    PCS1900 = GSM1900,
   };
 
   /// <summary>
@@ -374,7 +382,20 @@ namespace Nokia.NtaBlockLibrary
     /// Store Q samples
     /// </summary>
     [XmlEnum("2")]
-    Q = 2
+    Q = 2,
+
+    // The names that the NTA2 ISI converters use (amplitude is returned as I, phase as Q).
+    Both = IQ,
+    I_and_Q = IQ,
+    fBoth = IQ,
+    IqBothIqDataAreReturned = IQ,
+    IQSelect_AmpToPowerLevelIPhaseToPowerLevelQ = IQ,
+    fI_Only = I,
+    IOnlyIqDataAreReturned = I,
+    IQSelect_Amp = I,
+    fQ_Only = Q,
+    QOnlyIqDataAreReturned = Q,
+    IQSelect_Phase = Q
   };
 
   /// <summary>
@@ -551,7 +572,13 @@ namespace Nokia.NtaBlockLibrary
     /// Main cal channel
     /// </summary>
     [XmlEnum("0xfe")]
-    MainCal = 0xfe
+    MainCal = 0xfe,
+
+    /// <summary>
+    /// BB11 total usage current with external power
+    /// </summary>
+    [XmlEnum("0xd1")]
+    EmBb11UsageTotalExtPwr = 0xd1
   }
 
   /// <summary>
@@ -600,7 +627,12 @@ namespace Nokia.NtaBlockLibrary
     /// <summary>
     /// Far object - no reflector. Corresponds to MSN_NPI_PROXIMITY_REFLECTOR_OFF
     /// </summary>
-    TEST_NTA_SENSOR_PROXIMITY_REFLECTOR_OFF = 0x0002
+    TEST_NTA_SENSOR_PROXIMITY_REFLECTOR_OFF = 0x0002,
+
+    /// <summary>
+    /// The level of the sensor with an object close to it (reflector on)
+    /// </summary>
+    CloseLevelOfSensor = TEST_NTA_SENSOR_PROXIMITY_REFLECTOR_ON
   }
 
   /// <summary>
@@ -1272,7 +1304,12 @@ namespace Nokia.NtaBlockLibrary
   [Flags]
   public enum ALScalibPointType : ushort
   {
-    TEST_NTA_SENSOR_ALS_POINT_VISIBLE_LIGHT = 0x0001
+    TEST_NTA_SENSOR_ALS_POINT_VISIBLE_LIGHT = 0x0001,
+
+    /// <summary>
+    /// Calibration point in darkness
+    /// </summary>
+    DarknessTable = 0x0002
   }
 
   /// <summary>
@@ -1545,7 +1582,12 @@ namespace Nokia.NtaBlockLibrary
     /// ChargingRecieverEnable
     /// </summary>
     [XmlEnum("6")]
-    ChargingRecieverEnable = 6
+    ChargingRecieverEnable = 6,
+
+    /// <summary>
+    /// Measure while discharging: charging off
+    /// </summary>
+    EmAdcDischarge = ChargingOff
   };
 
   /// <summary>
@@ -1718,7 +1760,12 @@ namespace Nokia.NtaBlockLibrary
     /// <summary>
     /// Play back the audio signal to a browsable file given in the request (n5 autolab)
     /// </summary>
-    TEST_NTA_AUDIO_FILE = 0x0001
+    TEST_NTA_AUDIO_FILE = 0x0001,
+
+    /// <summary>
+    /// Store the audio signal to, or play it back from, the memory card
+    /// </summary>
+    Mmc = 0x0002
   };
 
   /// <summary>
@@ -1745,6 +1792,11 @@ namespace Nokia.NtaBlockLibrary
     /// <summary>
     /// Both channels
     /// </summary>
-    BothChannels = 0x0003
+    BothChannels = 0x0003,
+
+    /// <summary>
+    /// Both channels
+    /// </summary>
+    Both = BothChannels
   }
 }

@@ -953,6 +953,11 @@ namespace Nokia.NtaBlockLibrary
 
     public class BlockResponse : BlockSequence
     {
+        /// <summary>
+        /// Status of a sequence that the phone ran without error.
+        /// </summary>
+        public const int OK = 0;
+
         public int Status
         {
             get;

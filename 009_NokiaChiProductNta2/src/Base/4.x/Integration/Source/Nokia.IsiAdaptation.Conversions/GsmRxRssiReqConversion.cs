@@ -4,7 +4,7 @@ using Nokia.Chi.Product.Nta2.Nokia.Nta2.IsiAdaptation;
 using Nokia.NtaBlockLibrary;
 using System.Reflection;
 using Nokia.Marvin.Utilities;
-using HelperFunctions = Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions.HelperFunctions;
+using HelperFunctions = Nokia.Chi.HelperFunctions;
 
 namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
 {
