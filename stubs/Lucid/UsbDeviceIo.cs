@@ -1,6 +1,6 @@
 // Stand-in for Lucid's USB device I/O (Nokia.Lucid.UsbDeviceIo), which is not here. It opens a USB interface of the
 // stand-in phone by its device path, hands every message sent to the phone and delivers the phone's reply both on
-// OnReceived and to Receive.
+// OnReceived and to Receive, as it does each message that the phone sends on its own.
 using System;
 using System.IO;
 using System.Linq;
@@ -62,6 +62,7 @@ namespace Nokia.Lucid.UsbDeviceIo
             }
 
             this.DevicePath = devicePath;
+            this.phone.Sent += this.PhoneSent;
         }
 
         /// <summary>
@@ -123,7 +124,22 @@ namespace Nokia.Lucid.UsbDeviceIo
         public void Dispose()
         {
             this.disposed = true;
+            this.phone.Sent -= this.PhoneSent;
             this.received.Dispose();
+        }
+
+        /// <summary>
+        /// Delivers a message that the phone sent on its own on this interface.
+        /// </summary>
+        /// <param name="devicePath">The interface the phone sent it on.</param>
+        /// <param name="message">The message.</param>
+        private void PhoneSent(string devicePath, byte[] message)
+        {
+            if (string.Equals(devicePath, this.DevicePath, StringComparison.OrdinalIgnoreCase))
+            {
+                this.received.Add(message);
+                Raise(this.OnReceived, message);
+            }
         }
 
         /// <summary>

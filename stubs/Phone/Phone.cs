@@ -51,6 +51,11 @@ namespace StandIn
         public static event Action<Phone, bool> PlugChanged;
 
         /// <summary>
+        /// Raised with each message that the phone sends on its own (device path, message).
+        /// </summary>
+        public event Action<string, byte[]> Sent;
+
+        /// <summary>
         /// Gets the phones that are plugged in.
         /// </summary>
         public static IList<Phone> Present
@@ -229,6 +234,20 @@ namespace StandIn
         /// Raises <see cref="PlugChanged"/>.
         /// </summary>
         /// <param name="plugged">Whether the interfaces came.</param>
+        /// <summary>
+        /// Sends a message of the phone's own on one of its interfaces, as a phone sends the results of a test it ran.
+        /// </summary>
+        /// <param name="devicePath">The interface's device path.</param>
+        /// <param name="message">The message.</param>
+        public void Send(string devicePath, byte[] message)
+        {
+            var handler = this.Sent;
+            if (handler != null)
+            {
+                handler(devicePath, message);
+            }
+        }
+
         private void RaisePlugChanged(bool plugged)
         {
             var handler = PlugChanged;

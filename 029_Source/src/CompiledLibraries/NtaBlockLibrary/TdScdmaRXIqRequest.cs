@@ -61,7 +61,7 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         [Description("RF Signal Path\r\n\n0: MainPath\r\n1: DiversityPath")]
         [PropertyOrder(3)]
-        public RFSignalPath RFSignalPath
+        public override RFSignalPath RFSignalPath
         {
             get;set;
         }

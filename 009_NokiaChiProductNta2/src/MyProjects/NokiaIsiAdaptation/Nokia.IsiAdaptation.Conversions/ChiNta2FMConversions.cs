@@ -52,7 +52,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             #endregion
 
             FMRadioTXDacRequest req = (FMRadioTXDacRequest)subblock;
-            uint bytesCount = 14 + 8 * req.NumOfAudioPoints + 2 * req.NumOfTxPowerControlData;
+            uint bytesCount = (uint)(14 + 8 * req.NumOfAudioPoints + 2 * req.NumOfTxPowerControlData);
             uint fillBytes = (bytesCount % 4);
             bytesCount += fillBytes;
             byte[] bytes = new byte[bytesCount];
@@ -157,7 +157,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             #endregion
 
             FMRadioRXAudioMeasureRequest req = (FMRadioRXAudioMeasureRequest)subblock;
-            uint bytesCount = 16 + 2 * req.NumOfAudioFrequencies;
+            uint bytesCount = (uint)(16 + 2 * req.NumOfAudioFrequencies);
             uint fillBytes = (bytesCount % 4);
             bytesCount += fillBytes;
             byte[] bytes = new byte[bytesCount];

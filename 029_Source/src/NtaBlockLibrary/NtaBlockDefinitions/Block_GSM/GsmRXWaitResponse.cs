@@ -61,4 +61,34 @@ namespace Nokia.NtaBlockLibrary
         private UInt16 channel;
     }
 
+    /// <summary>
+    /// Result of a GSM RX wait.
+    /// </summary>
+    public sealed class GsmRXWaitResponse : GsmResponseSubBlock
+    {
+        private short rssiValue;
+
+        public GsmRXWaitResponse()
+        {
+        }
+
+        public GsmRXWaitResponse(int status, int info)
+            : base(status, info)
+        {
+        }
+
+        public override SubBlockType SubBlockType
+        {
+            get { return SubBlockType.GsmRXWaitResponse; }
+        }
+
+        /// <summary>
+        /// RSSI (Q8 dBm)
+        /// </summary>
+        public short RSSIValue
+        {
+            get { return this.rssiValue; }
+            set { this.rssiValue = value; }
+        }
+    }
 }

@@ -26,7 +26,7 @@ namespace Nokia.NtaBlockLibrary{
 
         [PropertyOrder(3)]
         [Description("RF Signal Path\r\n\n0: MainPath\r\n1: DiversityPath")]
-        public RFSignalPath RFSignalPath
+        public override RFSignalPath RFSignalPath
         {
             get { return rfSignalPath; }
             set { rfSignalPath = value; }

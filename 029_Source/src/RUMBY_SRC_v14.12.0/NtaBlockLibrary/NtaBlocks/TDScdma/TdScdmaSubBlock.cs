@@ -98,6 +98,19 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         /// <param name="info"></param>
         /// <param name="context"></param>
+        /// <summary>
+        /// RF signal path (0: main path, 1: diversity path); requests that send it override it.
+        /// </summary>
+        [PropertyOrder(3)]
+        [Description("RF Signal Path\r\n\n0: MainPath\r\n1: DiversityPath")]
+        public virtual RFSignalPath RFSignalPath
+        {
+            get { return rfSignalPath; }
+            set { rfSignalPath = value; }
+        }
+
+        private RFSignalPath rfSignalPath;
+
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);

@@ -31,7 +31,7 @@ namespace Nokia.NtaBlockLibrary
 
         [Description("RF Signal Path\r\n\n0: MainPath\r\n1: DiversityPath")]
         [PropertyOrder(3)]
-        public RFSignalPath RFSignalPath
+        public override RFSignalPath RFSignalPath
         {
             get { return this.rfSignalPath; }
             set { this.rfSignalPath = value; }

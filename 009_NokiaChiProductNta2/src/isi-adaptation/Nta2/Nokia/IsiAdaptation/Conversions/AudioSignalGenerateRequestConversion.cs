@@ -21,7 +21,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             AudioSignalGenerateRequest STb = (AudioSignalGenerateRequest)subblock;
 
             
-            uint lengthCounter = 12 + 8 * STb.NumberOfAudioPoints;
+            uint lengthCounter = (uint)(12 + 8 * STb.NumberOfAudioPoints);
             byte[] byte_arr = new byte[lengthCounter];
             int counter = 0;
 

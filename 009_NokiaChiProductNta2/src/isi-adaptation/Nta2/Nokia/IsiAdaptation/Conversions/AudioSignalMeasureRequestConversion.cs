@@ -22,7 +22,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             AudioSignalMeasureRequest STb = (AudioSignalMeasureRequest)subblock;
 
             //piece vector lenght calculation to know what is byte array lenght
-            uint lengthCounter = 12 + 2 * STb.NumberOfFrequencies;
+            uint lengthCounter = (uint)(12 + 2 * STb.NumberOfFrequencies);
             uint modulus = lengthCounter % 4;
             lengthCounter += modulus;
             byte[] byte_arr = new byte[lengthCounter];

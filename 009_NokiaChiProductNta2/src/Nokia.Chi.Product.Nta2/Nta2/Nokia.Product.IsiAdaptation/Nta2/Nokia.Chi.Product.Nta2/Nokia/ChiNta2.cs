@@ -14,6 +14,7 @@ using Nokia.NtaBlockLibrary;
 using Nokia.NtaBlockLibrary.InstrumentSubBlocks;
 using Nokia.Chi.Product.Nta2.Nokia.Nta2.IsiAdaptation.Converter;
 using Nokia.Chi.Product.Nta2.Nokia.Nta2.IsiAdaptation;
+using Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions;
 
 
 namespace Nokia.Chi.Product.Nta2
@@ -21,7 +22,7 @@ namespace Nokia.Chi.Product.Nta2
     /// <summary>
     /// This is the main class of the CHI-NTA2 Product.
     /// </summary>
-    public class ChiNta2 : SynchronizeInvoke, IChiNta2
+    public class ChiNta2 : SynchronizeInvoke, IChiNta2, INta2Interface
     {
         #region Definition of Internal Types
 
@@ -130,13 +131,13 @@ namespace Nokia.Chi.Product.Nta2
                 else
                 {
                     iChiMessaging = ChiIsiMessaging.CreateInstance(ChiConn);
-                    ((IInitializable)iChiMessaging).Initialize();
-                    
+
                     if (iChiMessaging == null)
                     {
                         System.Console.WriteLine("ChiNTA2 exception!");
                         throw new WrongConnectionTypeException();
                     }
+                    ((IInitializable)iChiMessaging).Initialize();
                 }
                    
             }
@@ -156,16 +157,48 @@ namespace Nokia.Chi.Product.Nta2
 
             InitializeMessaging(null);
 
+            if (this.isiConverter == null)
+            {
+                this.isiConverter = CreateConverterOfAllConversions();
+            }
+
             initialized = true;
+        }
+
+        /// <summary>
+        /// Creates the converter that <see cref="Initialize()"/> uses when it is given none: every NTA2 conversion.
+        /// </summary>
+        private static IsiConverter CreateConverterOfAllConversions()
+        {
+            IsiConverter converter = new IsiConverter();
+            converter.AddSubblockConverters(ChiNta2RfConversions.s_INta2RfSubblockConverterConverters);
+            converter.AddResponseConverters(ChiNta2RfConversions.s_INta2RfResponseSubblocConverters);
+            converter.AddSubblockConverters(ChiNta2AudioConversions.INta2AudioSubblockConverterConverters);
+            converter.AddResponseConverters(ChiNta2AudioConversions.INta2AudioResponseSubblocConverters);
+            converter.AddSubblockConverters(ChiNta2SensorsConversions.INta2SensorsSubblockConverterConverters);
+            converter.AddResponseConverters(ChiNta2SensorsConversions.INta2SensorsResponseSubblocConverters);
+            converter.AddSubblockConverters(ChiNta2EMConversions.INta2EMSubblockConverterConverters);
+            converter.AddResponseConverters(ChiNta2EMConversions.INta2EMResponseSubblocConverters);
+            converter.AddSubblockConverters(ChiNta2FMConversions.INta2FMSubblockConverterConverters);
+            converter.AddResponseConverters(ChiNta2FMConversions.INta2FMResponseSubblocConverters);
+            converter.AddSubblockConverters(ChiNta2GPSConversions.INta2GPSSubblockConverterConverters);
+            converter.AddResponseConverters(ChiNta2GPSConversions.INta2GPSResponseSubblocConverters);
+            converter.AddSubblockConverters(ChiNta2WlanConversions.INta2WlanSubblockConverterConverters);
+            converter.AddResponseConverters(ChiNta2WlanConversions.INta2WlanResponseSubblocConverters);
+            converter.AddSubblockConverters(ChiNta2MobileTvConversions.INta2MobileTvSubblockConverterConverters);
+            converter.AddResponseConverters(ChiNta2MobileTvConversions.INta2MobileTvResponseSubblocConverters);
+            converter.AddSubblockConverters(ChiNta2BTConversions.INta2BTSubblockConverterConverters);
+            converter.AddResponseConverters(ChiNta2BTConversions.INta2BTResponseSubblocConverters);
+            return converter;
         }
 
         #endregion
 
         public void Initialize(IsiConverter converter)
         {
-            Initialize();
-
             this.isiConverter = converter;
+
+            Initialize();
         }
 
         #region Implementation of IReleasable
