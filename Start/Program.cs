@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Nokia.Antares.Activity;
 using Nokia.Antares.Command;
+using Nokia.Antares.FiRe;
 using Nokia.Antares.Query;
 using Nokia.Antares.Warranty;
 
@@ -31,6 +32,7 @@ namespace Nokia.Antares.Start
             using (var context = new ActionContext())
             {
                 context.Load<WarrantySupportModule>();
+                context.Load<FiReSupportModule>();
                 context.GetEventPipe().Subscribe(e => Console.WriteLine("Event {0}: {1}", e.GetType().Name, DescribeProperties(e)));
                 Console.CancelKeyPress += (sender, e) => { e.Cancel = true; cancellation.Cancel(); };
                 Console.WriteLine("Antares: type <ActionClassName> [arg ...], one a line; end of input quits.");
@@ -123,7 +125,8 @@ namespace Nokia.Antares.Start
         }
 
         /// <summary>
-        /// Describes a value: a collection item by item, anything else as its text.
+        /// Describes a value: a collection item by item, a structure without a text of its own by its properties,
+        /// anything else as its text.
         /// </summary>
         /// <param name="value">The value.</param>
         /// <returns>The description.</returns>
@@ -135,7 +138,13 @@ namespace Nokia.Antares.Start
             }
 
             var items = value as IEnumerable;
-            return items == null || value is string ? value.ToString() : string.Join(", ", items.Cast<object>().Select(Describe));
+            if (items != null && !(value is string))
+            {
+                return string.Join(", ", items.Cast<object>().Select(Describe));
+            }
+
+            var text = value.GetType().GetMethod("ToString", Type.EmptyTypes).DeclaringType;
+            return text == typeof(ValueType) ? "{" + DescribeProperties(value) + "}" : value.ToString();
         }
 
         /// <summary>

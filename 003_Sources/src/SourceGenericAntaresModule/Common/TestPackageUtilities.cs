@@ -135,8 +135,8 @@ namespace Nokia.Antares.FiRe.TestModePackageDownload
                                                                             var actualVersion = TrimVariantVersionDigits(softwareVersion);
 
                                                                             // Check if the given software version falls between from and to
-                                                                            return SwVersionComparer.CompareVersions(fromMinus1Version, actualVersion) != SwVersionComparisonResult.LeftVersionSmaller &&
-                                                                                   !(SwVersionComparer.CompareVersions(toPlus1Version, actualVersion) == SwVersionComparisonResult.LeftVersionBigger);
+                                                                            return SwVersionComparer.CompareVersions(fromMinus1Version, actualVersion) != SwVersionComparisonResult.LeftVersionBigger &&
+                                                                                   !(SwVersionComparer.CompareVersions(toPlus1Version, actualVersion) == SwVersionComparisonResult.LeftVersionSmaller);
                                                                         }
                                                                     }
                                                                 }
@@ -171,8 +171,8 @@ namespace Nokia.Antares.FiRe.TestModePackageDownload
                                                                               var actualVersion = TrimVariantVersionDigits(softwareVersion);
 
                                                                               // Check if the given software version falls between from and to
-                                                                              return SwVersionComparer.CompareVersions(fromMinus1Version, actualVersion) != SwVersionComparisonResult.LeftVersionSmaller &&
-                                                                                     !(SwVersionComparer.CompareVersions(toPlus1Version, actualVersion) == SwVersionComparisonResult.LeftVersionBigger);
+                                                                              return SwVersionComparer.CompareVersions(fromMinus1Version, actualVersion) != SwVersionComparisonResult.LeftVersionBigger &&
+                                                                                     !(SwVersionComparer.CompareVersions(toPlus1Version, actualVersion) == SwVersionComparisonResult.LeftVersionSmaller);
                                                                           }
                                                                       }
                                                                   }

@@ -192,14 +192,14 @@ namespace Nokia.Antares.FiRe.VariantDownload
             Variant5 variant = GetVariant();
 
             List<File4> variantFiles = variant.Files.ToList();
-            string destinationPath = downloadPath + variantFiles.First().RelativePath+"/";
+            string destinationPath = Path.Combine(downloadPath, variantFiles.First().RelativePath) + "/";
             foreach (File4 variantFile in variantFiles)
             {
                 EnsureInsideFolder(downloadPath, destinationPath + variantFile.FileName);
             }
             List<File4> notDownloadedFiles = GetNotDownloadedFiles(destinationPath, variantFiles);
             Action<DownloadProgressInfo> downloadAction = DownloadTaskProgress;
-            Progress<DownloadProgressInfo> progress = new Progress<DownloadProgressInfo>(downloadAction);
+            Nokia.Mira.Progress<DownloadProgressInfo> progress = new Nokia.Mira.Progress<DownloadProgressInfo>(downloadAction);
             List<Task> taskList = new List<Task>();
             DownloadSettings settings = new DownloadSettings(maxChunk, chunkSize, downloadInParallel: true , downloadInChunk:true);
 
@@ -232,7 +232,7 @@ namespace Nokia.Antares.FiRe.VariantDownload
             foreach (File4 file in files)
             {
                 CancellationToken.ThrowIfCancellationRequested();
-                if (File.Exists(destinationPath + file.FileName) && CheckSumEqual(destinationPath + file.FileName, file.Checksum))
+                if (System.IO.File.Exists(destinationPath + file.FileName) && CheckSumEqual(destinationPath + file.FileName, file.Checksum))
                     notDownloadedFiles.Remove(file);
             }
 
