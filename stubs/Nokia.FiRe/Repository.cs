@@ -273,7 +273,7 @@ namespace Nokia.FiRe.Repository
         {
             var folder = Path.Combine(this.RepositoryFolder, "apps", appId.ToString(CultureInfo.InvariantCulture));
             return (Directory.Exists(folder) ? Directory.GetDirectories(folder) : new string[0])
-                .Select(d => long.Parse(Path.GetFileName(d), CultureInfo.InvariantCulture)).ToList().AsReadOnly();
+                .Select(d => long.Parse(Path.GetFileName(d), CultureInfo.InvariantCulture)).OrderBy(id => id).ToList().AsReadOnly();
         }
 
         /// <summary>
