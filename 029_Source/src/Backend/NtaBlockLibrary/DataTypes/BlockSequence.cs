@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace Nokia.NtaBlockLibrary
 {
+    [System.Xml.Serialization.XmlInclude(typeof(BlockResponse))]
     public class BlockSequence : ICloneable
     {
         int id;
@@ -321,7 +322,7 @@ namespace Nokia.NtaBlockLibrary
             short chnl;
             for (int i = 0; i < sub.Points.Count; i++)
             {
-                if (Int16.TryParse(sub.Points[i].Channel, out chnl)) return;
+                if (Int16.TryParse(sub.Points[i].Channel, out chnl)) continue;
 
                 string key = sub.Points[i].RFBand.ToString() + "_" + sub.Points[i].Channel;
                 sub.Points[i].Channel = channelLookupTable[key].ToString();
@@ -351,7 +352,7 @@ namespace Nokia.NtaBlockLibrary
             short chnl;
             for (int i = 0; i < sub.Points.Count; i++)
             {
-                if (Int16.TryParse(sub.Points[i].Channel, out chnl)) return;
+                if (Int16.TryParse(sub.Points[i].Channel, out chnl)) continue;
 
                 string key = sub.Points[i].RFBand.ToString() + "_" + sub.Points[i].Channel;
                 sub.Points[i].Channel = channelLookupTable[key].ToString();
