@@ -20,6 +20,13 @@ namespace Nokia.Murzim
     }
 
     /// <summary>
+    /// Base class of the Murzim components that run their work on a multithreaded-apartment thread; the same as the Chi one.
+    /// </summary>
+    public abstract class SynchronizeInvoke : Nokia.Chi.SynchronizeInvoke
+    {
+    }
+
+    /// <summary>
     /// A component that is released after use.
     /// </summary>
     public interface IReleasable
