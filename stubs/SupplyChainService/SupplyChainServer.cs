@@ -67,6 +67,8 @@ namespace SupplyChainService
 
                 using (var response = context.Response)
                 {
+                    // One request a connection: Mono's client may otherwise reuse a connection the listener has let go.
+                    response.KeepAlive = false;
                     string body;
                     using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
                     {
