@@ -60,6 +60,18 @@ namespace Nokia.Murzim
         public TransactionOngoingException(string message, Exception inner) : base(message, inner) { }
         protected TransactionOngoingException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
+
+    /// <summary>
+    /// The phone or the component it was talking to gave an answer that tells of a failure.
+    /// </summary>
+    [Serializable]
+    public class InvalidResponseException : Exception
+    {
+        public InvalidResponseException() { }
+        public InvalidResponseException(string message) : base(message) { }
+        public InvalidResponseException(string message, Exception inner) : base(message, inner) { }
+        protected InvalidResponseException(SerializationInfo info, StreamingContext context) : base(info, context) { }
+    }
 }
 
 namespace Nokia.Murzim.Connectivity
@@ -170,6 +182,16 @@ namespace Nokia.Murzim.Diagnostics
         public static void WriteInformation(string message)
         {
             Source.TraceEvent(TraceEventType.Information, 0, "{0}: {1}", typeof(T).Name, message);
+        }
+
+        /// <summary>
+        /// Writes a formatted information message.
+        /// </summary>
+        /// <param name="format">The format string.</param>
+        /// <param name="args">The format arguments.</param>
+        public static void WriteInformation(string format, params object[] args)
+        {
+            WriteInformation(string.Format(CultureInfo.InvariantCulture, format, args));
         }
 
         /// <summary>

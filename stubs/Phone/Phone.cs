@@ -25,14 +25,19 @@ namespace StandIn
         /// </summary>
         private static readonly Dictionary<string, string> ProductIds = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            { "Normal", "0661" }, { "Test", "0660" }, { "Uefi", "066E" }
+            { "Normal", "0661" }, { "Test", "0660" }, { "Uefi", "066E" }, { "Emergency", "9008" }
         };
+
+        /// <summary>
+        /// The USB vendor id of the emergency download mode (Qualcomm HS-USB QDLoader 9008); the other modes show Nokia's, 0421.
+        /// </summary>
+        private const string EmergencyVendorId = "05c6";
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Phone"/> class; it is not plugged in yet.
         /// </summary>
         /// <param name="description">The bus-reported description, e.g. "RM-914 | Lumia 520".</param>
-        /// <param name="mode">The mode: Normal, Test or Uefi (USB product id 0661, 0660, 066E).</param>
+        /// <param name="mode">The mode: Normal, Test, Uefi or Emergency (USB product id 0661, 0660, 066E; 9008 of vendor 05C6).</param>
         /// <param name="serial">The instance part of its device paths, unique per phone.</param>
         /// <param name="interfaces">Its USB interface numbers (mi_xx), e.g. 2 (NCSD), 4 (JSON), 5 (ISI), 6 (DIAG).</param>
         public Phone(string description, string mode, string serial, params int[] interfaces)
@@ -64,7 +69,7 @@ namespace StandIn
         public string Description { get; private set; }
 
         /// <summary>
-        /// Gets the current mode (Normal, Test or Uefi).
+        /// Gets the current mode (Normal, Test, Uefi or Emergency).
         /// </summary>
         public string Mode { get; private set; }
 
@@ -93,7 +98,7 @@ namespace StandIn
         /// </summary>
         public IEnumerable<string> DevicePaths
         {
-            get { return this.Interfaces.Select(mi => string.Format(CultureInfo.InvariantCulture, @"\\?\usb#vid_0421&pid_{0}&mi_{1:00}#{2}&{1:0000}#{{0fd3b15c-d457-45d8-a779-c2b2c9f9d0fd}}", this.ProductId.ToLowerInvariant(), mi, this.Serial)); }
+            get { return this.Interfaces.Select(mi => string.Format(CultureInfo.InvariantCulture, @"\\?\usb#vid_{3}&pid_{0}&mi_{1:00}#{2}&{1:0000}#{{0fd3b15c-d457-45d8-a779-c2b2c9f9d0fd}}", this.ProductId.ToLowerInvariant(), mi, this.Serial, string.Equals(this.Mode, "Emergency", StringComparison.OrdinalIgnoreCase) ? EmergencyVendorId : "0421")); }
         }
 
         /// <summary>
@@ -180,7 +185,7 @@ namespace StandIn
         /// <summary>
         /// Changes the mode, as a phone that reboots into it: the interfaces of the old mode go and the new ones come.
         /// </summary>
-        /// <param name="mode">The mode: Normal, Test or Uefi.</param>
+        /// <param name="mode">The mode: Normal, Test, Uefi or Emergency.</param>
         public void SetMode(string mode)
         {
             if (!ProductIds.ContainsKey(mode))
