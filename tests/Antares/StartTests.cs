@@ -5,6 +5,11 @@ using Xunit;
 
 namespace Nokia.Tests.Antares
 {
+    /// <summary>
+    /// Runs alone: it takes over the console, where other parts of the program write too.
+    /// </summary>
+    [CollectionDefinition("Console", DisableParallelization = true)]
+    [Collection("Console")]
     public class StartTests
     {
         [Fact]
