@@ -29,6 +29,11 @@ namespace StandIn
         };
 
         /// <summary>
+        /// The mode to change to once a reply is given, by reply (see <see cref="ReplyThenSetMode"/>).
+        /// </summary>
+        private readonly Dictionary<byte[], string> modeAfterReply = new Dictionary<byte[], string>();
+
+        /// <summary>
         /// The USB vendor id of the emergency download mode (Qualcomm HS-USB QDLoader 9008); the other modes show Nokia's, 0421.
         /// </summary>
         private const string EmergencyVendorId = "05c6";
@@ -126,7 +131,8 @@ namespace StandIn
 
         /// <summary>
         /// Reads a phone from a file and plugs it in. One setting a line, "name value": description, mode, serial,
-        /// interfaces (numbers), then any number of reply (hexadecimal bytes) and text (a reply as ASCII text) lines;
+        /// interfaces (numbers), then any number of reply (hexadecimal bytes) and text (a reply as ASCII text) lines,
+        /// each optionally followed by a "then mode" line (the phone changes to that mode once it gave the reply);
         /// '#' starts a comment line.
         /// </summary>
         /// <param name="path">The file.</param>
@@ -141,8 +147,14 @@ namespace StandIn
                 get("mode", "Normal"),
                 get("serial", "6&1a2b3c4d&0"),
                 get("interfaces", "2 4 5 6").Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray());
-            foreach (var setting in settings.Where(s => s.Key == "reply" || s.Key == "text"))
+            foreach (var setting in settings.Where(s => s.Key == "reply" || s.Key == "text" || s.Key == "then"))
             {
+                if (setting.Key == "then")
+                {
+                    phone.ReplyThenSetMode(phone.Replies.Last(), setting.Value);
+                    continue;
+                }
+
                 var hex = setting.Value.Replace(" ", string.Empty);
                 phone.Replies.Add(setting.Key == "text"
                     ? System.Text.Encoding.ASCII.GetBytes(setting.Value)
@@ -221,6 +233,8 @@ namespace StandIn
                 throw new IOException("The device is not connected: " + devicePath);
             }
 
+            byte[] reply;
+            string mode;
             lock (this.Replies)
             {
                 this.Received.Add(message);
@@ -229,9 +243,40 @@ namespace StandIn
                     return null;
                 }
 
-                var reply = this.Replies[0];
+                reply = this.Replies[0];
                 this.Replies.RemoveAt(0);
-                return reply;
+                if (!this.modeAfterReply.TryGetValue(reply, out mode))
+                {
+                    return reply;
+                }
+
+                this.modeAfterReply.Remove(reply);
+            }
+
+            this.SetMode(mode);
+            return reply;
+        }
+
+        /// <summary>
+        /// Adds a reply after which the phone changes mode, as a phone that acknowledges a mode change request and reboots.
+        /// </summary>
+        /// <param name="reply">The reply (added to <see cref="Replies"/> unless it is there).</param>
+        /// <param name="mode">The mode to change to once the reply is given.</param>
+        public void ReplyThenSetMode(byte[] reply, string mode)
+        {
+            if (!ProductIds.ContainsKey(mode))
+            {
+                throw new ArgumentException("Unknown phone mode: " + mode, "mode");
+            }
+
+            lock (this.Replies)
+            {
+                if (!this.Replies.Contains(reply))
+                {
+                    this.Replies.Add(reply);
+                }
+
+                this.modeAfterReply[reply] = mode;
             }
         }
 
