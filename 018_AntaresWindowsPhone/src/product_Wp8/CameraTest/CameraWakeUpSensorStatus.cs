@@ -13,6 +13,16 @@ namespace Nokia.Antares.Wp8.CameraTest
         /// <summary>
         /// Camera cover is open.
         /// </summary>
-        Open
+        Open,
+
+        /// <summary>
+        /// The sensor sees indoor light.
+        /// </summary>
+        IndoorLight,
+
+        /// <summary>
+        /// The sensor sees daylight or dark.
+        /// </summary>
+        DaylightOrDark
     }
 }

@@ -7,6 +7,21 @@ namespace Nokia.Antares.Wp8.Exception
     public enum DeviceTestErrorReason
     {
         /// <summary>
+        /// The test passed (the device's status 0).
+        /// </summary>
+        Passed = 0x00,
+
+        /// <summary>
+        /// The test succeeded (the device's status 0).
+        /// </summary>
+        TestSuccessful = Passed,
+
+        /// <summary>
+        /// The result FIFO is empty: no more results are available.
+        /// </summary>
+        ResultFiFoEmpty = NoDataAvailable,
+
+        /// <summary>
         /// Illegal memory address
         /// </summary>    
         IllegalAddress = 0x01,

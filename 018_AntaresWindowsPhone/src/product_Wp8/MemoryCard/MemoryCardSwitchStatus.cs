@@ -13,6 +13,16 @@ namespace Nokia.Antares.Wp8.MemoryCard
         /// <summary>
         /// The cover of the slot is open.
         /// </summary>
-        Open
+        Open,
+
+        /// <summary>
+        /// The switch is set.
+        /// </summary>
+        Set,
+
+        /// <summary>
+        /// The switch is not set.
+        /// </summary>
+        NotSet
     }
 }

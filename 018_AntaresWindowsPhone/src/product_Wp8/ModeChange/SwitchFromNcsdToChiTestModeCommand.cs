@@ -25,8 +25,8 @@ namespace Nokia.Antares.Wp8.ModeChange
             {
                 murzim.SetDeviceMode
                 (
-                    WindowsPhone8UefiStartFlag.BAEStartFlagFORCETEST_MODE | WindowsPhone8UefiStartFlag.BAEStartFlagSTART_NORMAL_IF_NOCHECKON,
-                    WindowsPhone8ResetMethod.Normal
+                    WindowsPhone8UefiStartFlag.StartMmos,
+                    WindowsPhone8ResetMethod.SwReset
                 );
             }
         }

@@ -30,7 +30,7 @@ namespace Nokia.Antares.Wp8.ModeChange
             IMurzimNcsd murzimNcsd;
             using (Factory.Create(out murzimNcsd))
             {
-                murzimNcsd.SetDeviceMode(WindowsPhone8UefiStartFlag.Flashing, WindowsPhone8ResetMethod.PlatformReset);
+                murzimNcsd.SetDeviceMode(WindowsPhone8UefiStartFlag.StartUefiFlashApp, WindowsPhone8ResetMethod.HwReset);
             }
         }
 

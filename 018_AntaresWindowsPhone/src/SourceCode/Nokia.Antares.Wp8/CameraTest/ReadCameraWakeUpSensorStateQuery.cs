@@ -15,7 +15,7 @@ namespace Nokia.Antares.Wp8.CameraTest
 
         protected override CameraWakeUpSensorStatus ExecuteCore()
         {
-            const int cameraWakeUpSensorId = (int) FactorySettingSwitches.CwUsensor;
+            const int cameraWakeUpSensorId = (int) SwitchID.CameraWakeUpSensor;
 
             IChiConnections connectionsComponent;
             SwitchStateInfoStruct[] switchStateInfo;

@@ -15,7 +15,7 @@ namespace Nokia.Antares.Wp8.CameraTest
 
         protected override bool ExecuteCore()
         {
-            const int cameraWakeUpSensorId = (int) FactorySettingSwitches.CwUsensor;
+            const int cameraWakeUpSensorId = (int) SwitchID.CameraWakeUpSensor;
 
             IChiConnections connectionsComponent = null;
             SupportedSwitches[] supportedSwitches;

@@ -29,7 +29,7 @@ namespace Nokia.Antares.Wp8.CameraTest
             IChiCamera chiCameraComponent;
             using (Factory.Create(out chiCameraComponent))
             {
-                var response = chiCameraComponent.RunTest(cameraId, (int)FactoryModeRunTestCommands.Blemish);
+                var response = chiCameraComponent.RunTest(cameraId, (int)SensorConfig.BlemishTest);
                 if (response != (int)DeviceTestErrorReason.Passed)
                 {
                     throw new DeviceTestResponseException(

@@ -30,7 +30,7 @@ namespace Nokia.Antares.Wp8.CameraTest
             using (Factory.Create(out chiCameraComponent))
             {
                 var response = chiCameraComponent.RunTest(
-                    cameraId, (int) FactoryModeRunTestCommands.Brightness);
+                    cameraId, (int) SensorConfig.BrightnessTest);
                 if (response != (int)DeviceTestErrorReason.Passed)
                 {
                     throw new DeviceTestResponseException(

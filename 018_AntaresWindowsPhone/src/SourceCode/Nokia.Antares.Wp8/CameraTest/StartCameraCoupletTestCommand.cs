@@ -30,7 +30,7 @@ namespace Nokia.Antares.Wp8.CameraTest
             using (Factory.Create(out chiCameraComponent))
             {
                 var response = chiCameraComponent.RunTest(
-                    cameraId, (int) FactoryModeRunTestCommands.Couplet);
+                    cameraId, (int) SensorConfig.CoupletTest);
                 if (response != (int)DeviceTestErrorReason.Passed)
                 {
                     throw new DeviceTestResponseException(

@@ -30,7 +30,7 @@ namespace Nokia.Antares.Wp8.CameraTest
             using (Factory.Create(out chiCameraComponent))
             {
                 var response = chiCameraComponent.RunTest(
-                    cameraId, (int) FactoryModeRunTestCommands.DPixel);
+                    cameraId, (int) SensorConfig.DefectivePixelTest);
                 if (response != (int)DeviceTestErrorReason.Passed)
                 {
                     throw new DeviceTestResponseException(

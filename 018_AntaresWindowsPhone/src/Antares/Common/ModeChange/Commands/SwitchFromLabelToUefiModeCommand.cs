@@ -30,7 +30,7 @@ namespace Nokia.Antares.Wp8.ModeChange
             IMurzimLabel murzimLabel;
             using (Factory.Create(out murzimLabel))
             {
-                murzimLabel.SetDeviceMode(WindowsPhone8UefiStartFlag.Flashing, WindowsPhone8ResetMethod.PlatformReset);
+                murzimLabel.SetDeviceMode(WindowsPhone8UefiStartFlag.StartUefiFlashApp, WindowsPhone8ResetMethod.HwReset);
             }
         }
 

@@ -13,7 +13,7 @@ namespace Nokia.Antares.Wp8.Adaptation
     /// </summary>
     [PhoneMode(PhoneMode.ChiMode)]
     [Wp8Contract]
-    public sealed class VerifyChiReadyCommand : Command
+    public sealed class VerifyChiReadyCommand : Command.Command
     {
         [Dependency()]
         internal SelectedConnection SelectedConnection;

@@ -13,7 +13,7 @@ namespace Nokia.Antares.Wp8.Adaptation
     /// </summary>
     [PhoneMode(PhoneMode.ChiMode)]
     [Wp8Contract]
-    public sealed class VerifyLabelReadyCommand : Command
+    public sealed class VerifyLabelReadyCommand : Command.Command
     {
         [Dependency()]
         internal SelectedConnection SelectedConnection;

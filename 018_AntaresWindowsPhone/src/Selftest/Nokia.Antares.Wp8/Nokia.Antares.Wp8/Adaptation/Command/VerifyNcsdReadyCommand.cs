@@ -13,7 +13,7 @@ namespace Nokia.Antares.Wp8.Adaptation
     /// </summary>
     [PhoneMode(PhoneMode.PNSMode)]
     [Wp8Contract]
-    public sealed class VerifyNcsdReadyCommand : Command
+    public sealed class VerifyNcsdReadyCommand : Command.Command
     {
         [Dependency()]
         internal SelectedConnection SelectedConnection;

@@ -13,7 +13,7 @@ namespace Nokia.Antares.Wp8.Adaptation
     /// </summary>
     [PhoneMode(PhoneMode.BOTMode)]
     [Wp8Contract]
-    public sealed class VerifyUefiReadyCommand : Command
+    public sealed class VerifyUefiReadyCommand : Command.Command
     {
         [Dependency()]
         internal SelectedConnection SelectedConnection;

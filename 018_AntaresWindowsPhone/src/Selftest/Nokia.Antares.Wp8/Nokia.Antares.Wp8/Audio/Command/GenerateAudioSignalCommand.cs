@@ -16,7 +16,7 @@ namespace Nokia.Antares.Wp8.AudioTest
     /// </summary>
     [PhoneMode(someMode: PhoneMode.ChiMode)]
     [Wp8Contract]
-    public sealed class GenerateAudioSignalCommand : Command
+    public sealed class GenerateAudioSignalCommand : Command.Command
     {
         private static readonly TimeSpan SendTimeout = TimeSpan.FromMilliseconds(5000);
         private static readonly TimeSpan WaitTimeout = TimeSpan.FromMilliseconds(5000);

@@ -15,7 +15,7 @@ namespace Nokia.Antares.Wp8.AudioTest
     /// </summary>
     [PhoneMode(someMode: PhoneMode.ChiMode)]
     [Wp8Contract]
-    public sealed class PlayRecordedSoundCommand : Command
+    public sealed class PlayRecordedSoundCommand : Command.Command
     {
         private static readonly TimeSpan SendTimeout = TimeSpan.FromMilliseconds(5000);
         private static readonly TimeSpan WaitTimeout = TimeSpan.FromMilliseconds(5000);
