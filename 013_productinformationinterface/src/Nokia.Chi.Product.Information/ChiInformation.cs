@@ -942,7 +942,7 @@ namespace Nokia.Chi.Product.Information
 
             trace.TraceInformation("{0} called.", MethodBase.GetCurrentMethod().Name);
 
-            if (type == ServerISIType.DefaultIsi)
+            if (type == ServerISIType.TestServerIsi)
                 return TestServerVersion();
 
             // Creating a new ISI-message

@@ -1,6 +1,7 @@
 namespace Nokia.Chi.Product.UserInterface
 {
     using System;
+    using System.Collections.Generic;
     using Nokia.Chi;
     using Nokia.Chi.Connectivity;
 

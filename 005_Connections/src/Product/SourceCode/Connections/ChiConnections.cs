@@ -5,7 +5,6 @@ using System.Threading;
 using Nokia.Chi.Connectivity;
 using Nokia.Chi.Connectivity.Messaging;
 using Nokia.Connectivity.Messaging.Messages;
-using Nokia.Connections.Helper;
 using Nokia.Marvin.Utilities;
 using Nokia.RD.MessageAPI.SosTest;
 using System.Collections.Generic;
