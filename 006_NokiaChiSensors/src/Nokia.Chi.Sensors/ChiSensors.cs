@@ -104,7 +104,7 @@ namespace Nokia.Chi.Product.Sensors
         /// </summary>
         public uint AlsValueAfterCalibration;
     }
-    public enum ProximitSensorStatus : int { NotDetected = 0, Detected };
+    public enum ProximitSensorStatus : int { NotDetected = 0, Detected, Covered = Detected };
     public enum ProximityReflectorType : int { WhiteReflector = 1, GreyReflector, BlackReflector };
     public struct ProximityCrosstalkCalibrationResult
     {

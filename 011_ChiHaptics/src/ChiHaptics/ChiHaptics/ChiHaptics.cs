@@ -25,7 +25,8 @@ namespace Nokia.Chi.Product.Haptics
    public enum VibraControl
     {
         NormalCtrl,
-        LoaderCtrl
+        LoaderCtrl,
+        PWControlBit
     }
 
 

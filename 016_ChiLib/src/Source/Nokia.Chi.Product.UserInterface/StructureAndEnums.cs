@@ -48,6 +48,10 @@ namespace Nokia.Chi.Product.UserInterface
         /// RGB pattern display
         /// </summary>
         RgbPattern = 27,
+        /// <summary>
+        /// Names that the Antares display test uses
+        /// </summary>
+        AllWhite = AllOn, AllBlank = AllOff, AllCrosstalkpattern = CrosstalkPattern, AllContrastpattern = ContrastPattern, InvertedAllContrastpattern = InvertedContrastPattern, AllChesspattern = ChessPattern,
     }
 
     /// <summary>

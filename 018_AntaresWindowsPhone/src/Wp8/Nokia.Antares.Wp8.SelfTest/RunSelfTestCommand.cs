@@ -41,7 +41,7 @@ namespace Nokia.Antares.Wp8.SelfTest
             {
                 ExtendedResultList result = selfTestProxy.ReadExtDetailedTestResults(selfTestId, true);
 
-                var selfTestResult = result.SelfTestResult;
+                var selfTestResult = (SelfTestResultCode)result.SelfTestResult;
          
                 return selfTestResult;
             }

@@ -54,7 +54,7 @@ namespace Nokia.Antares.Wp8.SelfTest
                     }
                 var selfTestExtResult = new SelfTestExtResult()
                 {
-                    Result = result.SelfTestResult,
+                    Result = (SelfTestResultCode)result.SelfTestResult,
                     ExtResultData = dataCollection
                 };
                 return selfTestExtResult;

@@ -34,7 +34,7 @@ namespace Nokia.Antares.Wp8.TouchTest
                         var touchEvents = new List<TouchEvent>();
                         foreach (var result in results)
                         {
-                            touchEvents.Add(new TouchEvent { Pressure = result.Pressure, TouchState = result.TouchState, X = result.Xcordinate, Y = result.Ycordinate});
+                            touchEvents.Add(new TouchEvent { Pressure = result.Pressure, TouchState = (TouchState)result.TouchState, X = result.Xcordinate, Y = result.Ycordinate});
                         }
                         return new ReadOnlyCollection<TouchEvent>(touchEvents);
                     }

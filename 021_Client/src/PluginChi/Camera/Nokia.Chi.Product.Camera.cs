@@ -20,6 +20,11 @@ namespace Nokia.Chi.Product.Camera
     }
     #endregion
 
+    public enum CameraId
+    {
+        MainCamera = 0
+    }
+
     public enum SensorConfig
     {
         DefectivePixelTest = 0x0001,
