@@ -9,9 +9,10 @@ using Xunit;
 namespace Nokia.Tests.Connectivity
 {
     /// <summary>
-    /// The stand-in phones are seen by every test: the tests that plug one in run one at a time.
+    /// The stand-in phones are seen by every test: the tests that plug one in run one at a time, and apart from the
+    /// others, since the Chi libraries write to the console and the Marvin trace that other tests swap.
     /// </summary>
-    [CollectionDefinition("Phone")]
+    [CollectionDefinition("Phone", DisableParallelization = true)]
     public sealed class PhoneCollection
     {
     }
