@@ -12,7 +12,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 
-namespace Nokia.Chi.Product.DeviceStartup
+namespace Nokia.Chi.Product.DeviceStartupLucid
 {
   /// <summary>
   /// Class responsible for control the device startup.
@@ -470,6 +470,7 @@ namespace Nokia.Chi.Product.DeviceStartup
       {
         LucidClient.ReleaseLucidConnection((IChiLucidConnection)connections.ChiIsiConnection);
         LucidClient.ReleaseLucidConnection((IChiLucidConnection)connections.ChiJsonConnection);
+        LucidClient.ReleaseLucidConnection((IChiLucidConnection)connections.ChiDiagConnection);
       }
 
       return;

@@ -8,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 
-namespace Nokia.Chi.Product.DeviceStartup
+namespace Nokia.Chi.Product.DeviceStartupLucid
 {
 
 

@@ -39,7 +39,7 @@ namespace Nokia.Chi.Product.DeviceStartup
         /// </summary>
         public FuseClient()
         {
-            fuseLoader = (FuseLoader)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("6BCF7DCA-7B86-453E-BC72-724E0E656B95")));
+            fuseLoader = new FuseLoaderClass();
             Console.WriteLine("Fuse loader created");
 
             connectionServices = (ConnectionServices)fuseLoader.CreateConnectionServices();          
@@ -197,8 +197,7 @@ namespace Nokia.Chi.Product.DeviceStartup
         {
             if (handler != null)
             {
-                var eventInfo = new System.Runtime.InteropServices.ComAwareEventInfo(typeof(_IProductPresenceEvents_Event), "OnProductPresenceChanged");
-                eventInfo.AddEventHandler(fuseProductPresence, handler);
+                fuseProductPresence.OnProductPresenceChanged += handler;
             }
             fuseProductPresence.RegisterToProductPresenceEvents(connectionIdentifier);
             Console.WriteLine("Registered to Fuse product presence: " + connectionIdentifier.FriendlyName);
@@ -475,7 +474,7 @@ namespace Nokia.Chi.Product.DeviceStartup
                 string eventString = string.Format("DeviceModeChange starts, wait USB connection to go down.");
                 HelperFunctions.AppendTraceText(eventString);
 
-                deviceModeChange.Set(deviceMode, DeviceModeChange.ResetMethod.Electric, new TimeSpan(0, 0, 0, 0, 100));
+                deviceModeChange.Set(deviceMode, DeviceModeChange.ResetMethod.HwReset, new TimeSpan(0, 0, 0, 0, 100));
                 Console.WriteLine("Power OFF commanded.");
                 IJsonMessaging.Release();
 
@@ -643,7 +642,10 @@ namespace Nokia.Chi.Product.DeviceStartup
                 dtlConnection.DisconnectFromMedia();
                 dtlConnection.Detach();
 
-                Marshal.ReleaseComObject(dtlConnection);
+                if (Marshal.IsComObject(dtlConnection))
+                {
+                    Marshal.ReleaseComObject(dtlConnection);
+                }
                 dtlConnection = null;
 
                 chiFuseConnection.Release();
@@ -654,10 +656,14 @@ namespace Nokia.Chi.Product.DeviceStartup
 
         public void FuseClientRelease()
         {
+            FuseClientUnregister();
             eventWaitSemaphore.Dispose();
-            Marshal.ReleaseComObject(fuseLoader);
-            Marshal.ReleaseComObject(fuseDetection);
-            Marshal.ReleaseComObject(connectionServices);
+            if (Marshal.IsComObject(fuseLoader))
+            {
+                Marshal.ReleaseComObject(fuseLoader);
+                Marshal.ReleaseComObject(fuseDetection);
+                Marshal.ReleaseComObject(connectionServices);
+            }
         }
         #endregion
     }

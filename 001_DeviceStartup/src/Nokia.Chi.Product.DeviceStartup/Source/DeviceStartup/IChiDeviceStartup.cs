@@ -4,7 +4,7 @@ namespace Nokia.Chi.Product.DeviceStartup
 {
     using System.Collections.Generic;
     using Nokia.Chi.Connectivity;
-    using Nokia.Chi.Connectivity.JsonMessaging.Messages.DeviceModeChange;
+    using DeviceMode = Nokia.Chi.Connectivity.JsonMessaging.Messages.DeviceModeChange.DeviceMode;
     using FuseLib;
 
     /// <summary>
@@ -16,6 +16,11 @@ namespace Nokia.Chi.Product.DeviceStartup
         /// Flash connection
         /// </summary>
         FLASH = 0,
+
+        /// <summary>
+        /// Boot manager (bootloader) connection: the flash-mode connection
+        /// </summary>
+        BOOTLOADER = FLASH,
 
         /// <summary>
         /// NCSD connection

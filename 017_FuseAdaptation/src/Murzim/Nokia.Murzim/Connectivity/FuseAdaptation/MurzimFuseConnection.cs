@@ -205,7 +205,10 @@ namespace Nokia.Murzim.Connectivity.FuseAdaptation
         /// <param name="o">Object to release.</param>
         internal static void ReleaseComObject(object o)
         {
-            Marshal.ReleaseComObject(o);
+            if (Marshal.IsComObject(o))
+            {
+                Marshal.ReleaseComObject(o);
+            }
         }
 
         /// <summary>
