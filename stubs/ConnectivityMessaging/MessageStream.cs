@@ -1,6 +1,7 @@
 // Stand-in for the message stream of Nokia's Connectivity Messaging library (Nokia.Connectivity.Messaging.MessageStream),
 // which is not here: a stream of messages over FUSE messaging (the FuseLib stand-in). Each message sent goes to the
-// phone on the messaging's connection; the phone's reply waits in the stream's receive buffer.
+// phone on the messaging's connection; the phone's reply, and any message it sends on its own there, wait in the
+// stream's receive buffer.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -46,6 +47,7 @@ namespace Nokia.Connectivity.Messaging
             this.SendTimeout = TimeSpan.FromSeconds(5);
             this.ReceiveTimeout = TimeSpan.FromSeconds(5);
             this.ObjectIdFilter = true;
+            this.messaging.MessageSent += this.Add;
         }
 
         /// <summary>
@@ -122,11 +124,7 @@ namespace Nokia.Connectivity.Messaging
 
             if (reply != null)
             {
-                lock (this.received)
-                {
-                    this.received.Enqueue(reply);
-                    Monitor.PulseAll(this.received);
-                }
+                this.Add(reply);
             }
         }
 
@@ -158,7 +156,24 @@ namespace Nokia.Connectivity.Messaging
         /// </summary>
         public void Dispose()
         {
-            this.messaging = null;
+            if (this.messaging != null)
+            {
+                this.messaging.MessageSent -= this.Add;
+                this.messaging = null;
+            }
+        }
+
+        /// <summary>
+        /// Puts a message into the receive buffer.
+        /// </summary>
+        /// <param name="message">The message.</param>
+        private void Add(byte[] message)
+        {
+            lock (this.received)
+            {
+                this.received.Enqueue(message);
+                Monitor.PulseAll(this.received);
+            }
         }
     }
 }

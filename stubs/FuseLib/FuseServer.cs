@@ -3,7 +3,7 @@
 // a product is present on it while the phone shows that interface. FUSE reports new connections to the connection
 // services' listeners and presence changes to the product presence listeners registered to the connection, reads the
 // product identity from the phone's description, and carries messages to and from the phone, also for the PC test
-// server (TestServerTransport.cs).
+// server (TestServerTransport.cs), and the messages the phone sends on its own.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -417,6 +417,41 @@ namespace FuseLib
         /// The connection.
         /// </summary>
         private DtlConnectionClass connection;
+
+        /// <summary>
+        /// The phone listeners that <see cref="MessageSent"/> added, by listener.
+        /// </summary>
+        private readonly Dictionary<Action<byte[]>, Action<string, byte[]>> sentListeners = new Dictionary<Action<byte[]>, Action<string, byte[]>>();
+
+        /// <summary>
+        /// Raised with each message that the phone sends on its own on the connection's interface.
+        /// </summary>
+        public event Action<byte[]> MessageSent
+        {
+            add
+            {
+                var identifier = this.Connection;
+                Action<string, byte[]> listener = (path, message) =>
+                {
+                    if (path == identifier.DevicePath)
+                    {
+                        value(message);
+                    }
+                };
+                this.sentListeners[value] = listener;
+                identifier.Phone.Sent += listener;
+            }
+
+            remove
+            {
+                Action<string, byte[]> listener;
+                if (this.sentListeners.TryGetValue(value, out listener))
+                {
+                    this.sentListeners.Remove(value);
+                    this.connection.Identifier.Phone.Sent -= listener;
+                }
+            }
+        }
 
         /// <inheritdoc/>
         public string ReservationKey { get; set; }

@@ -35,9 +35,21 @@ namespace Nokia.Tests.Fuse
         public void WaitDeviceReadyOpensTheConnectionsOfAPhoneThatComesUpAndReadsItsPsnOverJsonAndIsi()
         {
             this.Phone.Unplug();
-            var plug = Task.Delay(300).ContinueWith(t => this.Phone.PlugIn());
-            var connections = this.startup.WaitDeviceReady(65535, ConnectionIdEnum.JSON, Timeout);
-            plug.Wait();
+            var ready = new ManualResetEventSlim();
+            var phone = Task.Run(() =>
+            {
+                Thread.Sleep(300);
+                this.Phone.PlugIn();
+                while (!ready.Wait(100))
+                {
+                    this.Phone.Send(this.PathOf(5), Isi(0x15, 0xC0, 1, 0));   // MTC_STATE_INFO_IND until someone waits for it
+                }
+            });
+            var watch = Stopwatch.StartNew();
+            var connections = this.startup.WaitDeviceReady(65535, ConnectionIdEnum.ISI, TimeSpan.FromSeconds(10));
+            Assert.True(watch.Elapsed < TimeSpan.FromSeconds(10));
+            ready.Set();
+            phone.Wait();
 
             Assert.NotNull(connections.ChiIsiConnection);
             Assert.NotNull(connections.dtlConnectionIsi);
