@@ -738,7 +738,7 @@ namespace Nokia.NtaBlockLibrary
 
         [PropertyOrder(3)]
         [Description("RF Signal Path\r\n\n0: MainPath\r\n1: DiversityPath")]
-        public RFSignalPath RFSignalPath
+        public override RFSignalPath RFSignalPath
         {
             get
             {
@@ -953,6 +953,11 @@ namespace Nokia.NtaBlockLibrary
 
     public class BlockResponse : BlockSequence
     {
+        /// <summary>
+        /// Status of a sequence that the phone ran without error.
+        /// </summary>
+        public const int OK = 0;
+
         public int Status
         {
             get;
@@ -1037,7 +1042,7 @@ namespace Nokia.NtaBlockLibrary
 
         [PropertyOrder(3)]
         [Description("RF Signal Path\r\n\n0: MainPath\r\n1: DiversityPath")]
-        public RFSignalPath RFSignalPath
+        public override RFSignalPath RFSignalPath
         {
             get
             {

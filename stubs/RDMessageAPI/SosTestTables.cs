@@ -1,20 +1,9 @@
-// Stand-in for Nokia's ISI message definitions (Nokia.RD.MessageAPI), which are not here: the resource ids, message and
-// sub-block ids and enums of the Test Server "SoS test" and PhoneInfo servers that the Chi product libraries use. Values
+// Stand-in for Nokia's R&D ISI message library (Nokia.RD.MessageAPI), which is not here: the message and sub-block ids
+// and enums of the SOS test server and the PhoneInfo server's resource that the Chi product libraries use. Values
 // the repo shows are kept (AV_CONNECTOR_TEST 0x71, TS_EM_CONTROL_READ_RESP 0x89); the others only need to agree with
 // the phone that answers (the stand-in phone takes its replies from its caller).
 namespace Nokia.RD.MessageAPI.SosTest
 {
-    /// <summary>
-    /// The Test Server "SoS test" resource.
-    /// </summary>
-    public static class SosTestResource
-    {
-        /// <summary>
-        /// The PhoNet resource id.
-        /// </summary>
-        public const byte ResourceId = 0x15;
-    }
-
     /// <summary>
     /// Message and sub-block ids of the energy management (EM) tests.
     /// </summary>
