@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Nokia.Chi.Connectivity;
+using Nokia.Chi.Product.DeviceStartup;
 using Nokia.Chi.Product.EnoSWInformation;
 using Xunit;
 
@@ -46,6 +47,24 @@ namespace Nokia.Tests.ChiProducts
             Assert.Contains("\"DeviceMode\":\"Test\"", Encoding.ASCII.GetString(this.Phone.Received.Last()));
             Assert.Equal(string.Empty, eno.GetTypeDesignator());
             eno.Release();
+        }
+    }
+
+    [Collection("Phone")]
+    public sealed class EnoSWInformationOverFuseTests : Connectivity.PhoneTests
+    {
+        [Fact]
+        public void TypeDesignatorComesFromFuseProductIdentification()
+        {
+            var startup = ChiDeviceStartup.CreateInstance();
+            startup.Initialize();
+            var connections = startup.WaitDeviceReady(65535, ConnectionIdEnum.JSON, Timeout);
+            var eno = ChiEnoSWInformation.CreateInstance(connections.ChiJsonConnection);
+            eno.Initialize();
+            Assert.Equal("RM-914", eno.GetTypeDesignator());
+            eno.Release();
+            startup.ReleaseFuseConnection(ref connections);
+            startup.Release();
         }
     }
 }
