@@ -60,8 +60,7 @@ namespace Nokia.RD.MessageAPI.SosTest.Tables
     /// </summary>
     public enum EmSleeveDetectionStatus : byte
     {
-        Ok = 0x00,
-        Fail = 0x01
+        Ok = 0x00
     }
 
     /// <summary>
@@ -70,7 +69,6 @@ namespace Nokia.RD.MessageAPI.SosTest.Tables
     public enum EmBoostStatus_E : byte
     {
         EM_BOOST_STATUS_OK = 0x00,
-        EM_BOOST_STATUS_FAIL = 0x01,
         EM_BOOST_STATUS_UNDEFINED = 0xFF
     }
 
@@ -79,8 +77,7 @@ namespace Nokia.RD.MessageAPI.SosTest.Tables
     /// </summary>
     public enum EmAdcReadStatus : byte
     {
-        Ok = 0x00,
-        Fail = 0x01
+        Ok = 0x00
     }
 
     /// <summary>
@@ -149,7 +146,6 @@ namespace Nokia.RD.MessageAPI.SosTest.Tables
     public enum Status : byte
     {
         CAMERA_TEST_RESULT_SUCCESS = 0x00,
-        CAMERA_TEST_RESULT_FAIL = 0x01,
         CAMERA_ACTION_ALREADY_ACTIVE = 0x02
     }
 
@@ -158,8 +154,7 @@ namespace Nokia.RD.MessageAPI.SosTest.Tables
     /// </summary>
     public enum TsSbFileDataState : byte
     {
-        TS_SB_FILE_DATA_STATE_TRANSMITTING = 0x00,
-        TS_SB_FILE_DATA_STATE_COMPLETE = 0x01
+        TS_SB_FILE_DATA_STATE_TRANSMITTING = 0x00
     }
 
     /// <summary>
