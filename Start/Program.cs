@@ -10,6 +10,8 @@ using Nokia.Antares.Command;
 using Nokia.Antares.FiRe;
 using Nokia.Antares.Query;
 using Nokia.Antares.Warranty;
+using Nokia.Antares.Wp8;
+using Nokia.Antares.Wp8.DisplayTest;
 using StandIn;
 
 namespace Nokia.Antares.Start
@@ -42,6 +44,8 @@ namespace Nokia.Antares.Start
                 context.Load<WarrantySupportModule>();
                 context.Load<FiReSupportModule>();
                 context.GetEventPipe().Subscribe(e => Console.WriteLine("Event {0}: {1}", e.GetType().Name, DescribeProperties(e)));
+                context.GetEventPipe().Subscribe(e => Answer(e as UserInteractionEvent));
+                context.Load<Wp8SupportModule>();
                 Console.CancelKeyPress += (sender, e) => { e.Cancel = true; cancellation.Cancel(); };
                 Console.WriteLine("Antares: type <ActionClassName> [arg ...], one a line; end of input quits.");
 
@@ -73,6 +77,18 @@ namespace Nokia.Antares.Start
                         Console.WriteLine(error);
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// Answers a question of an action from the next input line: "y", "yes" or "true" is yes.
+        /// </summary>
+        /// <param name="question">The question, or null.</param>
+        private static void Answer(UserInteractionEvent question)
+        {
+            if (question != null)
+            {
+                question.Succeeded = new[] { "y", "yes", "true" }.Contains((Console.ReadLine() ?? string.Empty).Trim().ToLowerInvariant());
             }
         }
 

@@ -1,8 +1,9 @@
 // Stand-in part shared by the Murzim Label and UEFI component stand-ins (compiled into both): a component over a
 // Murzim connection to the stand-in phone. A read is a JSON-RPC 2.0 request ({"jsonrpc":"2.0","id":1,"method":
 // "ReadProductCode","params":{"MessageVersion":0}}) whose answer from the phone holds the value under the name of the
-// request without "Read" ({"result":{"ProductCode":"059R8K8"}}); a reboot or mode change is sent the same way,
-// unanswered, and the phone then shows the new mode's USB interfaces, as a real phone re-enumerates.
+// request without "Read" ({"result":{"ProductCode":"059R8K8"}}). Requests that the phone does not answer (reboots,
+// mode changes, image data) are recorded on the phone without taking one of its replies; after a reboot or mode change
+// the phone shows the new mode's USB interfaces, as a real phone re-enumerates.
 using System;
 using System.Text;
 using Newtonsoft.Json;
@@ -78,7 +79,12 @@ namespace Nokia.Murzim
         /// <exception cref="InvalidResponseException">The phone answered with an error or without the value.</exception>
         public JToken Read(string method)
         {
-            this.Send(method, null);
+            if (this.messaging == null)
+            {
+                throw new InvalidOperationException("Instance not initialized.");
+            }
+
+            this.messaging.Send(Request(method, null), Timeout);
             var text = Encoding.ASCII.GetString(this.messaging.Receive(Timeout));
             JObject answer;
             try
@@ -106,19 +112,14 @@ namespace Nokia.Murzim
         /// <param name="parameters">Its parameters besides the message version, or null.</param>
         public void Send(string method, JObject parameters)
         {
-            var request = new JObject { { "jsonrpc", "2.0" }, { "id", 1 }, { "method", method }, { "params", new JObject { { "MessageVersion", 0 } } } };
-            if (parameters != null)
-            {
-                ((JObject)request["params"]).Merge(parameters);
-            }
-
-            this.Send(Encoding.ASCII.GetBytes(request.ToString(Formatting.None)));
+            this.Send(Request(method, parameters));
         }
 
         /// <summary>
         /// Sends data that the phone does not answer.
         /// </summary>
         /// <param name="data">The data.</param>
+        /// <exception cref="System.IO.IOException">The phone is gone.</exception>
         public void Send(byte[] data)
         {
             if (this.messaging == null)
@@ -126,7 +127,31 @@ namespace Nokia.Murzim
                 throw new InvalidOperationException("Instance not initialized.");
             }
 
-            this.messaging.Send(data, Timeout);
+            var connectionId = this.connection.GetConnectionId();
+            var phone = StandIn.Phone.Find(connectionId);
+            if (phone == null)
+            {
+                throw new System.IO.IOException("The device is not connected: " + connectionId);
+            }
+
+            phone.Take(connectionId, data);
+        }
+
+        /// <summary>
+        /// Writes a JSON-RPC request.
+        /// </summary>
+        /// <param name="method">The request's name.</param>
+        /// <param name="parameters">Its parameters besides the message version, or null.</param>
+        /// <returns>The request's bytes.</returns>
+        private static byte[] Request(string method, JObject parameters)
+        {
+            var request = new JObject { { "jsonrpc", "2.0" }, { "id", 1 }, { "method", method }, { "params", new JObject { { "MessageVersion", 0 } } } };
+            if (parameters != null)
+            {
+                ((JObject)request["params"]).Merge(parameters);
+            }
+
+            return Encoding.ASCII.GetBytes(request.ToString(Formatting.None));
         }
 
         /// <summary>

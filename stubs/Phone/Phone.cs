@@ -258,6 +258,25 @@ namespace StandIn
         }
 
         /// <summary>
+        /// Takes a message that wants no answer (a reboot request, image data): records it without giving a reply.
+        /// </summary>
+        /// <param name="devicePath">The interface it came on.</param>
+        /// <param name="message">The message.</param>
+        /// <exception cref="IOException">The phone does not show that interface (any more).</exception>
+        public void Take(string devicePath, byte[] message)
+        {
+            if (Find(devicePath) != this)
+            {
+                throw new IOException("The device is not connected: " + devicePath);
+            }
+
+            lock (this.Replies)
+            {
+                this.Received.Add(message);
+            }
+        }
+
+        /// <summary>
         /// Adds a reply after which the phone changes mode, as a phone that acknowledges a mode change request and reboots.
         /// </summary>
         /// <param name="reply">The reply (added to <see cref="Replies"/> unless it is there).</param>
