@@ -73,7 +73,7 @@ namespace Nokia.Tests.Wp8
             this.Select();
             this.Answer("\"SupportedTestModeBootMethods\":[\"SD\"]");
             this.AnswerThenSetMode("Test");
-            this.Execute(new SwitchToTestModeActivity(30));
+            this.Execute(new SwitchToTestModeActivity(5));
             Assert.Equal("Test", this.Phone.Mode);
             Assert.Contains("\"DeviceMode\":\"Test\"", this.Requests().Last());
         }

@@ -42,6 +42,9 @@ namespace Nokia.Tests.Wp8
                 File.WriteAllText(Path.Combine(folder, "bad.vpl"), "<VariantPackage><Variant>");
                 var bad = Assert.Throws<InvalidOperationException>(() => this.Execute(new GetImageFilesFromVplFileQuery(Path.Combine(folder, "bad.vpl"))));
                 Assert.Equal("Invalid vpl file", bad.Message);
+                File.WriteAllText(Path.Combine(folder, "notype.vpl"), "<VariantPackage><Variant><FileList><File><Name>RM914.ffu</Name></File></FileList></Variant></VariantPackage>");
+                var untyped = Assert.Throws<InvalidOperationException>(() => this.Execute(new GetImageFilesFromVplFileQuery(Path.Combine(folder, "notype.vpl"))));
+                Assert.Equal("Invalid vpl file", untyped.Message);
             }
             finally
             {

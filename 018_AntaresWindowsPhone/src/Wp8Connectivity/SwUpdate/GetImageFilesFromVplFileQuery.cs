@@ -44,7 +44,7 @@ namespace Nokia.Antares.Wp8.SwUpdate
                 IEnumerable<string> software = from c in xml.Elements("Variant").Elements("FileList").Elements("File")
                                                where c.Element("FileType").Value == "Binary" && c.Element("FileSubType").Value == "WindowsPhone"
                                                select c.Element("Name").Value;
-                return software;
+                return software.ToList();
             }
             catch (System.Exception)
             {

@@ -109,7 +109,7 @@ namespace Nokia.Antares.Wp8.ModeChange
 
                 tries--;
 
-                if (tries <= 0)
+                if (!ready && tries <= 0)
                 {
                     throw new TimeoutException("Could not switch to flash app mode.");
                 }
