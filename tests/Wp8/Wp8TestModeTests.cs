@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using Nokia.RD.MessageAPI.SosTest;
 
 namespace Nokia.Tests.Wp8
@@ -9,6 +10,8 @@ namespace Nokia.Tests.Wp8
     /// </summary>
     public abstract class Wp8TestModeTests : Wp8Tests
     {
+        private int sequences;
+
         protected Wp8TestModeTests()
             : base("Test")
         {
@@ -30,6 +33,33 @@ namespace Nokia.Tests.Wp8
         {
             var received = this.Phone.Received;
             return received[index < 0 ? received.Count + index : index].Skip(9).ToArray();
+        }
+
+        /// <summary>
+        /// Gives the phone's answers to the next NTA2 sequence: "test started", then, once it took the sequence, its
+        /// results (sent on its own, as the phone does) with the given status and response sub blocks.
+        /// </summary>
+        protected void Nta2(byte status, params byte[][] subBlocks)
+        {
+            this.Phone.Replies.Add(Isi(SosTestResource.ResourceId, 0x83, 0, 0x5F, 0, 0, 0, 0));
+            var results = Isi(SosTestResource.ResourceId, 0x84, Bytes(0, status, 0, 0, Word(subBlocks.Length), subBlocks.SelectMany(b => b).ToArray()));
+            var path = this.PathOf(5);
+            var sequence = ++this.sequences;
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                SpinWait.SpinUntil(() => { lock (this.Phone.Replies) { return this.Phone.Received.Count(m => m.Length > 9 && m[9] == 0x82) >= sequence; } }, 10000);
+                Thread.Sleep(50);
+                this.Phone.Send(path, results);
+            });
+        }
+
+        /// <summary>
+        /// Builds an NTA2 response sub block: its id, its length, then the data.
+        /// </summary>
+        protected static byte[] SubBlock(int id, params object[] data)
+        {
+            var body = Bytes(data);
+            return Bytes(Word(id), Word(body.Length + 4), body);
         }
 
         protected static byte[] Bytes(params object[] parts)
