@@ -55,7 +55,7 @@ namespace Nokia.Tests.Wp8
             var sent = this.Sent(-1);
             Assert.Equal(Bytes(Word(4), Word(500), 0xF4, 0x01, 0, 0, 0, 0), sent.Skip(sent.Length - 10));
 
-            this.Phone.Replies.Add(Isi(Nokia.RD.MessageAPI.SosTest.SosTestResource.ResourceId, 0x83, 0, 0x03, 0, 0, 0, 0));
+            this.Nta2NotStarted(0x03);
             Assert.Equal(DeviceTestErrorReason.AnotherTestOn, Assert.Throws<DeviceTestResponseException>(() => this.Execute(new CalibrateAmbientLightSensorCommand(500))).Reason);
         }
 
@@ -69,7 +69,7 @@ namespace Nokia.Tests.Wp8
             coordinates = this.Execute(new ReadGravityCoordinatesForQuattroQuery()).Result;
             Assert.Equal(new double[] { 3, -4, 5 }, new[] { coordinates.GravityX, coordinates.GravityY, coordinates.GravityZ });
 
-            this.Phone.Replies.Add(Isi(Nokia.RD.MessageAPI.SosTest.SosTestResource.ResourceId, 0xF0, 0x01, 0x82));
+            this.Nta2NotStarted(0x15);
             Assert.Throws<DeviceTestResponseException>(() => this.Execute(new ReadGravityCoordinatesQuery()));
         }
     }

@@ -54,6 +54,15 @@ namespace Nokia.Tests.Wp8
         }
 
         /// <summary>
+        /// Gives the phone's answer to the next NTA2 sequence that it does not start: the given status.
+        /// </summary>
+        protected void Nta2NotStarted(byte status)
+        {
+            this.Phone.Replies.Add(Isi(SosTestResource.ResourceId, 0x83, 0, status, 0, 0, 0, 0));
+            this.sequences++;
+        }
+
+        /// <summary>
         /// Builds an NTA2 response sub block: its id, its length, then the data.
         /// </summary>
         protected static byte[] SubBlock(int id, params object[] data)
