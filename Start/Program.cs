@@ -114,7 +114,7 @@ namespace Nokia.Antares.Start
             {
                 try
                 {
-                    var values = constructor.GetParameters().Select((p, i) => i < arguments.Length ? TypeDescriptor.GetConverter(p.ParameterType).ConvertFromInvariantString(arguments[i]) : p.DefaultValue).ToArray();
+                    var values = constructor.GetParameters().Select((p, i) => i < arguments.Length ? Convert(arguments[i], p.ParameterType) : p.DefaultValue).ToArray();
                     return (IAction)constructor.Invoke(values);
                 }
                 catch (Exception ex) when (!(ex is TargetInvocationException))
@@ -124,6 +124,38 @@ namespace Nokia.Antares.Start
             }
 
             throw new ArgumentException(string.Format("{0} has no constructor that takes these {1} argument(s).", name, arguments.Length));
+        }
+
+        /// <summary>
+        /// Converts an argument's text to a parameter's type: an array or list takes comma-separated items, each
+        /// converted as its element type.
+        /// </summary>
+        /// <param name="text">The text.</param>
+        /// <param name="type">The parameter's type.</param>
+        /// <returns>The value.</returns>
+        /// <exception cref="FormatException">The text gives no value of the type.</exception>
+        private static object Convert(string text, Type type)
+        {
+            var element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericArguments().Length == 1 ? type.GetGenericArguments()[0] : null;
+            if (element != null && type.IsAssignableFrom(element.MakeArrayType()))
+            {
+                var items = text.Split(',');
+                var array = Array.CreateInstance(element, items.Length);
+                for (var i = 0; i < items.Length; i++)
+                {
+                    array.SetValue(Convert(items[i], element), i);
+                }
+
+                return array;
+            }
+
+            var value = TypeDescriptor.GetConverter(type).ConvertFromInvariantString(text);
+            if (value == null && text.Length > 0)
+            {
+                throw new FormatException(string.Format("'{0}' is no {1}.", text, type.Name));
+            }
+
+            return value;
         }
 
         /// <summary>
@@ -149,8 +181,8 @@ namespace Nokia.Antares.Start
         }
 
         /// <summary>
-        /// Describes a value: a collection item by item, a structure without a text of its own by its properties,
-        /// anything else as its text.
+        /// Describes a value: a collection item by item, a structure or a class of the program's own without a text of
+        /// its own by its properties, anything else as its text.
         /// </summary>
         /// <param name="value">The value.</param>
         /// <returns>The description.</returns>
@@ -168,7 +200,8 @@ namespace Nokia.Antares.Start
             }
 
             var text = value.GetType().GetMethod("ToString", Type.EmptyTypes).DeclaringType;
-            return text == typeof(ValueType) ? "{" + DescribeProperties(value) + "}" : value.ToString();
+            var own = text == typeof(object) && value.GetType().Assembly.GetName().Name.StartsWith("Nokia.", StringComparison.Ordinal);
+            return text == typeof(ValueType) || own ? "{" + DescribeProperties(value) + "}" : value.ToString();
         }
 
         /// <summary>

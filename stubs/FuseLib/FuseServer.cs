@@ -232,6 +232,14 @@ namespace FuseLib
         internal string DevicePath { get; private set; }
 
         /// <summary>
+        /// Gets the USB vendor id that the interface shows (0421; 05C6 in emergency download mode).
+        /// </summary>
+        internal string VendorId
+        {
+            get { return this.DevicePath.Split('#')[1].Substring(4, 4).ToUpperInvariant(); }
+        }
+
+        /// <summary>
         /// Gets or sets the key the connection is reserved for, or null.
         /// </summary>
         internal string ReservationKey { get; set; }
@@ -386,8 +394,8 @@ namespace FuseLib
             var phone = this.identifier.Phone;
             return new[]
             {
-                string.Format(CultureInfo.InvariantCulture, @"USB\VID_0421&PID_{0}\{1}&{2}", this.identifier.ProductId, phone.Serial, this.identifier.Interface),
-                string.Format(CultureInfo.InvariantCulture, @"USB\VID_0421&PID_{0}&MI_{1:00}", this.identifier.ProductId, this.identifier.Interface)
+                string.Format(CultureInfo.InvariantCulture, @"USB\VID_{3}&PID_{0}\{1}&{2}", this.identifier.ProductId, phone.Serial, this.identifier.Interface, this.identifier.VendorId),
+                string.Format(CultureInfo.InvariantCulture, @"USB\VID_{2}&PID_{0}&MI_{1:00}", this.identifier.ProductId, this.identifier.Interface, this.identifier.VendorId)
             };
         }
 
@@ -608,7 +616,7 @@ namespace FuseLib
                 var type = description[0].Trim();
                 values[EnumProductIdentification.eProductIdentificationProductType] = connection.Phone.Mode == "Uefi" ? type + " (flash mode)" : type;
                 values[EnumProductIdentification.ProductName] = description.Length > 1 ? description[1].Trim() : string.Empty;
-                values[EnumProductIdentification.ProductVipPid] = "0421 " + connection.ProductId;
+                values[EnumProductIdentification.ProductVipPid] = connection.VendorId + " " + connection.ProductId;
             }
 
             return new ProductIdentityClass(values.Where(v => ((uint)v.Key & mask) != 0).ToDictionary(v => v.Key, v => v.Value));

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 
 namespace StandIn
 {
@@ -32,6 +33,11 @@ namespace StandIn
         /// The mode to change to once a reply is given, by reply (see <see cref="ReplyThenSetMode"/>).
         /// </summary>
         private readonly Dictionary<byte[], string> modeAfterReply = new Dictionary<byte[], string>();
+
+        /// <summary>
+        /// The message to send on its own once a reply is given, by reply (a phone file's "send" line).
+        /// </summary>
+        private readonly Dictionary<byte[], byte[]> sendAfterReply = new Dictionary<byte[], byte[]>();
 
         /// <summary>
         /// The USB vendor id of the emergency download mode (Qualcomm HS-USB QDLoader 9008); the other modes show Nokia's, 0421.
@@ -132,8 +138,9 @@ namespace StandIn
         /// <summary>
         /// Reads a phone from a file and plugs it in. One setting a line, "name value": description, mode, serial,
         /// interfaces (numbers), then any number of reply (hexadecimal bytes) and text (a reply as ASCII text) lines,
-        /// each optionally followed by a "then mode" line (the phone changes to that mode once it gave the reply);
-        /// '#' starts a comment line.
+        /// each optionally followed by a "then mode" line (the phone changes to that mode once it gave the reply) and a
+        /// "send" line (hexadecimal bytes: the phone sends that message on its own once it gave the reply, on the same
+        /// interface); '#' starts a comment line.
         /// </summary>
         /// <param name="path">The file.</param>
         /// <returns>The phone.</returns>
@@ -147,7 +154,7 @@ namespace StandIn
                 get("mode", "Normal"),
                 get("serial", "6&1a2b3c4d&0"),
                 get("interfaces", "2 4 5 6").Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray());
-            foreach (var setting in settings.Where(s => s.Key == "reply" || s.Key == "text" || s.Key == "then"))
+            foreach (var setting in settings.Where(s => s.Key == "reply" || s.Key == "text" || s.Key == "then" || s.Key == "send"))
             {
                 if (setting.Key == "then")
                 {
@@ -156,9 +163,16 @@ namespace StandIn
                 }
 
                 var hex = setting.Value.Replace(" ", string.Empty);
-                phone.Replies.Add(setting.Key == "text"
+                var bytes = setting.Key == "text"
                     ? System.Text.Encoding.ASCII.GetBytes(setting.Value)
-                    : Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray());
+                    : Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray();
+                if (setting.Key == "send")
+                {
+                    phone.sendAfterReply[phone.Replies.Last()] = bytes;
+                    continue;
+                }
+
+                phone.Replies.Add(bytes);
             }
 
             phone.PlugIn();
@@ -245,6 +259,14 @@ namespace StandIn
 
                 reply = this.Replies[0];
                 this.Replies.RemoveAt(0);
+                byte[] own;
+                if (this.sendAfterReply.TryGetValue(reply, out own))
+                {
+                    this.sendAfterReply.Remove(reply);
+                    // Sent a moment later, so that it follows the reply to the caller.
+                    ThreadPool.QueueUserWorkItem(_ => { Thread.Sleep(50); this.Send(devicePath, own); });
+                }
+
                 if (!this.modeAfterReply.TryGetValue(reply, out mode))
                 {
                     return reply;

@@ -3,9 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using FuseLib;
+using Nokia.Chi.Product.DeviceStartup;
 using Nokia.Lucid.DeviceInformation;
 using Nokia.Lucid.Integration.Murzim;
 using Nokia.Murzim;
+using Nokia.Murzim.Connectivity;
+using Nokia.Murzim.Connectivity.FuseAdaptation;
 using Nokia.Murzim.EmergencyDownloader;
 using Nokia.Murzim.EmergencyDownloader.Version1;
 using Nokia.Tests.Connectivity;
@@ -86,6 +90,32 @@ namespace Nokia.Tests.Downloader
             Assert.Empty(this.Phone.Received);
             downloader.Release();
             connection.Dispose();
+        }
+
+        [Fact]
+        public void Version1DownloadsOverAFuseConnectionToAPhoneInEmergencyMode()
+        {
+            this.Phone.SetMode("Emergency");
+            var startup = ChiDeviceStartup.CreateInstance();
+            startup.Initialize();
+            var device = startup.GetDeviceConnections().Single(d => d.PortString.Contains(this.Phone.Serial));
+            var fuse = new FuseLoaderClass().CreateDtlConnection();
+            fuse.Attach(startup.GetExistingConnection(device.PortString, ConnectionIdEnum.ISI).Identifier);
+            fuse.ConnectToMedia();
+            var connection = MurzimFuseConnection.CreateInstance(fuse);
+            connection.Initialize();
+            var downloader = MurzimEmergencyDownloaderVersion1.CreateInstance((IMurzimConnection)connection);
+            var messages = new List<DiagnosticMessageEventArgs>();
+            downloader.DiagnosticMessageReceived += (sender, e) => messages.Add(e);
+            downloader.Initialize();
+
+            downloader.ExecuteEmergencyDownload(this.mbn, this.hex, this.ffu);
+
+            Assert.All(messages, m => Assert.Equal(DiagnosticMessageType.Information, m.MessageType));
+            Assert.Equal(new[] { this.mbn, this.hex, this.ffu }.Select(File.ReadAllBytes), this.Phone.Received);
+            downloader.Release();
+            connection.Release();
+            startup.Release();
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using Nokia.Antares;
 using Nokia.Antares.Start;
@@ -39,6 +40,7 @@ namespace Nokia.Tests.Wp8
                 "serial 6&5a7b9c1d&0",
                 "interfaces 2 4 5 6",
                 "text {\"jsonrpc\":\"2.0\",\"id\":1,\"result\":{\"Psn\":\"08-49146-025\"}}",
+                "text {\"jsonrpc\":\"2.0\",\"id\":1,\"result\":{\"ServiceTag\":\"AQID\"}}",
                 "text {\"jsonrpc\":\"2.0\",\"id\":2,\"result\":{}}",
                 "then Uefi"
             });
@@ -47,17 +49,21 @@ namespace Nokia.Tests.Wp8
                 "SelectConnectionCommand 6&5A7B9C1D&1",
                 "SelectFirstConnectionCommand",
                 "ReadPsnQuery",
+                "ReadServiceTagCommand 0x09,0x08",
+                "ReadServiceTagCommand 0x09,x",
                 "SwitchFromNcsdToUefiModeCommand",
                 "CurrentModeQuery");
             var output = new StringWriter();
             var stdin = Console.In;
             var stdout = Console.Out;
+            string[] requests;
             try
             {
                 Environment.SetEnvironmentVariable("ANTARES_PHONE", file);
                 Console.SetIn(new StringReader(input));
                 Console.SetOut(output);
                 Program.Main();
+                requests = Phone.Present.Single(p => p.Serial == "6&5a7b9c1d&0").Received.Select(Encoding.ASCII.GetString).ToArray();
             }
             finally
             {
@@ -71,8 +77,46 @@ namespace Nokia.Tests.Wp8
             var lines = output.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
             Assert.Contains("Event DeviceConnectedEvent: ConnectionId=6&5A7B9C1D&0", lines);
             Assert.Equal(
-                new[] { "Error: Sequence contains no matching element", "Result: 6&5A7B9C1D&0", "Result: 08-49146-025", "Done", "Result: BOTMode" },
+                new[]
+                {
+                    "Error: Sequence contains no matching element", "Result: 6&5A7B9C1D&0", "Result: 08-49146-025", "Result: 1, 2, 3",
+                    "Error: ReadServiceTagCommand has no constructor that takes these 1 argument(s).", "Done", "Result: BOTMode"
+                },
                 lines.Where(l => l.StartsWith("Error: ") || l.StartsWith("Result: ") || l == "Done"));
+            Assert.Contains(requests, r => r.Contains("\"TerminalChallenge\":\"CQg=\""));
+        }
+
+        [Fact]
+        public void StartShowsAnObjectResultThatThePhoneOfItsFileSendsAfterItsReply()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[]
+            {
+                "mode Test",
+                "serial 6&6b8c0d2e&0",
+                "reply 00 00 00 91 00 0A 00 00 00 83 00 5F 00 00 00 00",
+                "send 00 00 00 91 00 1E 00 00 00 84 00 00 00 00 00 01 20 04 00 14 00 00 00 00 00 00 00 0A FF FF FF EC 00 00 03 D4"
+            });
+            var output = new StringWriter();
+            var stdin = Console.In;
+            var stdout = Console.Out;
+            try
+            {
+                Environment.SetEnvironmentVariable("ANTARES_PHONE", file);
+                Console.SetIn(new StringReader("SelectFirstConnectionCommand" + Environment.NewLine + "ReadGravityCoordinatesQuery"));
+                Console.SetOut(output);
+                Program.Main();
+            }
+            finally
+            {
+                Console.SetIn(stdin);
+                Console.SetOut(stdout);
+                Environment.SetEnvironmentVariable("ANTARES_PHONE", null);
+                Phone.Present.Where(p => p.Serial == "6&6b8c0d2e&0").ToList().ForEach(p => p.Unplug());
+                File.Delete(file);
+            }
+
+            Assert.Contains("Result: {GravityX=10, GravityY=-20, GravityZ=980}", output.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.None));
         }
     }
 }
