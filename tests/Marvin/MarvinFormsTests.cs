@@ -92,20 +92,26 @@ namespace Nokia.Tests.Marvin
         }
 
         [Fact]
-        public void WarningBannerOpens()
+        public void WarningBannerScrollsItsMessage()
         {
-            // With a message to scroll, the banner calls user32.dll's HideCaret, which Linux has not.
             var banner = new WarningDisplay();
-            var shown = false;
-            banner.Shown += (s, e) =>
+            banner.AddWarningMessage("door", "Close the RF shield box", Color.Red);
+            var steps = new Timer { Interval = 300 };
+            banner.Shown += (s, e) => steps.Start();
+            steps.Tick += (s, e) => banner.Close();
+            try
             {
-                shown = true;
-                banner.Close();
-            };
+                banner.Execute();
+            }
+            finally
+            {
+                steps.Dispose();
+                banner.ClearWarningMessage();
+            }
 
-            banner.Execute();
-
-            Assert.True(shown);
+            var text = banner.Controls.OfType<RichTextBox>().Single();
+            Assert.Equal("Close the RF shield box", text.Text);
+            Assert.True(text.Location.X < 0);
         }
 
         [Fact]

@@ -183,7 +183,8 @@ namespace Nokia.Marvin.Utilities.UI
         {
             if (DisplayMessage.Count > 0)
             {
-                WarningDisplay.HideCaret(this.richTextBox1.Handle);
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    WarningDisplay.HideCaret(this.richTextBox1.Handle);
                 if (textwidth == xPosition)
                 {
                     changeDisplayMessageHandler.Invoke(sender, e);
