@@ -118,7 +118,7 @@ namespace Nokia.Tests.Nta2
         public void Audio()
         {
             var converter = Converter(ChiNta2AudioConversions.INta2AudioSubblockConverterConverters, ChiNta2AudioConversions.INta2AudioResponseSubblocConverters);
-            var play = new AudioPlayRequest { OutputChannel = (AudioOutputChannel)1, OutputGain = 1000, Time = 3000, AudioChannel = AudioChannel.Both, FileLocation = AudioFileLocation.Mmc };
+            var play = new AudioPlayRequest { OutputChannel = (AudioOutputChannel)1, OutputGain = 1000, Time = 3000, AudioChannel = AudioChannel.BothChannels, FileLocation = AudioFileLocation.Mmc };
             Assert.Equal(Bytes(0x16, 0x09, 0x00, 0x10, 0x00, 0x01, 0x03, 0xE8, 0x0B, 0xB8, 0x00, 0x03, 0x00, 0x02), converter.Block2Isi(play).Take(14));
             var played = Assert.IsType<AudioPlayResponse>(converter.IsiSubblockToBlockrespose(Bytes(0x16, 0x10, 0x00, 0x08, 0x00, 0x00, 0x00, 0x05)));
             Assert.Equal(5, played.Info);
@@ -141,7 +141,7 @@ namespace Nokia.Tests.Nta2
         public void EnergyManagement()
         {
             var converter = Converter(ChiNta2EMConversions.INta2EMSubblockConverterConverters, ChiNta2EMConversions.INta2EMResponseSubblocConverters);
-            var trigger = new EmAdcTriggerRequest { LogicalChannel = EmAdcLogicalChannel.VBAT, ChargeMode = EmChargeMode.EmAdcDischarge, TriggerLevel = 3700, Timeout = 50 };
+            var trigger = new EmAdcTriggerRequest { LogicalChannel = EmAdcLogicalChannel.VBAT, ChargeMode = EmChargeMode.ChargingOff, TriggerLevel = 3700, Timeout = 50 };
             Assert.Equal(Bytes(0x14, 0x01, 0x00, 0x10, 0x00, 0x01, 0x00, 0x01, 0x00, 0x00, 0x0E, 0x74, 0x00, 0x32), converter.Block2Isi(trigger).Take(14));
             var triggered = Assert.IsType<EmAdcTriggerResponse>(converter.IsiSubblockToBlockrespose(Bytes(0x14, 0x02, 0x00, 0x08, 0x00, 0x03, 0x00, 0x00)));
             Assert.Equal(3, triggered.Status);

@@ -16,7 +16,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
         {
             INta2BTSubblockConverterConverters = new Dictionary<SubBlockType, INta2SubblockConverter>();
             INta2BTResponseSubblocConverters = new Dictionary<int, INta2ResponseSubblockConverter>();
-            INta2BTSubblockConverterConverters.Add(SubBlockType.BT_TX_DAC_REQ, new BTTXDacRequestConversion());
+            INta2BTSubblockConverterConverters.Add(SubBlockType.BTTXDacRequest, new BTTXDacRequestConversion());
             INta2BTResponseSubblocConverters.Add(0x1D02, new BTTXDacResponseConversion());
         }
     }

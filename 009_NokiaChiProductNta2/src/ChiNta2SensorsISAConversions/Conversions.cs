@@ -18,19 +18,19 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             INta2SensorsResponseSubblocConverters = new Dictionary<int, INta2ResponseSubblockConverter>();
 
             // Accelerometer
-            INta2SensorsSubblockConverterConverters.Add(SubBlockType.ACCELEROMETER_CALIBRATE_REQ, new AccelerometerCalibrateRequestConversion());
-            INta2SensorsSubblockConverterConverters.Add(SubBlockType.ACCELEROMETER_RAW_MEASURE_REQ, new AccelerometerRawMeasureRequestConversion());
-            INta2SensorsSubblockConverterConverters.Add(SubBlockType.ACCELEROMETER_UNIT_MEASURE_REQ, new AccelerometerUnitMeasureRequestConversion());
+            INta2SensorsSubblockConverterConverters.Add(SubBlockType.AccelerometerCalibrateRequest, new AccelerometerCalibrateRequestConversion());
+            INta2SensorsSubblockConverterConverters.Add(SubBlockType.AccelerometerRawMeasureRequest, new AccelerometerRawMeasureRequestConversion());
+            INta2SensorsSubblockConverterConverters.Add(SubBlockType.AccelerometerUnitMeasureRequest, new AccelerometerUnitMeasureRequestConversion());
 
             INta2SensorsResponseSubblocConverters.Add(0x2008, new AccelerometerCalibrateResponseConversion());
             INta2SensorsResponseSubblocConverters.Add(0x2006, new AccelerometerRawMeasureResponseConversion());
             INta2SensorsResponseSubblocConverters.Add(0x2004, new AccelerometerUnitMeasureResponseConversion());
             
             // ALS
-            INta2SensorsSubblockConverterConverters.Add(SubBlockType.ALS_CALIBRATE_REQ, new ALSCalibrateRequestConversion());
-            INta2SensorsSubblockConverterConverters.Add(SubBlockType.ALS_RAW_MEASURECMENT_REQ, new ALSRawMeasureRequestConversion());
-            INta2SensorsSubblockConverterConverters.Add(SubBlockType.ALS_UNIT_MEASUREMENT_REQ, new ALSUnitMeasureRequestConversion());
-            INta2SensorsSubblockConverterConverters.Add(SubBlockType.ALS_WAIT_REQ, new ALSWaitRequestConversion());
+            INta2SensorsSubblockConverterConverters.Add(SubBlockType.ALSCalibrateRequest, new ALSCalibrateRequestConversion());
+            INta2SensorsSubblockConverterConverters.Add(SubBlockType.ALSRawMeasurementRequest, new ALSRawMeasureRequestConversion());
+            INta2SensorsSubblockConverterConverters.Add(SubBlockType.ALSUnitMeasurementRequest, new ALSUnitMeasureRequestConversion());
+            INta2SensorsSubblockConverterConverters.Add(SubBlockType.ALSWaitRequest, new ALSWaitRequestConversion());
 
             INta2SensorsResponseSubblocConverters.Add(0x1E08, new ALSCalibrateResponseConversion());
             INta2SensorsResponseSubblocConverters.Add(0x1E06, new ALSRawMeasureResponseConversion());
@@ -38,18 +38,18 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             INta2SensorsResponseSubblocConverters.Add(0x1E02, new ALSWaitResponseConversion());
 
             //Proximity
-            INta2SensorsSubblockConverterConverters.Add(SubBlockType.PROX_UNIT_MEASUREMENT_REQ, new ProximityUnitMeasureRequestConversion());
-            INta2SensorsSubblockConverterConverters.Add(SubBlockType.PROX_CALIBRATE_REQ, new ProximityCalibrateRequestConversion());
-            INta2SensorsSubblockConverterConverters.Add(SubBlockType.PROX_RAW_MEASURE_REQ, new ProximityRawMeasureRequestConversion());
+            INta2SensorsSubblockConverterConverters.Add(SubBlockType.ProximityUnitMeasureRequest, new ProximityUnitMeasureRequestConversion());
+            INta2SensorsSubblockConverterConverters.Add(SubBlockType.ProximityCalibrateRequest, new ProximityCalibrateRequestConversion());
+            INta2SensorsSubblockConverterConverters.Add(SubBlockType.ProximityRawMeasureRequest, new ProximityRawMeasureRequestConversion());
 
             INta2SensorsResponseSubblocConverters.Add(0x1F04, new ProximityUnitMeasureResponseConversion());
             INta2SensorsResponseSubblocConverters.Add(0x1F08, new ProximityCalibrateResponseConversion());
             INta2SensorsResponseSubblocConverters.Add(0x1F06, new ProximityRawMeasureResponseConversion());
 
             //Barometer
-            INta2SensorsSubblockConverterConverters.Add(SubBlockType.BAROMETER_CALIBRATE_REQ, new BarometerCalibrateRequestConversion());
-            INta2SensorsSubblockConverterConverters.Add(SubBlockType.BAROMETER_RAW_MEASUREMENT_REQ, new BarometerRawMeasurementRequestConversion());
-            INta2SensorsSubblockConverterConverters.Add(SubBlockType.BAROMETER_UNIT_MEASUREMENT_REQ, new BarometerUnitMeasurementRequestConversion());
+            INta2SensorsSubblockConverterConverters.Add(SubBlockType.BarometerCalibrateRequest, new BarometerCalibrateRequestConversion());
+            INta2SensorsSubblockConverterConverters.Add(SubBlockType.BarometerRawMeasurementRequest, new BarometerRawMeasurementRequestConversion());
+            INta2SensorsSubblockConverterConverters.Add(SubBlockType.BarometerUnitMeasurementRequest, new BarometerUnitMeasurementRequestConversion());
 
             INta2SensorsResponseSubblocConverters.Add(0x2208, new BarometerCalibrateResponseConversion());
             INta2SensorsResponseSubblocConverters.Add(0x2206, new BarometerRawMeasurementResponseConversion());

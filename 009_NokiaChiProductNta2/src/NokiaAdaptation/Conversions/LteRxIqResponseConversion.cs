@@ -75,7 +75,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             // Retrieve the all subframes within the response. Notice, the maximum allowed amount of subframes is 10
             for (int i = 0; i < count_of_sf; i++)
             {
-                if( iqSelect == IQSelect.I || iqSelect == IQSelect.Both)
+                if( iqSelect == IQSelect.I || iqSelect == IQSelect.IQ)
                 {
                     List<short> __I_power_on_subframe = new List<short>();
                     for (int ii = 0; ii < power_data_size; ii++)
@@ -85,7 +85,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
                     }
                     __I_powers.Add(__I_power_on_subframe);
                 }
-                if (iqSelect == IQSelect.Q || iqSelect == IQSelect.Both)
+                if (iqSelect == IQSelect.Q || iqSelect == IQSelect.IQ)
                 {
                     List<short> __Q_power_on_subframe = new List<short>();
                     for (int ii = 0; ii < power_data_size; ii++)
@@ -99,7 +99,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
 
             // Add the empty SUBFRAME power datas
             int amountOfEmptySubFrames = 10;
-            if(iqSelect == IQSelect.I || iqSelect == IQSelect.Both)
+            if(iqSelect == IQSelect.I || iqSelect == IQSelect.IQ)
             {
                 amountOfEmptySubFrames -= count_of_sf;
             }
@@ -110,7 +110,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
 
             // Add the empty SUBFRAME power datas
             amountOfEmptySubFrames = 10;
-            if (iqSelect == IQSelect.Q || iqSelect == IQSelect.Both)
+            if (iqSelect == IQSelect.Q || iqSelect == IQSelect.IQ)
             {
                 amountOfEmptySubFrames -= count_of_sf;
             }

@@ -56,7 +56,7 @@ namespace Nokia.Antares.Wp8.ProximityTest
 
                 var calibrationPoint = new ProximityCalibrationPoint
                 {
-                    PointType = ProxCalibPointType.CloseLevelOfSensor,
+                    PointType = ProxCalibPointType.TEST_NTA_SENSOR_PROXIMITY_REFLECTOR_ON,
                     Time = 2000,
                     Size = 0
                 };

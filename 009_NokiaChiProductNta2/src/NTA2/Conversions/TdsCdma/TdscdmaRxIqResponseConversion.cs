@@ -64,7 +64,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             for (int i = 0; i < activityCount; i++)
             {
 
-                if (iqSelect == IQSelect.I || iqSelect == IQSelect.I_and_Q)
+                if (iqSelect == IQSelect.I || iqSelect == IQSelect.IQ)
                 {
                     List<short> tmpI = new List<short>();
                     for (int j = 0; j < pointsCount; j++)
@@ -76,7 +76,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
                     resultsI.Add(tmpI);
                 }
 
-                if (iqSelect == IQSelect.Q || iqSelect == IQSelect.I_and_Q)
+                if (iqSelect == IQSelect.Q || iqSelect == IQSelect.IQ)
                 {
                     List<short> tmpQ = new List<short>();
                     for (int j = 0; j < pointsCount; j++)
@@ -90,7 +90,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             }
 
             int numberOfTimeSlots = 10;
-            if (iqSelect == IQSelect.I || iqSelect == IQSelect.I_and_Q)
+            if (iqSelect == IQSelect.I || iqSelect == IQSelect.IQ)
                 numberOfTimeSlots -= activityCount;
             for (int i = 0; i < numberOfTimeSlots; i++)
             {
@@ -98,7 +98,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             }
 
             numberOfTimeSlots = 10;
-            if (iqSelect == IQSelect.Q || iqSelect == IQSelect.I_and_Q)
+            if (iqSelect == IQSelect.Q || iqSelect == IQSelect.IQ)
                 numberOfTimeSlots -= activityCount;
             for (int i = 0; i < numberOfTimeSlots; i++)
             {

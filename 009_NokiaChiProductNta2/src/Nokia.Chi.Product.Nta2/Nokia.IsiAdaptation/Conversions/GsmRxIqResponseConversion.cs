@@ -82,8 +82,8 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
 
             for (int i = 0; i < countTs; i++)
             {
-                if (iqSelect == IQSelect.IQSelect_AmpToPowerLevelIPhaseToPowerLevelQ ||
-                    iqSelect == IQSelect.IQSelect_Amp)
+                if (iqSelect == IQSelect.IQ ||
+                    iqSelect == IQSelect.I)
                 {
                     // Add I:s
                     List<short> tempList = new List<short>();
@@ -96,8 +96,8 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
                     Is.Add(tempList);
                 }
 
-                if (iqSelect == IQSelect.IQSelect_AmpToPowerLevelIPhaseToPowerLevelQ ||
-                    iqSelect == IQSelect.IQSelect_Phase)
+                if (iqSelect == IQSelect.IQ ||
+                    iqSelect == IQSelect.Q)
                 {
                     // Add Q:s
                     List<short> tempList = new List<short>();
@@ -113,8 +113,8 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
 
             var count = 8;
 
-            if (iqSelect == IQSelect.IQSelect_AmpToPowerLevelIPhaseToPowerLevelQ ||
-                    iqSelect == IQSelect.IQSelect_Amp)
+            if (iqSelect == IQSelect.IQ ||
+                    iqSelect == IQSelect.I)
             {
                 count -= countTs;
             }
@@ -125,8 +125,8 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
 
             count = 8;
 
-            if (iqSelect == IQSelect.IQSelect_AmpToPowerLevelIPhaseToPowerLevelQ ||
-                iqSelect == IQSelect.IQSelect_Phase)
+            if (iqSelect == IQSelect.IQ ||
+                iqSelect == IQSelect.Q)
             {
                 count -= countTs;
             }

@@ -50,22 +50,22 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
 
             switch (rfBand)
             {
-                case NtaBlockLibrary.GsmBand.GsmBand_850:
+                case NtaBlockLibrary.GsmBand.GSM850:
                     //RF_BAND_GSM_850_PCN = 0
                     bytes[4] = (byte)0;
                     bytes[5] = (byte)0;
                     break;
-                case NtaBlockLibrary.GsmBand.GsmBand_900:
+                case NtaBlockLibrary.GsmBand.GSM900:
                     //RF_BAND_GSM_900_PCN = 1
                     bytes[4] = (byte)0;
                     bytes[5] = (byte)1;
                     break;
-                case NtaBlockLibrary.GsmBand.GsmBand_1800:
+                case NtaBlockLibrary.GsmBand.GSM1800:
                     //RF_BAND_GSM_1800_PCN = 2
                     bytes[4] = (byte)0;
                     bytes[5] = (byte)2;
                     break;
-                case NtaBlockLibrary.GsmBand.GsmBand_1900:
+                case NtaBlockLibrary.GsmBand.GSM1900:
                     //RF_BAND_GSM_1900_PCN = 3
                     bytes[4] = (byte)0;
                     bytes[5] = (byte)3;

@@ -27,7 +27,7 @@ namespace Nokia.Antares.Wp8.CurrentMeasurement
             {
                 EmAdcRawMeasureRequest emAdcRequest = new EmAdcRawMeasureRequest()
                 {
-                    ChargeMode = EmChargeMode.EmAdcDischarge,
+                    ChargeMode = EmChargeMode.ChargingOff,
                     Time = 1000
                 };
 

@@ -72,14 +72,6 @@ namespace Nokia.NtaBlockLibrary
     /// <remarks>ie Test_NTA_GSM_BAND_CAL_MODE_GSM_1900 = 3</remarks>
     [XmlEnum("3")]
     GSM1900 = 3,
-
-    // The names that the NTA2 ISI converters use.
-    GsmBand_850 = GSM850,
-    GsmBand_900 = GSM900,
-    GsmBand_1800 = GSM1800,
-    GsmBand_1900 = GSM1900,
-    DCS1800 = GSM1800,
-    PCS1900 = GSM1900,
   };
 
   /// <summary>
@@ -382,20 +374,7 @@ namespace Nokia.NtaBlockLibrary
     /// Store Q samples
     /// </summary>
     [XmlEnum("2")]
-    Q = 2,
-
-    // The names that the NTA2 ISI converters use (amplitude is returned as I, phase as Q).
-    Both = IQ,
-    I_and_Q = IQ,
-    fBoth = IQ,
-    IqBothIqDataAreReturned = IQ,
-    IQSelect_AmpToPowerLevelIPhaseToPowerLevelQ = IQ,
-    fI_Only = I,
-    IOnlyIqDataAreReturned = I,
-    IQSelect_Amp = I,
-    fQ_Only = Q,
-    QOnlyIqDataAreReturned = Q,
-    IQSelect_Phase = Q
+    Q = 2
   };
 
   /// <summary>
@@ -627,12 +606,7 @@ namespace Nokia.NtaBlockLibrary
     /// <summary>
     /// Far object - no reflector. Corresponds to MSN_NPI_PROXIMITY_REFLECTOR_OFF
     /// </summary>
-    TEST_NTA_SENSOR_PROXIMITY_REFLECTOR_OFF = 0x0002,
-
-    /// <summary>
-    /// The level of the sensor with an object close to it (reflector on)
-    /// </summary>
-    CloseLevelOfSensor = TEST_NTA_SENSOR_PROXIMITY_REFLECTOR_ON
+    TEST_NTA_SENSOR_PROXIMITY_REFLECTOR_OFF = 0x0002
   }
 
   /// <summary>
@@ -1582,12 +1556,7 @@ namespace Nokia.NtaBlockLibrary
     /// ChargingRecieverEnable
     /// </summary>
     [XmlEnum("6")]
-    ChargingRecieverEnable = 6,
-
-    /// <summary>
-    /// Measure while discharging: charging off
-    /// </summary>
-    EmAdcDischarge = ChargingOff
+    ChargingRecieverEnable = 6
   };
 
   /// <summary>
@@ -1792,11 +1761,6 @@ namespace Nokia.NtaBlockLibrary
     /// <summary>
     /// Both channels
     /// </summary>
-    BothChannels = 0x0003,
-
-    /// <summary>
-    /// Both channels
-    /// </summary>
-    Both = BothChannels
+    BothChannels = 0x0003
   }
 }

@@ -54,12 +54,12 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
                     values[5] = HelperFunctions.LsOfWord((UInt16)1);
                     break;
 
-                case GsmBand.DCS1800:
+                case GsmBand.GSM1800:
                     values[4] = HelperFunctions.MsOfWord((UInt16)0);
                     values[5] = HelperFunctions.LsOfWord((UInt16)2);
                     break;
 
-                case GsmBand.PCS1900:
+                case GsmBand.GSM1900:
                     values[4] = HelperFunctions.MsOfWord((UInt16)0);
                     values[5] = HelperFunctions.LsOfWord((UInt16)3);
                     break;

@@ -55,12 +55,12 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
                     values[5] = HelperFunctions.LsOfWord(1);
                     break;
 
-                case GsmBand.DCS1800:
+                case GsmBand.GSM1800:
                     values[4] = HelperFunctions.MsOfWord(0);
                     values[5] = HelperFunctions.LsOfWord(2);
                     break;
 
-                case GsmBand.PCS1900:
+                case GsmBand.GSM1900:
                     values[4] = HelperFunctions.MsOfWord(0);
                     values[5] = HelperFunctions.LsOfWord(3);
                     break;

@@ -73,7 +73,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             } while (temp != 0);
 
             // If both I and Q are given reduce buffer size to half
-            if (IqSelect == IQSelect.IqBothIqDataAreReturned)
+            if (IqSelect == IQSelect.IQ)
             {
                 iQbufferSize /= 2;
             }
@@ -85,8 +85,8 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             List<short> qList = new List<short>();
 
             // Create two lists. One for I and one for Q smaples.
-            if (IqSelect == IQSelect.IOnlyIqDataAreReturned ||
-                IqSelect == IQSelect.IqBothIqDataAreReturned)
+            if (IqSelect == IQSelect.I ||
+                IqSelect == IQSelect.IQ)
             {
                 for (int i = 0; i < iQbufferSize; i++)
                 {
@@ -95,8 +95,8 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
                 }
             }
 
-            if (IqSelect == IQSelect.QOnlyIqDataAreReturned ||
-                IqSelect == IQSelect.IqBothIqDataAreReturned)
+            if (IqSelect == IQSelect.Q ||
+                IqSelect == IQSelect.IQ)
             {
                 for (int i = 0; i < iQbufferSize; i++)
                 {
@@ -107,8 +107,8 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
 
             int iListsCount = 10;
 
-            if (IqSelect == IQSelect.IOnlyIqDataAreReturned ||
-                IqSelect == IQSelect.IqBothIqDataAreReturned)
+            if (IqSelect == IQSelect.I ||
+                IqSelect == IQSelect.IQ)
             {
                 iListsCount -= count;
             }
@@ -121,8 +121,8 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
 
             int qListsCount = 10;
 
-            if (IqSelect == IQSelect.QOnlyIqDataAreReturned ||
-                IqSelect == IQSelect.IqBothIqDataAreReturned)
+            if (IqSelect == IQSelect.Q ||
+                IqSelect == IQSelect.IQ)
             {
                 qListsCount -= count;
             }

@@ -53,7 +53,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
 			System.Collections.Generic.List<short> iValues = new System.Collections.Generic.List<short>();
 			System.Collections.Generic.List<short> qValues = new System.Collections.Generic.List<short>();
 
-			if( select == IQSelect.fBoth || select == IQSelect.fI_Only )
+			if( select == IQSelect.IQ || select == IQSelect.I )
 			{
 				for( int i = 0; i < valueCount; i++ )
 				{
@@ -62,7 +62,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
 				}
 			}
 
-			if( select == IQSelect.fBoth || select == IQSelect.fQ_Only )
+			if( select == IQSelect.IQ || select == IQSelect.Q )
 			{
 				for( int i = 0; i < valueCount; i++ )
 				{

@@ -21,7 +21,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
                                                       new AudioSignalMeasureRequestConversion());
             INta2AudioSubblockConverterConverters.Add(SubBlockType.AudioSignalLoopRequest,
                                                       new AudioSignalLoopRequestConversion());
-            INta2AudioSubblockConverterConverters.Add(SubBlockType.AudioRxTriggerRequest,
+            INta2AudioSubblockConverterConverters.Add(SubBlockType.AudioRXTriggerRequest,
                                                       new AudioRXTriggerRequestConversion());
             INta2AudioSubblockConverterConverters.Add(SubBlockType.AudioRecordRequest,
                                                       new AudioRecordRequestConversion());

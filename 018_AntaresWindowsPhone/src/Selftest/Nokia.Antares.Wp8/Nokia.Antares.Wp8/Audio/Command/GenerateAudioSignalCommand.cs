@@ -54,7 +54,7 @@ namespace Nokia.Antares.Wp8.AudioTest
                 request.Time = (ushort)this.playTime.TotalMilliseconds;
                 request.AudioPoints = new List<AudioPoint>
                 {
-                    new AudioPoint(AudioChannel.Both, this.frequency, this.volume)
+                    new AudioPoint(AudioChannel.BothChannels, this.frequency, this.volume)
                 };
 
                 var seq = new BlockSequence();

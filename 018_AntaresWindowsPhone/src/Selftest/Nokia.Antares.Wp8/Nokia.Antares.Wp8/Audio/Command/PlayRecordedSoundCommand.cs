@@ -47,7 +47,7 @@ namespace Nokia.Antares.Wp8.AudioTest
             {
                 var request = new AudioPlayRequest()
                 {
-                    AudioChannel = AudioChannel.Both, 
+                    AudioChannel = AudioChannel.BothChannels, 
                     FileLocation = AudioFileLocation.Mmc,
                     OutputChannel = (AudioOutputChannel)(ushort)this.audioPlayerOutputSource, 
                     OutputGain = this.gain, 

@@ -44,7 +44,7 @@ namespace Nokia.Antares.Wp8.AudioTest
             using (this.Factory.Create(out controller, converter))
             {
                 var request = new AudioRecordRequest();
-                request.AudioChannel = AudioChannel.Both;
+                request.AudioChannel = AudioChannel.BothChannels;
                 request.FileLocation = AudioFileLocation.Mmc;
                 request.Source = (AudioInputChannel)(ushort)this.audioRecorderInputSource;
                 request.Time = (ushort) this.recordTime.TotalMilliseconds;

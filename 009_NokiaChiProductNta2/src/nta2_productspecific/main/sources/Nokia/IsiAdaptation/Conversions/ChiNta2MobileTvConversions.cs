@@ -24,9 +24,9 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
         {
             // First for requests
             INta2MobileTvSubblockConverterConverters = new Dictionary<SubBlockType, INta2SubblockConverter>();
-            INta2MobileTvSubblockConverterConverters.Add(SubBlockType.MobileTvBer, new MobileTVRXBERRequestConversion());
-            INta2MobileTvSubblockConverterConverters.Add(SubBlockType.MobileTvReadRssi, new MobileTVRXRssiRequestConversion());
-            INta2MobileTvSubblockConverterConverters.Add(SubBlockType.MobileTvTrigger, new MobileTVRXTriggerRequestConversion());
+            INta2MobileTvSubblockConverterConverters.Add(SubBlockType.MobileTVRXBERRequest, new MobileTVRXBERRequestConversion());
+            INta2MobileTvSubblockConverterConverters.Add(SubBlockType.MobileTVRXRssiRequest, new MobileTVRXRssiRequestConversion());
+            INta2MobileTvSubblockConverterConverters.Add(SubBlockType.MobileTVRXTriggerRequest, new MobileTVRXTriggerRequestConversion());
 
             // Then for sniffed reposnses
             INta2MobileTvResponseSubblocConverters = new Dictionary<int, INta2ResponseSubblockConverter>();

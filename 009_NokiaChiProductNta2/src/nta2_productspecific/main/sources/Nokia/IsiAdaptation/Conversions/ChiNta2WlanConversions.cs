@@ -25,9 +25,9 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
         {
             // First for requests
             INta2WlanSubblockConverterConverters = new Dictionary<SubBlockType, INta2SubblockConverter>();
-            INta2WlanSubblockConverterConverters.Add(SubBlockType.WlanRxRssi, new WlanRXRssiRequestConversion());
-            INta2WlanSubblockConverterConverters.Add(SubBlockType.WlanTxPower, new WlanTXPowerRequestConversion());
-            INta2WlanSubblockConverterConverters.Add(SubBlockType.WlanRxTrigger, new WlanRXTriggerRequestConversion());
+            INta2WlanSubblockConverterConverters.Add(SubBlockType.WlanRXRssiRequest, new WlanRXRssiRequestConversion());
+            INta2WlanSubblockConverterConverters.Add(SubBlockType.WlanTXPowerRequest, new WlanTXPowerRequestConversion());
+            INta2WlanSubblockConverterConverters.Add(SubBlockType.WlanRXTriggerRequest, new WlanRXTriggerRequestConversion());
 
             // Then for sniffed reposnses
             INta2WlanResponseSubblocConverters = new Dictionary<int, INta2ResponseSubblockConverter>();

@@ -11,10 +11,10 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
         public static readonly System.Collections.Generic.Dictionary<SubBlockType, INta2SubblockConverter> INta2EMSubblockConverterConverters = new Dictionary<SubBlockType, INta2SubblockConverter>()
 
         {
-            {SubBlockType.C_EM_ADC_RawMeasure_Request, new EmAdcRawMeasureRequestConversion()},
-            {SubBlockType.C_EM_ADC_Trigger_Request, new EmAdcTriggerRequestConversion()},
-            {SubBlockType.C_EM_BackupBattery_ChargeTest_Request, new EmBackupBatteryChargeTestRequestConversion()},
-            {SubBlockType.C_EM_BackupBattery_DischargeTest_Request, new EmBackupBatteryDischargeTestRequestConversion()},
+            {SubBlockType.EmAdcRawMeasureRequest, new EmAdcRawMeasureRequestConversion()},
+            {SubBlockType.EmAdcTriggerRequest, new EmAdcTriggerRequestConversion()},
+            {SubBlockType.EmBackupBatteryChargeTestRequest, new EmBackupBatteryChargeTestRequestConversion()},
+            {SubBlockType.EmBackupBatteryDischargeTestRequest, new EmBackupBatteryDischargeTestRequestConversion()},
 
         };
 

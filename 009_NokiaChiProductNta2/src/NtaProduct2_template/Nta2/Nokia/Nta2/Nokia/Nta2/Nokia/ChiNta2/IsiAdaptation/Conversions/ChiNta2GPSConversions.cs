@@ -19,8 +19,8 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             INta2GPSSubblockConverterConverters = new Dictionary<SubBlockType, INta2SubblockConverter>();
             INta2GPSResponseSubblocConverters = new Dictionary<int, INta2ResponseSubblockConverter>();
 
-            INta2GPSSubblockConverterConverters.Add(SubBlockType.gpsRXCnoRequest, new GpsRXCnoRequestConversion());
-            INta2GPSSubblockConverterConverters.Add(SubBlockType.gpsRXTriggerRequest, new GpsRXTriggerRequestConversion());
+            INta2GPSSubblockConverterConverters.Add(SubBlockType.GpsRXCnoRequest, new GpsRXCnoRequestConversion());
+            INta2GPSSubblockConverterConverters.Add(SubBlockType.GpsRXTriggerRequest, new GpsRXTriggerRequestConversion());
 
             INta2GPSResponseSubblocConverters.Add(0x1c04, new GpsRXCnoResponseConversion());
             INta2GPSResponseSubblocConverters.Add(0x1c02, new GpsRXTriggerResponseConversion());
