@@ -46,6 +46,19 @@ namespace Nokia.Tests.NtaBlocks
         }
 
         [Fact]
+        public void ResponsesKeepTheirStatusAndInfo()
+        {
+            var responses = new ResponseSubBlock[]
+            {
+                new ProximityCalibrateResponse(3, 7, 1, new List<byte> { 9 }),
+                new ProximityUnitMeasureResponse(3, 7, 1),
+                new TdScdmaRXGainCalibResponse(3, 7, new List<ushort> { 9 }),
+                new TdScdmaTXDacResponse(3, 7, TdScdmaBand.I, 10055)
+            };
+            Assert.All(responses, response => Assert.Equal(new[] { 3, 7 }, new[] { response.Status, response.Info }));
+        }
+
+        [Fact]
         public void SequencesAndListsSurviveSaveLoadAndClone()
         {
             var sequence = CalibrationSequence();

@@ -13,7 +13,7 @@ namespace Nokia.NtaBlockLibrary
         {
         }
         public TdScdmaRXGainCalibResponse(int status, int info, List<ushort> data) :
-            base(data)
+            base(status, info, data)
         {
         }
 

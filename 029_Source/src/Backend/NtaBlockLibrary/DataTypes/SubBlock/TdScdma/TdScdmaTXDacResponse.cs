@@ -25,6 +25,8 @@ namespace Nokia.NtaBlockLibrary
             )
             : base(rfBand, channel)
         {
+            this.Status = status;
+            this.Info = info;
         }
 
         // A constructor used when serializing from a file.

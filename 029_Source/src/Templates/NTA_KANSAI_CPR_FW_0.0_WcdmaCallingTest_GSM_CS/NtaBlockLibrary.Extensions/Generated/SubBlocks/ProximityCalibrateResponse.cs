@@ -9,6 +9,7 @@ namespace Nokia.NtaBlockLibrary
         public ProximityCalibrateResponse() : base() { }
         public ProximityCalibrateResponse(int status, int info) : base(status, info) { }
         public ProximityCalibrateResponse(int status, int info, ushort sizeOfCalibData, List<byte> calibData)
+            : base(status, info)
         {
             this.SizeOfCalibData = sizeOfCalibData;
             this.CalibData = calibData;

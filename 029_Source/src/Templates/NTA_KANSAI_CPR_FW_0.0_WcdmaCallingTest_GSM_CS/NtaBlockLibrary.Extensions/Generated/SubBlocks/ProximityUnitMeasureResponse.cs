@@ -7,6 +7,7 @@ namespace Nokia.NtaBlockLibrary
         public ProximityUnitMeasureResponse() : base() { }
         public ProximityUnitMeasureResponse(int status, int info) : base(status, info) { }
         public ProximityUnitMeasureResponse(int status, int info, ushort sensorStatus) 
+            : base(status, info)
         {
             this.SensorStatus = sensorStatus;
         }
