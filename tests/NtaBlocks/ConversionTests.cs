@@ -34,6 +34,7 @@ namespace Nokia.Tests.NtaBlocks
             Assert.Equal(0xF600, NumberConversions.ConvertDoubleToQ8(-10.0));
             Assert.Equal(2560, NumberConversions.ConvertDoubleToQ8(10.0));
             Assert.Equal(4.615, ((ushort)1).ToGsmFrameTime_ms(), 3);
+            Assert.Equal(369.23, ((uint?)100000).ToGsmSymbolTime_ms(), 2);
             Assert.Equal(30.0, ((uint?)3).ToLteFrameTime_ms());
             Assert.Equal(1.0, 1280u.ToTdScdmaChipTime_ms(), 9);
             Assert.True(double.IsNaN(((uint?)null).ToCdma2kFrameTime_ms()));

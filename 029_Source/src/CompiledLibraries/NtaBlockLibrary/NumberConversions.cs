@@ -74,7 +74,7 @@ namespace Nokia.NtaBlockLibrary.Utility
         {
             if (duration == null) return Double.NaN;
 
-            return ((ushort)duration.Value).ToGsmSymbolTime_ms();
+            return duration.Value * Constant.gsmSymbolTimeSec * 1000.0;
         }
         #endregion
         #region CDMA 2000
