@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Windows.Forms.PropertyGridInternal;
 using Nokia.NtaBlockLibrary;
+using Nokia.NtaBlockLibrary.InstrumentSubBlocks;
 using Nokia.NtaBlockLibrary.UISupport;
 using Xunit;
 
@@ -102,6 +104,22 @@ namespace Nokia.Tests.NtaBlocks
             var bands = new GridService(tdd, "RFBand");
             bands.DropDown = control => ((ListBox)control).SelectedIndex = 0;
             Assert.Equal(LteBand.Band33, new LteBandEnumPropertyUiEditor().EditValue(bands, bands, tdd.RFBand));
+        }
+
+        [Fact]
+        public void LengthMarksFillTheBoxBesideTheValue()
+        {
+            foreach (var mark in new[] { new GridService(new Route("RF1"), "Name"), new GridService(new ALSPoint { Size = 3 }, "Size") })
+            {
+                using (var bitmap = new Bitmap(40, 20))
+                using (var graphics = Graphics.FromImage(bitmap))
+                {
+                    var editor = (UITypeEditor)mark.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
+                    editor.PaintValue(new PaintValueEventArgs(mark, mark.PropertyDescriptor.GetValue(mark.Instance), graphics, new Rectangle(20, 5, 10, 10)));
+                    Assert.Equal(0, bitmap.GetPixel(0, 0).A);
+                    Assert.Equal(255, bitmap.GetPixel(25, 10).A);
+                }
+            }
         }
 
         [Fact]

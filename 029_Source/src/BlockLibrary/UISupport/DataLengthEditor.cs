@@ -23,7 +23,7 @@ namespace Nokia.NtaBlockLibrary.UISupport
             else
                 colorval = Color.Green;
 
-            pe.Graphics.FillRectangle(new SolidBrush(colorval), 0, 0, pe.Bounds.Width , pe.Bounds.Height);
+            pe.Graphics.FillRectangle(new SolidBrush(colorval), pe.Bounds);
         }
     }
 }

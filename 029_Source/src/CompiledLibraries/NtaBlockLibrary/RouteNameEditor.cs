@@ -27,7 +27,7 @@ namespace Nokia.NtaBlockLibrary.UISupport
                 else
                     colour = Color.Green;
                 SolidBrush brush = new SolidBrush(colour);
-                pe.Graphics.FillRectangle(brush, 0, 0, pe.Bounds.Width, pe.Bounds.Height);
+                pe.Graphics.FillRectangle(brush, pe.Bounds);
             }
         }
     }
