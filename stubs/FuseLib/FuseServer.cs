@@ -200,6 +200,7 @@ namespace FuseLib
             this.Phone = phone;
             this.Interface = mi;
             this.ProductId = phone.ProductId;
+            this.VendorId = phone.VendorId;
             this.DevicePath = phone.DevicePaths.ElementAt(Array.IndexOf(phone.Interfaces, mi));
             this.FriendlyName = friendlyName;
             this.Guid = System.Guid.NewGuid().ToString("B").ToUpperInvariant();
@@ -232,12 +233,9 @@ namespace FuseLib
         internal string DevicePath { get; private set; }
 
         /// <summary>
-        /// Gets the USB vendor id that the interface shows (0421; 05C6 in emergency download mode).
+        /// Gets the USB vendor id of the phone's mode (0421; 05C6 in emergency download mode).
         /// </summary>
-        internal string VendorId
-        {
-            get { return this.DevicePath.Split('#')[1].Substring(4, 4).ToUpperInvariant(); }
-        }
+        internal string VendorId { get; private set; }
 
         /// <summary>
         /// Gets or sets the key the connection is reserved for, or null.

@@ -42,7 +42,7 @@ namespace StandIn
         /// <summary>
         /// The USB vendor id of the emergency download mode (Qualcomm HS-USB QDLoader 9008); the other modes show Nokia's, 0421.
         /// </summary>
-        private const string EmergencyVendorId = "05c6";
+        private const string EmergencyVendorId = "05C6";
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Phone"/> class; it is not plugged in yet.
@@ -114,7 +114,15 @@ namespace StandIn
         /// </summary>
         public IEnumerable<string> DevicePaths
         {
-            get { return this.Interfaces.Select(mi => string.Format(CultureInfo.InvariantCulture, @"\\?\usb#vid_{3}&pid_{0}&mi_{1:00}#{2}&{1:0000}#{{0fd3b15c-d457-45d8-a779-c2b2c9f9d0fd}}", this.ProductId.ToLowerInvariant(), mi, this.Serial, string.Equals(this.Mode, "Emergency", StringComparison.OrdinalIgnoreCase) ? EmergencyVendorId : "0421")); }
+            get { return this.Interfaces.Select(mi => string.Format(CultureInfo.InvariantCulture, @"\\?\usb#vid_{3}&pid_{0}&mi_{1:00}#{2}&{1:0000}#{{0fd3b15c-d457-45d8-a779-c2b2c9f9d0fd}}", this.ProductId.ToLowerInvariant(), mi, this.Serial, this.VendorId.ToLowerInvariant())); }
+        }
+
+        /// <summary>
+        /// Gets the USB vendor id of the current mode.
+        /// </summary>
+        public string VendorId
+        {
+            get { return string.Equals(this.Mode, "Emergency", StringComparison.OrdinalIgnoreCase) ? EmergencyVendorId : "0421"; }
         }
 
         /// <summary>
@@ -322,10 +330,6 @@ namespace StandIn
         }
 
         /// <summary>
-        /// Raises <see cref="PlugChanged"/>.
-        /// </summary>
-        /// <param name="plugged">Whether the interfaces came.</param>
-        /// <summary>
         /// Sends a message of the phone's own on one of its interfaces, as a phone sends the results of a test it ran.
         /// </summary>
         /// <param name="devicePath">The interface's device path.</param>
@@ -339,6 +343,10 @@ namespace StandIn
             }
         }
 
+        /// <summary>
+        /// Raises <see cref="PlugChanged"/>.
+        /// </summary>
+        /// <param name="plugged">Whether the interfaces came.</param>
         private void RaisePlugChanged(bool plugged)
         {
             var handler = PlugChanged;
