@@ -339,7 +339,7 @@ public class ChiDeviceStartup : IChiDeviceStartup, IInitializable, IReleasable
     /// <returns>DeviceConnections that include Fuse connections</returns>
     public DeviceConnections WaitDeviceReady(string portString, ConnectionIdEnum connectionType, System.TimeSpan timeOut)
     {
-        return WaitDeviceReady(portString, ConnectionIdEnum.UNKNOWN, timeOut, true, true);
+        return WaitDeviceReady(portString, connectionType, timeOut, true, true);
     }
 
     /// <summary>
