@@ -124,16 +124,28 @@ namespace Nokia.Chi.Connectivity.LucidAdaptation
                 //Connect
                 if (tcpServer != null && !doNotDisposelucidDeviceIo)
                 {
-                    this.LucidDeviceIo.OnReceived += (s, e) =>
+                    if (!deviceHandlersAttached)
                     {
-                        byte[] data = e.Data;
-                        tcpServer.Send(ref data, (uint)e.Data.Length);
-                    };
-                    this.LucidDeviceIo.OnSending += (s, e) =>
-                    {
-                        byte[] data = e.Data;
-                        tcpServer.Send(ref data, (uint)e.Data.Length);
-                    };
+                        this.LucidDeviceIo.OnReceived += (s, e) =>
+                        {
+                            byte[] data = e.Data;
+                            var server = tcpServer;
+                            if (server != null)
+                            {
+                                server.Send(ref data, (uint)e.Data.Length);
+                            }
+                        };
+                        this.LucidDeviceIo.OnSending += (s, e) =>
+                        {
+                            byte[] data = e.Data;
+                            var server = tcpServer;
+                            if (server != null)
+                            {
+                                server.Send(ref data, (uint)e.Data.Length);
+                            }
+                        };
+                        deviceHandlersAttached = true;
+                    }
 
                     this.eventHandler = (s, e) =>
                     {
@@ -282,6 +294,7 @@ namespace Nokia.Chi.Connectivity.LucidAdaptation
         
         private TcpServerIo tcpServer;
         private EventHandler<MessageIoEventArgs> eventHandler;
+        private bool deviceHandlersAttached;
 
         private UsbDeviceIo myLucidIo;
         private bool doNotDisposelucidDeviceIo;
