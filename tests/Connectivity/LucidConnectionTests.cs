@@ -80,7 +80,7 @@ namespace Nokia.Tests.Connectivity
             Assert.Throws<TimeoutException>(() => messaging.MsgIO(request, ShortTimeout));
             Assert.Throws<TimeoutException>(() => messaging.Wait(ShortTimeout));
             Assert.Throws<InvalidDataException>(() => messaging.WaitInd(ShortTimeout));
-            Assert.Empty(messaging.SendAndReceiveAsync(request, ShortTimeout, false));
+            Assert.Throws<TimeoutException>(() => messaging.SendAndReceiveAsync(request, ShortTimeout, false));
             Assert.Throws<WrongConnectionTypeException>(() => BaseMessaging.CreateInstance(new OtherConnection()).Initialize());
 
             messaging.Release();

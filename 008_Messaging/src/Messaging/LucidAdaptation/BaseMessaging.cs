@@ -356,9 +356,15 @@ namespace Nokia.Chi.Connectivity
         private void HandleDataReceivedFromDeviceIo(object sender, OnReceivedEventArgs eventArgs)
         {
             byte[] receivedData = eventArgs.Data;
-            foreach (var item in this.isiStreamInstances)
+            List<IsiStream> streams;
+            lock (BaseMessagingInstancesFlagLock)
             {
-                item.Value.Add(receivedData);
+                streams = this.isiStreamInstances.Values.ToList();
+            }
+
+            foreach (var item in streams)
+            {
+                item.Add(receivedData);
             }
         }
 
@@ -762,6 +768,7 @@ namespace Nokia.Chi.Connectivity
                 string s = string.Format("Error in Lucid :SendAndReceiveAsync ;" + e.Message);
                 Nokia.Chi.HelperFunctions.AppendTraceText(s);
                 this.trace.TraceError(s);
+                throw new TimeoutException(s);
             }
             finally
             {
