@@ -114,6 +114,11 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             }
 
             // Put lists number according to radio frame activity
+            int samplesPerFrame = count > 0 ? iQbufferSize / count : 0;
+            for (int i = 0; i < 10 - iListsCount; i++)
+            {
+                iSampleList.Add(iList.GetRange(i * samplesPerFrame, samplesPerFrame));
+            }
             for (int i = 0; i < iListsCount; i++)
             {
                 iSampleList.Add(new List<short>());
@@ -128,6 +133,10 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             }
 
             // Put lists number according to radio frame activity
+            for (int i = 0; i < 10 - qListsCount; i++)
+            {
+                qSampleList.Add(qList.GetRange(i * samplesPerFrame, samplesPerFrame));
+            }
             for (int i = 0; i < qListsCount; i++)
             {
                 qSampleList.Add(new List<short>());
