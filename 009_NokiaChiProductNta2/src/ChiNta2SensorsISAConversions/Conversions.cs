@@ -101,7 +101,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
                     isiMessageList.Add(request.SensorCalibPoints[i].RefRawValue[j]);
                     dataSize += 1;
                 }
-                uint padd = dataSize % 4;
+                uint padd = (4 - (dataSize % 4)) % 4;
                 for (int j = 0; j < padd; j++)
                 {
                     isiMessageList.Add(0x00);
