@@ -28,6 +28,7 @@ namespace Nokia.Chi.Product.Nta2
 
         private static readonly Dictionary<string, ChiNta2> ChiNta2Instances;
         private static readonly object ChiNta2InstancesFlagLock;
+        private static int NextInstanceNumber;
 
         private readonly IChiConnection ChiConn = null;
         private IChiFuseConnection ChiFuseConnection = null;
@@ -101,7 +102,7 @@ namespace Nokia.Chi.Product.Nta2
             }
             try
             {
-                string instanceName = chiConnection.GetConnectionId() + ReferenceCount;
+                string instanceName = chiConnection.GetConnectionId() + NextInstanceNumber++;
 
                 if (!ChiNta2Instances.ContainsKey(instanceName))
                 {
