@@ -137,7 +137,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.Nta2.IsiAdaptation.Converter
                 byte[] unparsedBytes = new byte[0];
                 if (numberOfSbs > 0)
                 {
-                    int padding = lengthOfString % 4;
+                    int padding = (4 - (lengthOfString % 4)) % 4;
                     currentPos += padding + lengthOfString;
 
                     unparsedBytes = new byte[numberOfSbsInIsi - currentPos];
