@@ -23,7 +23,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
 
             ushort packageLength = (ushort)(20 + request.NumberOfSteps * 2 * request.DataLength);
 
-            bool needResize = !((request.DataLength % 4) == 0);
+            bool needResize = !(((request.NumberOfSteps * request.DataLength) % 2) == 0);
             if (needResize)
             {
                 packageLength += 2;
