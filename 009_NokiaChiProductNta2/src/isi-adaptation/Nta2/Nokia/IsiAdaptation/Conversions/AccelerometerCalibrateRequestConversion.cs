@@ -72,7 +72,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
                     struct_arr_lengthCounter++;
                 }
                 //make array 32 bit aligned
-                uint mod = (uint)struct_arr_lengthCounter % 4;
+                uint mod = (uint)(4 - struct_arr_lengthCounter % 4) % 4;
                 for (int k = 0; k < mod; k++)
                 {
                     byteVecotr.Add(0x00);
