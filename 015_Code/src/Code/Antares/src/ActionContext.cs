@@ -453,6 +453,12 @@ namespace Nokia.Antares
         }
 
         /// <summary>
+        /// Objects whose properties are currently being written on this thread.
+        /// </summary>
+        [ThreadStatic]
+        private static List<object> writableValueStack;
+
+        /// <summary>
         /// Makes the writable value.
         /// </summary>
         /// <param name="o">The o.</param>
@@ -499,17 +505,37 @@ namespace Nokia.Antares
                     return output;
                 }
 
-                if (o.GetType().GetProperties().Length > 0)
+                var properties = o.GetType().GetProperties().Where(p => p.GetIndexParameters().Length == 0).ToArray();
+                if (properties.Length > 0)
                 {
-                    int count = 0;
-                    int max = o.GetType().GetProperties().Length;
-                    foreach (var prop in o.GetType().GetProperties())
+                    if (writableValueStack == null)
                     {
-                        output += "[" + MakeWritableValue(prop.GetValue(o, null)) + "]";
-                        if (++count != max)
+                        writableValueStack = new List<object>();
+                    }
+
+                    if (writableValueStack.Any(v => ReferenceEquals(v, o)))
+                    {
+                        output = "...";
+                        return output;
+                    }
+
+                    writableValueStack.Add(o);
+                    try
+                    {
+                        int count = 0;
+                        int max = properties.Length;
+                        foreach (var prop in properties)
                         {
-                            output += ", ";
+                            output += "[" + MakeWritableValue(prop.GetValue(o, null)) + "]";
+                            if (++count != max)
+                            {
+                                output += ", ";
+                            }
                         }
+                    }
+                    finally
+                    {
+                        writableValueStack.RemoveAt(writableValueStack.Count - 1);
                     }
                 }
                 else
