@@ -205,7 +205,7 @@ namespace Nokia.Murzim.Connectivity.FuseAdaptation
         /// <param name="o">Object to release.</param>
         internal static void ReleaseComObject(object o)
         {
-            if (Marshal.IsComObject(o))
+            if (o != null && Marshal.IsComObject(o))
             {
                 Marshal.ReleaseComObject(o);
             }
