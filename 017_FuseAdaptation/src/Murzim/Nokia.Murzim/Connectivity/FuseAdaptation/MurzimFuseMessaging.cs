@@ -258,6 +258,10 @@ namespace Nokia.Murzim.Connectivity.FuseAdaptation
                     {
                         invokeReturnValue = method.DynamicInvoke(args);
                     }
+                    catch (System.Reflection.TargetInvocationException ex)
+                    {
+                        invokeException = ex.InnerException ?? ex;
+                    }
                     catch (Exception ex)
                     {
                         invokeException = ex;
