@@ -26,9 +26,9 @@ namespace Nokia.Tests.Wp8
             this.Sos(3, 0);
             this.Sos(101, 0);
             this.Sos(0x8B, 0);
-            this.Nta2(0, Usage(100));
-            this.Sos(3, 0);
             this.Nta2(0, Usage(200));
+            this.Sos(3, 0);
+            this.Nta2(0, Usage(100));
             this.Sos(3, 0);
             this.Sos(3, 0);
             this.Sos(103, Bytes(0, 1, 105, 0, 0, 12, Dword(1), 4, "Red", 0));
@@ -39,13 +39,13 @@ namespace Nokia.Tests.Wp8
             this.Sos(101, 0);
             this.Nta2(0, Usage(100));
             this.Sos(0x8B, 0);
-            this.Nta2(0, Usage(120));
+            this.Nta2(0, Usage(130));
             this.Sos(0x8B, 0);
             this.Sos(0x8B, 0);
-            Assert.False(this.Execute(new CurrentMeasurementTestActivity()).Result);
+            Assert.True(this.Execute(new CurrentMeasurementTestActivity()).Result);
             var progress = this.EventsOf<CurrentMeasurementTestProgressEvent>();
-            Assert.Equal("DisplayLo DisplayHi LightLo LightHi VibraLo VibraHi", string.Join(" ", progress.Select(e => e.TestName)));
-            Assert.Equal(new[] { 100, 200, 100, 150, 100, 120 }, progress.Select(e => e.Current));
+            Assert.Equal("DisplayHi DisplayLo LightLo LightHi VibraLo VibraHi", string.Join(" ", progress.Select(e => e.TestName)));
+            Assert.Equal(new[] { 200, 100, 100, 150, 100, 130 }, progress.Select(e => e.Current));
             Assert.Empty(this.Phone.Replies);
         }
 

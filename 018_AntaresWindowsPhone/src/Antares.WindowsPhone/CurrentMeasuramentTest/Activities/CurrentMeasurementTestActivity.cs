@@ -37,13 +37,13 @@ namespace Nokia.Antares.Wp8.CurrentMeasurement
             try
             {
                 ActionContext.Execute(readBatteryUsageRawValueQuery, CancellationToken);
-                EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.DisplayLo, readBatteryUsageRawValueQuery.Result, CancellationToken));
+                EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.DisplayHi, readBatteryUsageRawValueQuery.Result, CancellationToken));
                 ActionContext.Execute(new DisplayPatternAllOffCommand(), CancellationToken);
                 Sleep(Miliseconds);
                 ActionContext.Execute(readBatteryUsageRawValueQuery2, CancellationToken);
-                EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.DisplayHi, readBatteryUsageRawValueQuery2.Result, CancellationToken));
+                EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.DisplayLo, readBatteryUsageRawValueQuery2.Result, CancellationToken));
                 ActionContext.Execute(new DisplayPatternAllOnCommand(), CancellationToken);
-                deltaDisplay = readBatteryUsageRawValueQuery2.Result - readBatteryUsageRawValueQuery.Result;
+                deltaDisplay = readBatteryUsageRawValueQuery.Result - readBatteryUsageRawValueQuery2.Result;
             }
             finally
             {
