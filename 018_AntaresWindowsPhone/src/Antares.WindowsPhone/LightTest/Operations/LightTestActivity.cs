@@ -48,7 +48,8 @@ namespace Nokia.Antares.Wp8.LightTest
             catch(OperationCanceledException){}
             finally
             {
-                ActionContext.Execute(switchOffAllLight, CancellationToken);
+                if (switchOffAllLight != null)
+                    ActionContext.Execute(switchOffAllLight, CancellationToken);
             }
         }
     }
