@@ -113,7 +113,7 @@ namespace Nokia.Antares.Wp8.ModeChange
             ReadIfDynamicLoadingIsSupportedQuery dynamicLoadingSupportedQuery = new ReadIfDynamicLoadingIsSupportedQuery();
             ActionContext.Execute(dynamicLoadingSupportedQuery, this.CancellationToken);
             
-            if (dynamicLoadingSupportedQuery.Result)
+            if (dynamicLoadingSupportedQuery.Result && this.mmosFilePath != null)
             {
                 // Switch workaround to UEFI
                 SwitchToFlashModeActivity uefiSwitchActivity = new SwitchToFlashModeActivity();
