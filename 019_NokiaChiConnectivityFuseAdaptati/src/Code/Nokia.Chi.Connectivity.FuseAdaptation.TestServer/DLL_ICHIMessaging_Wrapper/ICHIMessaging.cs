@@ -79,11 +79,11 @@ namespace Nokia.Chi.Connectivity.FuseAdaptation.TestServer
                 return;
             }
 
+            trace = new Nokia.Marvin.Utilities.MarvinTraceSource("BaseMessaging:TestServerDLL");
+
             if (mInstance == null)
             {
                 MethodBase me = MethodBase.GetCurrentMethod();
-
-                trace = new Nokia.Marvin.Utilities.MarvinTraceSource("BaseMessaging:TestServerDLL");
 
                 trace.TraceVerbose("{0} being initialized.", me.Name);
 
@@ -94,10 +94,23 @@ namespace Nokia.Chi.Connectivity.FuseAdaptation.TestServer
                 mut = new Mutex();
                 receivedMessages = new List<byte[]>();
 
-                InitializeTsServer();
-
-                initialized = true;
+                try
+                {
+                    InitializeTsServer();
+                }
+                catch
+                {
+                    ReleaseTsServer();
+                    mut.Dispose();
+                    tstSrvWaitSemaphore.Dispose();
+                    tstSrvWaitSemaphore = null;
+                    receivedMessages = null;
+                    mInstance = null;
+                    throw;
+                }
             }
+
+            initialized = true;
         }
 
         public void Initialize(bool objectFilter, bool userDefinedFilter)
@@ -128,7 +141,7 @@ namespace Nokia.Chi.Connectivity.FuseAdaptation.TestServer
                 Console.WriteLine("Initialize, return value {0}", tS_handle); //Connected to test server
 
                 //Read the MTC_STATE_INFO_IND and discard it
-                IsiMessage ind = new IsiMessage(WaitInternal(new TimeSpan(0, 0, 0, 1000)), true, false);
+                IsiMessage ind = new IsiMessage(WaitInternal(new TimeSpan(0, 0, 0, 0, 1000)), true, false);
                 if (ind.MessageId == 192) //MTC_STATE_INFO_IND
                 {
                     Console.WriteLine("Test server ready, MTC_STATE_INFO_IND received!");
@@ -437,7 +450,10 @@ namespace Nokia.Chi.Connectivity.FuseAdaptation.TestServer
             Int32 receivedMessageCount = 0; //Message count received count
 
             //Wait till the timeout or received messages count >0
-            tstSrvWaitSemaphore.WaitOne(timeSpan); //TimeSpan = Timeout for the response
+            while (tstSrvWaitSemaphore.WaitOne(timeSpan) && receivedMessages.Count == 0) //TimeSpan = Timeout for the response
+            {
+                //Skip a count left by messages that were already cleared
+            }
 
             //Read the response count
             mut.WaitOne();  //Lock now, release the mutex afterwards
