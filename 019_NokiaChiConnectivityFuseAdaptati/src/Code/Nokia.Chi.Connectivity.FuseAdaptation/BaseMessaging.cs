@@ -372,6 +372,11 @@ namespace Nokia.Chi.Connectivity.FuseAdaptation
         /// <returns>The exchange's result.</returns>
         private byte[] WithoutFilter(Func<byte[]> exchange, bool leaveFilterFalse)
         {
+            if (this.InvokeRequired)
+            {
+                return (byte[])this.Invoke(new Func<Func<byte[]>, bool, byte[]>(this.WithoutFilter), exchange, leaveFilterFalse);
+            }
+
             lock (this.Stream)
             {
                 this.messageStream.SetObjectIdFilterState(false);
