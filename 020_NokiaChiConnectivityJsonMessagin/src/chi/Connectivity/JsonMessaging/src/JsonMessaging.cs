@@ -7,6 +7,7 @@ using Nokia.Connectivity.Messaging;
 using Nokia.Chi.Connectivity.ProtocolParsers.JsonRpc_20;
 using System.Collections.Generic;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System.Threading;
 using Nokia.Chi.Connectivity;
 using System.Text;
@@ -326,6 +327,7 @@ namespace Nokia.Chi.Connectivity.JsonMessaging
                     string sError = string.Format("DeserializeObject: failed, not a Json connection ?: " + NotaJson.Message);
                     Console.WriteLine(sError);
                     trace.TraceError(sError);
+                    throw new InvalidDataException(sError, NotaJson);
                 }
 
                 if (_response == null)
@@ -534,12 +536,9 @@ namespace Nokia.Chi.Connectivity.JsonMessaging
                     // It's text will be something like this:
                     // {\"error\":{\"message\":\"The system cannot locate the file specified.\",\"code\":30003},\"id\":0
                     string messageText = _response.Error.ToString();
-                    string[] messageArray = messageText.Split(',');
-                    string[] messageKeys = messageArray[0].Split(':');
-
-                    string[] valueArray = messageArray[1].Split(':');
-                    string messageValue = messageKeys[1].Trim();
-                    string codeValue = valueArray[1].Trim(new char[] { '}' });
+                    JObject errorObject = JObject.Parse(messageText);
+                    string messageValue = (string)errorObject["message"];
+                    string codeValue = (string)errorObject["code"];
 
                     trace.TraceError("Invalid response from device: " + codeValue + ". Error code: " + messageValue);
 
