@@ -253,7 +253,7 @@ namespace Nokia.Chi.Product.DeviceStartupLucid
     }
     public DeviceConnections WaitDeviceReady(string portString, ConnectionIdEnum connectionType, System.TimeSpan timeOut)
     {
-      return WaitDeviceReady(portString, ConnectionIdEnum.UNKNOWN, timeOut, true, true);
+      return WaitDeviceReady(portString, connectionType, timeOut, true, true);
     }
 
 
@@ -365,6 +365,28 @@ namespace Nokia.Chi.Product.DeviceStartupLucid
           HelperFunctions.AppendTraceText(traceText);
 
           connections.portString = portString;
+
+          foreach (ConnectionInfo info in connectionInfos)
+          {
+            // ISI connection is used for initialization
+            if (connections.ChiIsiConnection == null && info.ConnectionType == ConnectionIdEnum.ISI)
+            {
+              connections.ChiIsiConnection = LucidClient.CreateLucidConnection(info.PortString);
+            }
+
+            // JSON OR NCSD connection - NOT both!
+            else if (connections.ChiJsonConnection == null && (info.ConnectionType == ConnectionIdEnum.JSON || info.ConnectionType == ConnectionIdEnum.NCSD || info.ConnectionType == ConnectionIdEnum.FLASH))
+            {
+              connections.JsonConnectionType = info.ConnectionType;
+              connections.ChiJsonConnection = LucidClient.CreateLucidConnection(info.PortString);
+            }
+
+            // DIAG Connection (NT device)
+            else if (connections.ChiDiagConnection == null && info.ConnectionType == ConnectionIdEnum.DIAG)
+            {
+              connections.ChiDiagConnection = LucidClient.CreateLucidConnection(info.PortString);
+            }
+          }
         }
 
 
