@@ -51,6 +51,13 @@ namespace Nokia.Chi.Product.DeviceStartupLucid
     private void OnDeviceChanged(object s, DeviceChangedEventArgs e)
     {
       Console.WriteLine("Device changed: {0}, \n\tAction={1}, \n\tType={2}", e.Path, e.Action, e.DeviceType);
+      try
+      {
+        eventWaitSemaphore.Release();
+      }
+      catch (SemaphoreFullException)
+      {
+      }
     }
 
 
