@@ -107,7 +107,7 @@ namespace Nokia.Marvin.Utilities
             
             if(TraceOutputOptions == TraceOptions.None)
             {
-                return null;
+                return traceItem;
             }
             else
             {
