@@ -118,19 +118,25 @@ namespace Nokia.Marvin.Utilities.UI
 
         public void RemoveWarningMessage(string key)
         {
-            if (DisplayMessage.Count == 1 && DisplayMessage.ContainsKey(key))
+            lock (lockObject)
             {
-                lastmessage = DisplayMessage[key].ToString();
-                lastColor = DisplayColor[key];
+                if (DisplayMessage.Count == 1 && DisplayMessage.ContainsKey(key))
+                {
+                    lastmessage = DisplayMessage[key].ToString();
+                    lastColor = DisplayColor[key];
+                }
+                DisplayMessage.Remove(key);
+                DisplayColor.Remove(key);
             }
-            DisplayMessage.Remove(key);
-            DisplayColor.Remove(key);
 
         }
         public void ClearWarningMessage()
         {
-            DisplayMessage.Clear();
-            DisplayColor.Clear();
+            lock (lockObject)
+            {
+                DisplayMessage.Clear();
+                DisplayColor.Clear();
+            }
 
         }
         //Method to capture the length of the string
