@@ -51,6 +51,7 @@ namespace Nokia.NtaBlockLibrary
         /// <remarks>Summary>Initializes an instance of LtetddRXRssiRequest <Summary>
         /// <remarks/>
         public LtetddRXRssiRequest(string rfBand, string channel, IQSelect iqSelect, short expectedLevel, LteSubFrames sFActivity, RFSignalPath rfSignalPath)
+            : this((LteBand)Enum.Parse(typeof(LteBand), rfBand), channel)
         {
             this.IQSelect = iqSelect;
             this.ExpectedLevel = expectedLevel;
@@ -65,6 +66,7 @@ namespace Nokia.NtaBlockLibrary
         /// <remarks>Summary>Initializes an instance of LtetddRXRssiRequest <Summary>
         /// <remarks/>
         public LtetddRXRssiRequest(string rfBand, string channel, IQSelect iqSelect, short expectedLevel, string strSFActivity, RFSignalPath rfSignalPath)
+            : this((LteBand)Enum.Parse(typeof(LteBand), rfBand), channel)
         {
             LteSubFrames sFActivity;
 
