@@ -40,7 +40,7 @@ namespace Nokia.NtaBlockLibrary
         {
             get
             {
-                return (ushort)additionalData.Count;
+                return additionalData == null ? (ushort)0 : (ushort)additionalData.Count;
             }
         }
         private List<ushort> additionalData;
@@ -72,7 +72,7 @@ namespace Nokia.NtaBlockLibrary
         {
             get
             {
-                return (ushort)audioPoints.Count;
+                return audioPoints == null ? (ushort)0 : (ushort)audioPoints.Count;
             }
         }
         private List<AudioPoint> audioPoints;
