@@ -32,12 +32,14 @@ namespace Nokia.NtaBlockLibrary
         public LtefddRXWaitRequest(LteBand band, string channel, IQSelect iqSelect, short triggerLevel, ushort timeout, RFSignalPath rfSignalPath)
             : base(band, channel)
         {
+            this.IQSelect = iqSelect;
             this.TriggerLevel = triggerLevel;
             this.Timeout = timeout;
             this.RFSignalPath = rfSignalPath;
         }
         public LtefddRXWaitRequest(string band, string channel, IQSelect iqSelect, short triggerLevel, ushort timeout, RFSignalPath rfSignalPath)
         {
+            this.IQSelect = iqSelect;
             this.TriggerLevel = triggerLevel;
             this.Timeout = timeout;
             this.RFSignalPath = rfSignalPath;
