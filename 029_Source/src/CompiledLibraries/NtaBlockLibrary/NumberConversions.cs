@@ -112,7 +112,7 @@ namespace Nokia.NtaBlockLibrary.Utility
         #region Wcdma
         public static double ToWcdmaChipTime_sec (this ushort duration)
         {
-            double timeInSeconds = duration / Constant.wcdmaChipTimeSec;
+            double timeInSeconds = duration * Constant.wcdmaChipTimeSec;
             return timeInSeconds;
         }
         public static ushort ToSec_WcdmaChipTime(this double chips)
