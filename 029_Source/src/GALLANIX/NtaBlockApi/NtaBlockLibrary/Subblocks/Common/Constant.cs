@@ -24,7 +24,7 @@ namespace Nokia.NtaBlockLibrary.SignalAdaption
         public static double tdscdmaSlotTimeSec = 0.675e-3;
         public static double tdscdmaChipTimeSec = 7.8125e-07;
         // special slots contain: 2 GP + UpPTS + DwPTS
-        public static double tdscdma3SpecialSlotsTimeSec = Constant.tdscdmaFrameTimeSec - Constant.tdscdmaSlotTimeSec * 7;
+        public static double tdscdma3SpecialSlotsTimeSec = Constant.tdscdmaSubFrameTimeSec - Constant.tdscdmaSlotTimeSec * 7;
 
         public static double lteSampleRate_ms = 52.08333333333334e-6;
     }
