@@ -137,7 +137,7 @@ namespace Nokia.NtaBlockLibrary
         /// <returns>ms</returns>
         public double GetTimeInMilliseconds()
         {
-            double val = (duration * 3.66412213740458015267e-6) * 1000;
+            double val = duration * (120.0 / 26.0);
             return val;
         }
     }
