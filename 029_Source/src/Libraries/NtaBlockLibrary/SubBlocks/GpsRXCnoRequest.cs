@@ -95,12 +95,16 @@ namespace Nokia.NtaBlockLibrary
         {
             base.GetObjectData(info, context);
             info.AddValue("Time", time);
+            info.AddValue("SampleCount", sampleCount);
+            info.AddValue("IntegrationCount", integrationCount);
         }
 
         private GpsRXCnoRequest(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
             time = info.GetUInt16("Time");
+            sampleCount = info.GetByte("SampleCount");
+            integrationCount = info.GetByte("IntegrationCount");
         }
         #endregion
     }
