@@ -33,6 +33,24 @@ namespace Nokia.NtaBlockLibrary
             this.ConfigPattern = configPattern;
         }
 
+        private LtefddRXAlignRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            duration = info.GetUInt16("Duration");
+            configPattern = info.GetUInt16("ConfigPattern");
+            rfSignalPath = (NtaBlockLibrary.RFSignalPath)info.GetValue("RFSignalPath", typeof(NtaBlockLibrary.RFSignalPath));
+            expectedLevel = info.GetInt16("ExpectedLevel");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Duration", duration);
+            info.AddValue("ConfigPattern", configPattern);
+            info.AddValue("RFSignalPath", rfSignalPath);
+            info.AddValue("ExpectedLevel", expectedLevel);
+        }
+
         /// <summary>
         /// Sub block type
         /// </summary>
