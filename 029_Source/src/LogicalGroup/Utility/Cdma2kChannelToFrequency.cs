@@ -97,7 +97,7 @@ namespace Nokia.NtaBlockLibrary.Utility
         {
             if (channel.IsInRange(0, 1000)) return channel * 0.025 + 934.9875;
             if (channel.IsInRange(1329, 2047)) return (channel - 1328) * 0.025 + 916.9875;
-            if (channel.IsInRange(2048, 2108)) return (channel - 2048) * 0.025 + 849.0;
+            if (channel.IsInRange(2048, 2108)) return (channel - 2048) * 0.025 + 939.0;
 
             throw new ArgumentOutOfRangeException("channel",
                     "The channel " + channel + " is not supported in CDMA2k Band 2");
