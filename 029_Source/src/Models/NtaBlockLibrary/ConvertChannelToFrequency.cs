@@ -450,8 +450,8 @@ namespace Nokia.NtaBlockLibrary
 
                 case WcdmaBand.III:
                     {
-                        downLinkConvertOffset = 1575;
-                        upLinkConvertOffset = 1525;
+                        downLinkConvertOffset = 0;
+                        upLinkConvertOffset = 0;
                         return WcdmaConvert("WCDMA3", channel, upLinkOrDownLink, 9037, 9388, 8562, 8913, downLinkConvertOffset, upLinkConvertOffset);
                     }
 
@@ -843,6 +843,11 @@ namespace Nokia.NtaBlockLibrary
                     {
                         baseFreq = 2407;
                         stepFreq = 5;
+                        if (channel == 14)
+                        {
+                            return 2484e6;
+                        }
+
                         return WlanConvert(band, channel, baseFreq, stepFreq, 1, 14);
                     }
 
