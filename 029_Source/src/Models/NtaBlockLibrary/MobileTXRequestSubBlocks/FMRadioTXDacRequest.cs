@@ -25,6 +25,8 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public FMRadioTXDacRequest()
         {
+            this.audioPoints = new List<AudioPoint>();
+            this.txPowerControlData = new List<ushort>();
         }
 
         /// <summary>
