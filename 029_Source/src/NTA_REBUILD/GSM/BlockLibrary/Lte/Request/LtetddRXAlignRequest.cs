@@ -136,7 +136,7 @@ namespace Nokia.NtaBlockLibrary
         /// <returns>time in ms</returns>
         public double GetTimeInMilliseconds()
         {
-            double res = (double)duration * 3.66412213740458e-06 * 1000.0;
+            double res = (double)duration;
             return res;
         }
     }
