@@ -36,6 +36,17 @@ namespace Nokia.NtaBlockLibrary
         }
 
         /// <summary>
+        /// Deserialization constructor.
+        /// </summary>
+        /// <param name="info">Serialization info.</param>
+        /// <param name="context">Streaming context.</param>
+        private TdScdmaRXSnrRequest(SerializationInfo info, StreamingContext context)
+            :
+            base(info, context)
+        {
+        }
+
+        /// <summary>
         /// Overriden <see cref="SubBlockType" /> property containing the subblock type for <see cref="TdScdmaRXSnrRequest" />.
         /// </summary>
         [PropertyOrder(0)]
