@@ -112,7 +112,7 @@ namespace Nokia.NtaBlockLibrary
             this.IQSelect = iqSelect;
         }
 
-        public LtefddRXIqRequest(string strRFBand, string channel, short expectedLevel, ushort duration, RFSignalPath rfSignalPath, IQSelect iqSelect)
+        public LtefddRXIqRequest(string strRFBand, string channel, short expectedLevel, ushort duration, RFSignalPath rfSignalPath, IQSelect iqSelect) : base((LteBand)Enum.Parse(typeof(LteBand), strRFBand), channel)
         {
             this.ExpectedLevel = expectedLevel;
             this.Duration = duration;
