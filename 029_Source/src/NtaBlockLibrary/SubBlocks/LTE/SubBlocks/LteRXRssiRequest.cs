@@ -62,6 +62,7 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public LteRXRssiRequest(string rfBand, string channel, IQSelect iqSelect, Int16 expectedLevel, 
             LteSubFrames sFActivity, RFSignalPath rfSignalPath)
+            : this((LteBand)Enum.Parse(typeof(LteBand), rfBand), channel)
         {
             this.iqSelect = iqSelect;
             this.expectedLevel = expectedLevel;
@@ -74,6 +75,7 @@ namespace Nokia.NtaBlockLibrary
         /// <para> All results are valid once the LTE RX level has been performed.</para>
         /// </summary>
         public LteRXRssiRequest(string rfBand, string channel, IQSelect iqSelect, Int16 expectedLevel, String strSFActivity, RFSignalPath rfSignalPath)
+            : this((LteBand)Enum.Parse(typeof(LteBand), rfBand), channel)
         {
             LteSubFrames temporaryValuesFieldSFActivity;
             try
