@@ -116,6 +116,7 @@ namespace Nokia.NtaBlockLibrary
             base.GetObjectData(info, context);
             info.AddValue("rfBand", rfBand);
             info.AddValue("channel", channel);
+            info.AddValue("rfSignalPath", RFSignalPath);
         }
 
         #region Serialization Implementation
@@ -129,6 +130,7 @@ namespace Nokia.NtaBlockLibrary
         {
             rfBand = (TdScdmaBand)info.GetValue("rfBand", typeof(TdScdmaBand));
             channel = info.GetString("channel");
+            RFSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
         }
         #endregion
     }
