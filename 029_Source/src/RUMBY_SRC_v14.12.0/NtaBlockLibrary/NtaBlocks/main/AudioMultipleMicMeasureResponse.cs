@@ -48,7 +48,7 @@ namespace Nokia.NtaBlockLibrary
 
         public ushort NumberOfMics
         {
-            get { return (ushort)audioMeasList.Count; }
+            get { return audioMeasList == null ? (ushort)0 : (ushort)audioMeasList.Count; }
         }
 
         public List<AudioMeasList> AudioMeasList
