@@ -333,6 +333,11 @@ namespace Nokia.NtaBlockLibrary.UISupport
 
             if (collectionListBox.SelectedIndex == selectedIndex)
             {
+                if (timer != null)
+                {
+                    timer.Stop();
+                    timer.Tick -= timer_Tick;
+                }
                 timer = new Timer();
                 timerTickCount = 0;
                 timer.Interval = 150;
