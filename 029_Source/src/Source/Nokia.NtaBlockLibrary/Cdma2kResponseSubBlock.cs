@@ -74,7 +74,7 @@ namespace Nokia.NtaBlockLibrary
             get { return this.rfBand; }
             set { this.rfBand = value; }
         }
-        [NonSerialized]
+        [System.Runtime.Serialization.OptionalField]
         private Cdma2kBand rfBand;
 
         /// <summary>
