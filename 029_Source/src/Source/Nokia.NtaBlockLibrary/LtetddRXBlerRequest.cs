@@ -194,7 +194,7 @@ namespace Nokia.NtaBlockLibrary
     /// <returns>measurement time</returns>
     public double GetTimeInMilliseconds()
     {
-        double var = (this.duration * 3.66412213740458e-6)* 1000;
+        double var = (double)this.duration;
         return var;
     }
 	#endregion
