@@ -57,7 +57,7 @@ namespace Nokia.NtaBlockLibrary
 
         public double GetTimeInMilliseconds()
         {
-            double timeInMilliseconds = duration * 3.66412213740458e-06 * 1000;
+            double timeInMilliseconds = duration * 5.0;
             return timeInMilliseconds;
         }
 
