@@ -102,6 +102,7 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public EmAdcRawMeasureRequest()
         {
+            this.adcChannelReadings = new List<EmAdcChannelReading>();
         }
 
         /// <summary>
