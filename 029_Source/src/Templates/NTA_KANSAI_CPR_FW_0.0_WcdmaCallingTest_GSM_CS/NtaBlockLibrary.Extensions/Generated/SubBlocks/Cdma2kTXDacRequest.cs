@@ -37,6 +37,11 @@ namespace Nokia.NtaBlockLibrary
 			this.SpreadingFactor=spreadingFactor;
 			this.RadioConfig=radioConfig;
 			this.StepDuration=stepDuration;
+			if (power != null)
+			{
+				this.TxControlData = new UInt16[power.Length];
+				Buffer.BlockCopy(power, 0, this.txControlData, 0, power.Length * sizeof(short));
+			}
 		}
 
 		
