@@ -113,6 +113,8 @@ namespace Nokia.NtaBlockLibrary
             base.GetObjectData(info, context);
             info.AddValue("triggerLevel", triggerLevel);
             info.AddValue("timeout", timeout);
+            info.AddValue("sampleCount", sampleCount);
+            info.AddValue("integrationCount", integrationCount);
         }
 
         private GpsRXTriggerRequest(SerializationInfo info, StreamingContext context)
@@ -120,6 +122,8 @@ namespace Nokia.NtaBlockLibrary
         {
             triggerLevel = info.GetInt16("triggerLevel");
             timeout = info.GetUInt16("timeout");
+            sampleCount = info.GetByte("sampleCount");
+            integrationCount = info.GetByte("integrationCount");
         }
     }
 }
@@ -864,7 +868,7 @@ namespace Nokia.NtaBlockLibrary
 
         public double GetTimeInMilliseconds()
         {
-            double num = duration * 3.66412213740458E-06;
+            double num = duration * 0.005;
             double num2 = num * 1000.0;
             return num2;
         }
