@@ -20,6 +20,12 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        protected AudioMeasList(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            mic = (AudioInputChannel)info.GetValue("mic", typeof(AudioInputChannel));
+            audioPoints = (List<AudioPoint>)info.GetValue("audioPoints", typeof(List<AudioPoint>));
+        }
+
         public AudioMeasList(ushort mic, List<AudioPoint> audioPoints)
         {
             this.Mic = (AudioInputChannel)mic;
