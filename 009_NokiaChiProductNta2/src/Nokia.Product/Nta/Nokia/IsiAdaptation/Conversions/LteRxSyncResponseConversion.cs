@@ -45,8 +45,12 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             index = index + 2;
 
             //get non-mandatory
-            short noOfFrequencyChannels = HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
-            index = index + 2;
+            short noOfFrequencyChannels = 0;
+            if (bytes.Length >= index + 2)
+            {
+                noOfFrequencyChannels = HelperFunctions.MsLsToWord(bytes[index], bytes[index + 1]);
+                index = index + 2;
+            }
 
             System.Collections.Generic.List<ushort> errors = new List<ushort>();
             for (int i = 0; i < noOfFrequencyChannels; i++)
