@@ -38,6 +38,7 @@ namespace Nokia.NtaBlockLibrary
             this.RFSignalPath = rfSignalPath;
         }
         public LtefddRXWaitRequest(string band, string channel, IQSelect iqSelect, short triggerLevel, ushort timeout, RFSignalPath rfSignalPath)
+            : this((LteBand)Enum.Parse(typeof(LteBand), band), channel)
         {
             this.IQSelect = iqSelect;
             this.TriggerLevel = triggerLevel;

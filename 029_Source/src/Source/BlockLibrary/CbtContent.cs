@@ -145,6 +145,7 @@ namespace Nokia.NtaBlockLibrary
                                   , ushort stepDuration
                                   , ushort dataSize
                                   , ushort[] txDataControl)
+                                  : this((LteBand)Enum.Parse(typeof(LteBand), band), channel)
         {
             LteModulation lteModulation;
             try
