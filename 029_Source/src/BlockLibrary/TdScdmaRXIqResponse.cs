@@ -91,9 +91,9 @@ namespace Nokia.NtaBlockLibrary
             get
             {
                 if (this.IQSelect == IQSelect.Q)
-                    return (ushort)q_ts1.Count;
+                    return q_ts1 == null ? (ushort)0 : (ushort)q_ts1.Count;
                 else
-                    return (ushort)i_ts1.Count;
+                    return i_ts1 == null ? (ushort)0 : (ushort)i_ts1.Count;
             }
         }
 

@@ -15,7 +15,7 @@ namespace Nokia.NtaBlockLibrary
 
         public ushort NumberOfAudioPoints
         {
-            get { return (ushort)audioPoints.Count; }
+            get { return audioPoints == null ? (ushort)0 : (ushort)audioPoints.Count; }
         }
 
         public List<AudioPoint> AudioPoints

@@ -94,7 +94,7 @@ namespace Nokia.NtaBlockLibrary
 		/// </summary>
 		public ushort VectorLength
 		{
-			get { return ((ushort)this.i_sf1.Count); }
+			get { return (this.i_sf1 == null ? (ushort)0 : (ushort)this.i_sf1.Count); }
 		}
 
 		/// <summary>

@@ -50,7 +50,7 @@ namespace Nokia.NtaBlockLibrary
         {
             get
             {
-                return (ushort)i_samples.Count;
+                return i_samples == null ? (ushort)0 : (ushort)i_samples.Count;
             }
         }
 

@@ -46,7 +46,7 @@ namespace Nokia.NtaBlockLibrary
 
         public ushort VectorLength
         {
-            get { return (ushort)this.i_samples.Count; }
+            get { return this.i_samples == null ? (ushort)0 : (ushort)this.i_samples.Count; }
         }
 
         public List<short> ISamples { 

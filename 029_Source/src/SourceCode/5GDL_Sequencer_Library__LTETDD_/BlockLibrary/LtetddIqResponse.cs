@@ -88,7 +88,7 @@ namespace Nokia.NtaBlockLibrary
 
         public ushort VectorLength
         {
-            get { return (ushort)this.i_sf1.Count; }
+            get { return this.i_sf1 == null ? (ushort)0 : (ushort)this.i_sf1.Count; }
         }
 
         public IQSelect IQSelect { get; set; }

@@ -118,7 +118,7 @@ namespace Nokia.NtaBlockLibrary
         {
             get
             {
-                return (UInt16)i_ts1.Count;
+                return i_ts1 == null ? (UInt16)0 : (UInt16)i_ts1.Count;
             }
    
         }
