@@ -128,7 +128,7 @@ namespace Nokia.NtaBlockLibrary
 
         public double GetTimeInMilliseconds()
         {
-            double durationPar = duration * 3.66412213740458E-06 * 1000.0;
+            double durationPar = duration / 1000.0;
             return durationPar;
         }
     }
