@@ -12,6 +12,7 @@ namespace Nokia.NtaBlockLibrary
         
         public WcdmaRXFreqCompCalibRequest() { }
         public WcdmaRXFreqCompCalibRequest(List<WcdmaRXPoint> points) : base(points) { }      
+        private WcdmaRXFreqCompCalibRequest(SerializationInfo info, StreamingContext context) : base(info, context) { }
         
         [PropertyOrder(0)]
         public override SubBlockType SubBlockType { get { return SubBlockType.WcdmaRXFreqCompCalibRequest; } }

@@ -21,6 +21,11 @@ namespace Nokia.NtaBlockLibrary
             : base(points)
         {
         }
+
+        private TdScdmaRXFreqCompCalibRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
         [PropertyOrderAttribute(0)]
         public override NtaBlockLibrary.SubBlockType SubBlockType
         {

@@ -953,6 +953,11 @@ namespace Nokia.NtaBlockLibrary
             : base(points)
         {
         }
+
+        private GsmRXGainCalibRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
     }
 
     public class BlockResponse : BlockSequence

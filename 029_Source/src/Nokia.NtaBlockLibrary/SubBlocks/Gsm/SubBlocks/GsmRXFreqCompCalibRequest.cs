@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.Serialization;
 using Nokia.NtaBlockLibrary.UISupport;
 
 namespace Nokia.NtaBlockLibrary
@@ -19,6 +20,11 @@ namespace Nokia.NtaBlockLibrary
 
         public GsmRXFreqCompCalibRequest(List<GsmRXPoint> points)
             : base(points)
+        {
+        }
+
+        private GsmRXFreqCompCalibRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.Serialization;
 using Nokia.NtaBlockLibrary.UISupport;
 
 namespace Nokia.NtaBlockLibrary
@@ -19,6 +20,11 @@ namespace Nokia.NtaBlockLibrary
 
         public TdScdmaRXGainCalibRequest(List<TdScdmaRXPoint> points)
             : base(points)
+        {
+        }
+
+        private TdScdmaRXGainCalibRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
         }
 

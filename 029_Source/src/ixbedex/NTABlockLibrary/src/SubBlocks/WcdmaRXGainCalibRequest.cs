@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.ComponentModel;
+using System.Runtime.Serialization;
 using Nokia.NtaBlockLibrary.UISupport;
 
 namespace Nokia.NtaBlockLibrary
@@ -31,6 +32,16 @@ namespace Nokia.NtaBlockLibrary
         public WcdmaRXGainCalibRequest(List<WcdmaRXPoint> points)
             :base(points)
         {          
+        }
+
+        /// <summary>
+        /// Deserialization constructor
+        /// </summary>
+        /// <param name="info">Serialization info.</param>
+        /// <param name="context">Streaming context.</param>
+        private WcdmaRXGainCalibRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
         }
         #endregion
 
