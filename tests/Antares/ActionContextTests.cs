@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using System.Xml.Linq;
 using Nokia.Antares;
@@ -112,6 +113,17 @@ namespace Nokia.Tests.Antares
             }
         }
 
+        [Fact]
+        public void ResultsThatReferToThemselvesOrHaveIndexersAreWritten()
+        {
+            using (var context = new ActionContext())
+            {
+                context.Load<TestSupportModule>();
+                context.Execute(new ResultQuery(new XElement("a", new XElement("b"))), CancellationToken.None);
+                context.Execute(new ResultQuery(new StringBuilder("text")), CancellationToken.None);
+            }
+        }
+
         public sealed class TestContractAttribute : ContractAttribute
         {
         }
@@ -142,6 +154,22 @@ namespace Nokia.Tests.Antares
             protected override string ExecuteCore()
             {
                 return this.text;
+            }
+        }
+
+        [TestContract]
+        public sealed class ResultQuery : Query<object>
+        {
+            private readonly object result;
+
+            public ResultQuery(object result)
+            {
+                this.result = result;
+            }
+
+            protected override object ExecuteCore()
+            {
+                return this.result;
             }
         }
 

@@ -8,6 +8,7 @@ using Nokia.Chi.Connectivity.LucidAdaptation;
 using Nokia.Connectivity.Messaging.Messages;
 using Nokia.Lucid.DeviceDetection;
 using Nokia.Lucid.DeviceInformation;
+using Nokia.Lucid.TcpServer;
 using Xunit;
 
 namespace Nokia.Tests.Connectivity
@@ -25,6 +26,13 @@ namespace Nokia.Tests.Connectivity
             second.Initialize();
             Assert.Equal(this.PathOf(5), second.GetConnectionId());
             Assert.Equal(ConnectionType.Lucid, second.ConnectionTypeGet());
+            using (var server = new TcpServerIo(0))
+            {
+                first.TracingServer = server;
+                first.TracingServer = null;
+            }
+
+            first.LucidDeviceIo.Send(new byte[] { 1 }, 1);
 
             first.Release();
             Assert.NotNull(second.LucidDeviceIo);

@@ -89,7 +89,9 @@ namespace Nokia.Tests.Nta2
             Assert.Equal(0x5F, nta.SendSequenceRequest(sequence, Timeout).Status);
             Assert.Equal(new byte[] { 0x1D, 0x01 }, this.Phone.Received.Single().Skip(16).Take(2));
 
+            IChiNta2 second = ChiNta2.CreateInstance(connection);
             nta.Release();
+            Assert.NotSame(second, ChiNta2.CreateInstance(connection));
             connection.Release();
         }
     }

@@ -42,6 +42,9 @@ namespace Nokia.Tests.Nta2
             Assert.Equal(1, read.Info);
             Assert.Equal(new ushort[] { 0x1234, 0xABCD }, read.Data);
             Assert.Throws<InvalidDataException>(() => new RfInitResponseConversion().ToResponseSublock(Bytes(0x10, 0x04, 0x00, 0x08, 0, 0, 0, 0)));
+            var text = new IsiConverter().IsiSubblockToInfoBlock(1, Bytes(0x02, 0x84, 0x00, 0x18, 0x00, 0x01, 0x00, 0x05, 'a', 'b', 'c', 'd', 'e', 0, 0, 0, 0x10, 0x22, 0x00, 0x08, 0, 0, 0, 0), string.Empty);
+            Assert.Equal("abcde", text.DebugData);
+            Assert.Equal(Bytes(0x10, 0x22, 0x00, 0x08, 0, 0, 0, 0), text.SubBlocks);
         }
 
         [Fact]
@@ -103,6 +106,13 @@ namespace Nokia.Tests.Nta2
             Assert.Equal(Bytes(0x10, 0x70, 0x00, 0x14, 0x00, 0x00, 0x01, 0x2C, 0x00, 0x00, 0xFF, 0x00, 0x03, 0xE8, 0x00, 0x02, 0x00, 0x03, 0x00, 0x04), converter.Block2Isi(bler));
             var dbm = Assert.IsType<LtetddTXDbmResponse>(converter.IsiSubblockToBlockrespose(Bytes(0x10, 0xFB, 0x00, 0x0C, 0, 0, 0, 0, 0x00, 0x20, 0x96, 0x50)));
             Assert.Equal(38480, dbm.LteChannel);
+            var iq = Assert.IsType<LtetddRXIqResponse>(converter.IsiSubblockToBlockrespose(Bytes(0x10, 0xF5, 0x00, 0x1A, 0, 0, 0, 0, 0x00, 0x26, 0x96, 0x50, 0x00, 0x03, 0x00, 0x01, 0x00, 0x04, 0, 1, 0, 2, 0, 3, 0, 4)));
+            Assert.Equal(new short[] { 1, 2 }, iq.I_sf1);
+            Assert.Equal(new short[] { 3, 4 }, iq.I_sf2);
+            Assert.Empty(iq.I_sf3);
+            Assert.Equal(2, Assert.IsType<LteRXGainCalibResponse>(converter.IsiSubblockToBlockrespose(Bytes(0x10, 0xB3, 0x00, 0x08, 0, 0, 0, 2))).Info);
+            Assert.Equal(30, Assert.IsType<LteRXSnrResponse>(converter.IsiSubblockToBlockrespose(Bytes(0x10, 0xB5, 0x00, 0x0C, 0, 0, 0, 0, 0x00, 0x1E, 0xFF, 0xFE))).SNR);
+            Assert.Empty(Assert.IsType<LteRXSyncResponse>(converter.IsiSubblockToBlockrespose(Bytes(0x10, 0xB1, 0x00, 0x08, 0, 0, 0, 0))).Data);
         }
 
         [Fact]
@@ -135,6 +145,8 @@ namespace Nokia.Tests.Nta2
             var pressure = Assert.IsType<BarometerUnitMeasurementResponse>(converter.IsiSubblockToBlockrespose(Bytes(0x22, 0x04, 0x00, 0x10, 0, 0, 0, 0, 0x00, 0x01, 0x86, 0xA0, 0x00, 0x00, 0x00, 0x19)));
             Assert.Equal(100000u, pressure.Pressure);
             Assert.Equal(25u, pressure.Temperature);
+            var als = new ALSCalibrateRequest(new List<ALSPoint> { new ALSPoint(ALScalibPointType.DarknessTable, 500, 1, new List<byte> { 0x7F }) });
+            Assert.Equal(Bytes(0x1E, 0x07, 0x00, 0x10, 0x00, 0x00, 0x00, 0x01, 0x00, 0x02, 0x00, 0x01, 0x01, 0xF4, 0x7F, 0x00), converter.Block2Isi(als));
         }
 
         [Fact]
@@ -154,6 +166,7 @@ namespace Nokia.Tests.Nta2
             var measure = new FMRadioRXAudioMeasureRequest { Frequency = 100000000, Time = 10, AudioFrequencies = new List<ushort> { 1000 } };
             Assert.Equal(Bytes(0x18, 0x07, 0x00, 0x14, 0x05, 0xF5, 0xE1, 0x00), fm.Block2Isi(measure).Take(8));
             Assert.IsType<FMRadioTXDacResponse>(fm.IsiSubblockToBlockrespose(Bytes(0x19, 0x02, 0x00, 0x08, 0, 0, 0, 0)));
+            Assert.Equal(Bytes(0x19, 0x01, 0x00, 0x10, 0x05, 0xF5, 0xE1, 0x00, 0, 0, 0, 0, 0, 0, 0, 0), fm.Block2Isi(new FMRadioTXDacRequest { Frequency = 100000000 }));
 
             var gps = Converter(ChiNta2GPSConversions.INta2GPSSubblockConverterConverters, ChiNta2GPSConversions.INta2GPSResponseSubblocConverters);
             Assert.Equal(Bytes(0x1C, 0x03), gps.Block2Isi(new GpsRXCnoRequest()).Take(2));

@@ -43,6 +43,9 @@ namespace Nokia.Tests.NtaBlocks
             Assert.Equal(-10.0, point.GetLevelInDbm());
             Assert.Equal(4.8, point.GetTimeInMilliseconds(), 9);
             Assert.Equal(-5.5, new GsmRXAlignRequest { ExpectedLevel = -1408 }.GetExpectedLevelInDbm());
+            Assert.Equal(4.615, new GsmRXAlignRequest { Duration = 1 }.GetTimeInMilliseconds(), 3);
+            Assert.Equal(10.0, new LteRXAlignRequest { Duration = 10 }.GetTimeInMilliseconds());
+            Assert.Equal(0.001, ((ushort)3840).ToWcdmaChipTime_sec(), 9);
         }
 
         [Fact]

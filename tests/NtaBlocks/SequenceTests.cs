@@ -43,6 +43,10 @@ namespace Nokia.Tests.NtaBlocks
             Assert.Equal(127, tdscdma.ScrambleCode);
             Assert.Throws<ArgumentOutOfRangeException>(() => new WcdmaTXDbmRequest { SpreadingFactor = 2 });
             Assert.Throws<NotSupportedException>(() => new LtefddTXAlignRequest { RFBand = LteBand.Band38 });
+            var tddRssi = new LtetddRXRssiRequest("Band38", "38000", IQSelect.I, -2560, LteSubFrames.SF1, RFSignalPath.MainPath);
+            Assert.Equal(new object[] { LteBand.Band38, "38000" }, new object[] { tddRssi.RFBand, tddRssi.Channel });
+            Assert.Equal(IQSelect.Q, new LtefddRXWaitRequest(LteBand.Band1, "300", IQSelect.Q, -256, 10, RFSignalPath.MainPath).IQSelect);
+            Assert.Equal(0, new EmAdcRawMeasureRequest().NumOfAdcChannels);
         }
 
         [Fact]
@@ -56,6 +60,7 @@ namespace Nokia.Tests.NtaBlocks
                 new TdScdmaTXDacResponse(3, 7, TdScdmaBand.I, 10055)
             };
             Assert.All(responses, response => Assert.Equal(new[] { 3, 7 }, new[] { response.Status, response.Info }));
+            Assert.Equal(0, new FMRadioRXAudioMeasureResponse(3, 7).NumberOfAudioPoints);
         }
 
         [Fact]

@@ -77,6 +77,17 @@ namespace Nokia.Tests.Wp8
             Assert.Equal("Test", this.Phone.Mode);
             Assert.Contains("\"DeviceMode\":\"Test\"", this.Requests().Last());
         }
+
+        [Fact]
+        public void WithDynamicLoadingButNoMmosImageNcsdRestartsThePhoneInTestMode()
+        {
+            this.Select();
+            this.Answer("\"SupportedTestModeBootMethods\":[\"SD\",\"USB\"]");
+            this.AnswerThenSetMode("Test");
+            this.Execute(new SwitchToTestModeActivity(5));
+            Assert.Equal("Test", this.Phone.Mode);
+            Assert.Contains("\"DeviceMode\":\"Test\"", this.Requests().Last());
+        }
     }
 
     [Collection("Phone")]

@@ -97,6 +97,8 @@ namespace Nokia.Tests.Wp8
             Assert.Equal(Bytes(100, 1, 0, 0xFF, 0xFF, 0xFF, 0xFF), this.Sent(-1));
             this.Sos(103, 2);
             Assert.Throws<DeviceTestResponseException>(() => this.Execute(new ReadLightChannelsQuery()));
+            this.Sos(103, 2);
+            Assert.Throws<DeviceTestResponseException>(() => this.Execute(new LightTestActivity(2)));
 
             this.Sos(103, conf);
             this.Sos(101, 0);
