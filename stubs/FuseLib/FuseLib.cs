@@ -1,7 +1,8 @@
-// Stand-in for the interop types of the FUSE connectivity COM server (FuseLib), which is not here: the members that
-// the FUSE connectivity parts (001, 010, 017, 019, 022) call. The COM interfaces are interfaces and their coclasses
-// (FuseLoaderClass, ...) managed classes that show the FUSE server's view of the stand-in phones (FuseServer.cs).
-// The product-presence event interface and its delegate are 001's FuseApi/FuseLib.cs, compiled here (see FuseLib.csproj).
+// Stand-in for the interop types of the FUSE connectivity COM server (FuseLib), which is not here: the members that the
+// FUSE connectivity libraries (device start-up, Chi connectivity, Murzim FUSE adaptation, test server, ENO) call. The
+// COM interfaces are interfaces and their coclasses (FuseLoaderClass, ...) managed classes that show the FUSE server's
+// view of the stand-in phones (FuseServer.cs). The product-presence event interface and its delegate are the device
+// start-up's FuseLib/FuseLib.cs, compiled here (see FuseLib.csproj).
 namespace FuseLib
 {
     /// <summary>

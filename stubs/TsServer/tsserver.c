@@ -1,9 +1,10 @@
 /*
  * Stand-in for the PC test server (tsserver.dll), a native host library that is not here. It serves the test-server
- * messaging of 019 (TestServer.BaseMessaging): TS_StartServer opens a server on the modem connection that the
- * transport GUID names and calls back with the MTC_STATE_INFO_IND that a modem sends when the server connects;
- * TS_Send hands each message to the transport (the FUSE stand-in, stubs/FuseLib/TestServerTransport.cs, registers
- * it with TS_SetTransport) and calls back with the phone's reply, if it gives one. Built by stubs/FuseLib/FuseLib.csproj.
+ * messaging of Nokia.Chi.Connectivity.FuseAdaptation.TestServer (BaseMessaging): TS_StartServer opens a server on the
+ * modem connection that the transport GUID names and calls back with the MTC_STATE_INFO_IND that a modem sends when the
+ * server connects; TS_Send hands each message to the transport (the FUSE stand-in,
+ * stubs/FuseLib/TestServerTransport.cs, registers it with TS_SetTransport) and calls back with the phone's reply, if it
+ * gives one. Built by stubs/FuseLib/FuseLib.csproj.
  */
 #include <stdlib.h>
 #include <string.h>

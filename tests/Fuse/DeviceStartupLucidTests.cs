@@ -8,7 +8,7 @@ using Xunit;
 namespace Nokia.Tests.Fuse
 {
     /// <summary>
-    /// Lucid device start-up (024) on the stand-in phone.
+    /// Lucid device start-up (Nokia.Chi.Product.DeviceStartupLucid) on the stand-in phone.
     /// </summary>
     [Collection("Phone")]
     public sealed class DeviceStartupLucidTests : PhoneTests

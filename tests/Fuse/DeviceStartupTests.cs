@@ -13,7 +13,7 @@ using Xunit;
 namespace Nokia.Tests.Fuse
 {
     /// <summary>
-    /// FUSE device start-up (001) on the stand-in phone, as the FUSE stand-in sees it.
+    /// FUSE device start-up (Nokia.Chi.Product.DeviceStartup) on the stand-in phone, as the FUSE stand-in sees it.
     /// </summary>
     [Collection("Phone")]
     public sealed class DeviceStartupTests : PhoneTests

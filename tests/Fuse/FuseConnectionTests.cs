@@ -12,7 +12,7 @@ using Xunit;
 namespace Nokia.Tests.Fuse
 {
     /// <summary>
-    /// The Murzim (017) and test-server (019) connections over the FUSE connections that the device start-up opens.
+    /// The Murzim and test-server connections over the FUSE connections that the device start-up opens.
     /// </summary>
     [Collection("Phone")]
     public sealed class FuseConnectionTests : PhoneTests
