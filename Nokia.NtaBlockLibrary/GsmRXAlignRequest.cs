@@ -137,7 +137,7 @@ namespace Nokia.NtaBlockLibrary
         /// <returns>ms</returns>
         public double GetTimeInMilliseconds()
         {
-            double val = duration * (120.0 / 26.0);
+            double val = duration * SignalAdaption.Constant.gsmFrameTimeSec * 1000;
             return val;
         }
     }

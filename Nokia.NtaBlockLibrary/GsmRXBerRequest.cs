@@ -111,7 +111,7 @@ namespace Nokia.NtaBlockLibrary
 
         public double GetTimeInMilliseconds()
         {
-            double timeInMilliseconds = duration * (120.0 / 26.0);
+            double timeInMilliseconds = duration * SignalAdaption.Constant.gsmFrameTimeSec * 1000;
             return timeInMilliseconds;
         }
 

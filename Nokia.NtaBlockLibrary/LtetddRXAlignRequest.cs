@@ -136,7 +136,7 @@ namespace Nokia.NtaBlockLibrary
         /// <returns>time in ms</returns>
         public double GetTimeInMilliseconds()
         {
-            double res = (double)duration;
+            double res = duration;
             return res;
         }
     }

@@ -194,7 +194,7 @@ namespace Nokia.NtaBlockLibrary
     /// <returns>measurement time</returns>
     public double GetTimeInMilliseconds()
     {
-        double var = (double)this.duration;
+        double var = this.duration;
         return var;
     }
 	#endregion

@@ -868,7 +868,7 @@ namespace Nokia.NtaBlockLibrary
 
         public double GetTimeInMilliseconds()
         {
-            double num = duration * 0.005;
+            double num = duration * SignalAdaption.Constant.tdscdmaSubFrameTimeSec;
             double num2 = num * 1000.0;
             return num2;
         }

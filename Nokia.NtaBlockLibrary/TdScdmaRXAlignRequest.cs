@@ -57,7 +57,7 @@ namespace Nokia.NtaBlockLibrary
 
         public double GetTimeInMilliseconds()
         {
-            double timeInMilliseconds = duration * 5.0;
+            double timeInMilliseconds = duration * SignalAdaption.Constant.tdscdmaSubFrameTimeSec * 1000;
             return timeInMilliseconds;
         }
 

@@ -101,7 +101,7 @@ namespace Nokia.NtaBlockLibrary
 
         public double GetTimeInMilliseconds()
         {
-            double timeInMilliseconds = time / 3.84e6 * 1000;
+            double timeInMilliseconds = time * SignalAdaption.Constant.wcdmaChipTimeSec * 1000;
             return timeInMilliseconds;
         }
 
