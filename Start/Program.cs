@@ -63,8 +63,8 @@ namespace Nokia.Antares.Start
                     {
                         var action = CreateAction(words[0], words.Skip(1).ToArray());
                         Execute(context, action, cancellation.Token);
-                        var result = action.GetType().GetProperty("Result");
-                        Console.WriteLine(result == null ? "Done" : "Result: " + Describe(result.GetValue(action, null)));
+                        var resultProperty = action.GetType().GetProperty("Result");
+                        Console.WriteLine(resultProperty == null ? "Done" : "Result: " + Describe(resultProperty.GetValue(action, null)));
                     }
                     catch (Exception ex)
                     {
@@ -114,7 +114,7 @@ namespace Nokia.Antares.Start
             {
                 try
                 {
-                    var values = constructor.GetParameters().Select((p, i) => i < arguments.Length ? Convert(arguments[i], p.ParameterType) : p.DefaultValue).ToArray();
+                    var values = constructor.GetParameters().Select((p, i) => i < arguments.Length ? ConvertArgument(arguments[i], p.ParameterType) : p.DefaultValue).ToArray();
                     return (IAction)constructor.Invoke(values);
                 }
                 catch (Exception ex) when (!(ex is TargetInvocationException))
@@ -134,7 +134,7 @@ namespace Nokia.Antares.Start
         /// <param name="type">The parameter's type.</param>
         /// <returns>The value.</returns>
         /// <exception cref="FormatException">The text gives no value of the type.</exception>
-        private static object Convert(string text, Type type)
+        private static object ConvertArgument(string text, Type type)
         {
             var element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericArguments().Length == 1 ? type.GetGenericArguments()[0] : null;
             if (element != null && type.IsAssignableFrom(element.MakeArrayType()))
@@ -143,7 +143,7 @@ namespace Nokia.Antares.Start
                 var array = Array.CreateInstance(element, items.Length);
                 for (var i = 0; i < items.Length; i++)
                 {
-                    array.SetValue(Convert(items[i], element), i);
+                    array.SetValue(ConvertArgument(items[i], element), i);
                 }
 
                 return array;
@@ -199,9 +199,9 @@ namespace Nokia.Antares.Start
                 return string.Join(", ", items.Cast<object>().Select(Describe));
             }
 
-            var text = value.GetType().GetMethod("ToString", Type.EmptyTypes).DeclaringType;
-            var own = text == typeof(object) && value.GetType().Assembly.GetName().Name.StartsWith("Nokia.", StringComparison.Ordinal);
-            return text == typeof(ValueType) || own ? "{" + DescribeProperties(value) + "}" : value.ToString();
+            var toStringOwner = value.GetType().GetMethod("ToString", Type.EmptyTypes).DeclaringType;
+            var own = toStringOwner == typeof(object) && value.GetType().Assembly.GetName().Name.StartsWith("Nokia.", StringComparison.Ordinal);
+            return toStringOwner == typeof(ValueType) || own ? "{" + DescribeProperties(value) + "}" : value.ToString();
         }
 
         /// <summary>

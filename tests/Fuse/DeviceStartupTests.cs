@@ -6,6 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Nokia.Chi.Connectivity;
 using Nokia.Chi.Product.DeviceStartup;
+using Nokia.RD.MessageAPI.PhoneInfo;
 using Nokia.Tests.Connectivity;
 using StandIn;
 using Xunit;
@@ -59,9 +60,9 @@ namespace Nokia.Tests.Fuse
 
             this.Reply("{\"jsonrpc\":\"2.0\",\"id\":1,\"result\":{\"Psn\":\"08-49146-025\"}}");
             Assert.Equal("08-49146-025", this.startup.ReadPSN(connections, ConnectionIdEnum.JSON));
-            this.Phone.Replies.Add(Isi(0x1B, 12, new byte[] { 0, 1, 0, 1, 16, 13 }.Concat(Encoding.ASCII.GetBytes("08-49146-026\0")).ToArray()));
+            this.Phone.Replies.Add(Isi(PhoneInfoResource.ResourceId, 12, new byte[] { 0, 1, 0, 1, 16, 13 }.Concat(Encoding.ASCII.GetBytes("08-49146-026\0")).ToArray()));
             Assert.Equal("08-49146-026", this.startup.ReadPSN(connections, ConnectionIdEnum.ISI));
-            Assert.Equal(new byte[] { 0x1B, 11, 0, 1 }, new[] { 3, 9, 10, 11 }.Select(i => this.Phone.Received.Last()[i]));
+            Assert.Equal(new byte[] { PhoneInfoResource.ResourceId, 11, 0, 1 }, new[] { 3, 9, 10, 11 }.Select(i => this.Phone.Received.Last()[i]));
 
             this.startup.ReleaseFuseConnection(ref connections);
             Assert.Null(connections.ChiIsiConnection);

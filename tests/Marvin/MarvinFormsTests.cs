@@ -96,16 +96,16 @@ namespace Nokia.Tests.Marvin
         {
             var banner = new WarningDisplay();
             banner.AddWarningMessage("door", "Close the RF shield box", Color.Red);
-            var steps = new Timer { Interval = 300 };
-            banner.Shown += (s, e) => steps.Start();
-            steps.Tick += (s, e) => banner.Close();
+            var closeTimer = new Timer { Interval = 300 };
+            banner.Shown += (s, e) => closeTimer.Start();
+            closeTimer.Tick += (s, e) => banner.Close();
             try
             {
                 banner.Execute();
             }
             finally
             {
-                steps.Dispose();
+                closeTimer.Dispose();
                 banner.ClearWarningMessage();
             }
 

@@ -177,7 +177,7 @@ namespace Nokia.Tests.Nta2
             var bt = Converter(ChiNta2BTConversions.INta2BTSubblockConverterConverters, ChiNta2BTConversions.INta2BTResponseSubblocConverters);
             Assert.Equal(0, bt.Block2Isi(new BTTXDacRequest()).Length % 4);
             var dac = Assert.IsType<BTTXDacResponse>(bt.IsiSubblockToBlockrespose(Bytes(0x1D, 0x02, 0x00, 0x0C, 0, 0, 0, 0, 0x00, 0x07, 0, 0)));
-            Assert.Equal(7, (int)dac.DetectedPower);
+            Assert.Equal(7, dac.DetectedPower);
         }
 
         [Fact]
