@@ -1,12 +1,10 @@
-// Namespaces that files of this part import but from which they use no type. A namespace with no types does not
-// reach across assemblies, so they are declared here: the ISI data model and HelterSkelter of Nokia's ISI adaptation
-// libraries, the older Connectivity and accessory-framework ISI messaging, and Chi/Marvin parts that are not here.
+// Namespaces that files of this project import but from which they use no type. A namespace with no types does not
+// reach across assemblies, so they are declared here: the ISI data model of Nokia's ISI adaptation libraries, the older
+// Connectivity and accessory-framework ISI messaging, and Chi/Marvin parts that are not here.
 
 namespace Nokia.IsiAdaptation.DataModel.Fields { }
 
 namespace Nokia.IsiAdaptation.DataModel.Frames { }
-
-namespace HelterSkelter { }
 
 namespace Nokia.Connectivity.IsiMessaging { }
 

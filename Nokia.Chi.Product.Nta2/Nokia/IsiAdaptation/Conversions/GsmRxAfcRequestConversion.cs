@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using HelterSkelter;
 using Nokia.Chi.Product.Nta2.Nokia.Nta2.IsiAdaptation;
 using Nokia.IsiAdaptation.DataModel.Fields;
 using Nokia.IsiAdaptation.DataModel.Frames;

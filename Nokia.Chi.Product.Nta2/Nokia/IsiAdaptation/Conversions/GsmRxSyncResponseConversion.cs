@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using HelterSkelter;
 using Nokia.Chi.Product.Nta2.Nokia.Nta2.IsiAdaptation;
 using Nokia.IsiAdaptation.DataModel.Fields;
 using Nokia.IsiAdaptation.DataModel.Frames;
