@@ -365,28 +365,7 @@ namespace Nokia.Chi.Product.DeviceStartupLucid
           HelperFunctions.AppendTraceText(traceText);
 
           connections.portString = portString;
-
-          foreach (ConnectionInfo info in connectionInfos)
-          {
-            // ISI connection is used for initialization
-            if (connections.ChiIsiConnection == null && info.ConnectionType == ConnectionIdEnum.ISI)
-            {
-              connections.ChiIsiConnection = LucidClient.CreateLucidConnection(info.PortString);
-            }
-
-            // JSON OR NCSD connection - NOT both!
-            else if (connections.ChiJsonConnection == null && (info.ConnectionType == ConnectionIdEnum.JSON || info.ConnectionType == ConnectionIdEnum.NCSD || info.ConnectionType == ConnectionIdEnum.FLASH))
-            {
-              connections.JsonConnectionType = info.ConnectionType;
-              connections.ChiJsonConnection = LucidClient.CreateLucidConnection(info.PortString);
-            }
-
-            // DIAG Connection (NT device)
-            else if (connections.ChiDiagConnection == null && info.ConnectionType == ConnectionIdEnum.DIAG)
-            {
-              connections.ChiDiagConnection = LucidClient.CreateLucidConnection(info.PortString);
-            }
-          }
+          CreateConnections(connections, connectionInfos);
         }
 
 
@@ -434,32 +413,42 @@ namespace Nokia.Chi.Product.DeviceStartupLucid
         //portString == String.Empty, no pot given, thus give all ports
 
 
-        foreach (ConnectionInfo info in connectionInfos)
-        {
-          // ISI connection is used for initialization
-          if (connections.ChiIsiConnection == null && info.ConnectionType == ConnectionIdEnum.ISI)
-          {
-            connections.ChiIsiConnection = LucidClient.CreateLucidConnection(info.PortString);
-          }
-
-          // JSON OR NCSD connection - NOT both!
-          else if (connections.ChiJsonConnection == null && (info.ConnectionType == ConnectionIdEnum.JSON || info.ConnectionType == ConnectionIdEnum.NCSD || info.ConnectionType == ConnectionIdEnum.FLASH))
-          {
-            connections.JsonConnectionType = info.ConnectionType;
-            connections.ChiJsonConnection = LucidClient.CreateLucidConnection(info.PortString);
-          }
-
-          // DIAG Connection (NT device)
-          else if (connections.ChiDiagConnection == null && info.ConnectionType == ConnectionIdEnum.DIAG)
-          {
-            connections.ChiDiagConnection = LucidClient.CreateLucidConnection(info.PortString);
-          }
-        }
+        CreateConnections(connections, connectionInfos);
       }
 
 
 
       return connections;
+    }
+
+    /// <summary>
+    /// Opens the ISI, JSON (or NCSD or flash) and DIAG connections of the given interfaces, the first of each type.
+    /// </summary>
+    /// <param name="connections">The connections to fill.</param>
+    /// <param name="connectionInfos">The interfaces found.</param>
+    private void CreateConnections(DeviceConnections connections, ConnectionInfo[] connectionInfos)
+    {
+      foreach (ConnectionInfo info in connectionInfos)
+      {
+        // ISI connection is used for initialization
+        if (connections.ChiIsiConnection == null && info.ConnectionType == ConnectionIdEnum.ISI)
+        {
+          connections.ChiIsiConnection = LucidClient.CreateLucidConnection(info.PortString);
+        }
+
+        // JSON OR NCSD connection - NOT both!
+        else if (connections.ChiJsonConnection == null && (info.ConnectionType == ConnectionIdEnum.JSON || info.ConnectionType == ConnectionIdEnum.NCSD || info.ConnectionType == ConnectionIdEnum.FLASH))
+        {
+          connections.JsonConnectionType = info.ConnectionType;
+          connections.ChiJsonConnection = LucidClient.CreateLucidConnection(info.PortString);
+        }
+
+        // DIAG Connection (NT device)
+        else if (connections.ChiDiagConnection == null && info.ConnectionType == ConnectionIdEnum.DIAG)
+        {
+          connections.ChiDiagConnection = LucidClient.CreateLucidConnection(info.PortString);
+        }
+      }
     }
 
     /// <summary>
