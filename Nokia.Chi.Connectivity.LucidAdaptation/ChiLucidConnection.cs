@@ -126,7 +126,7 @@ namespace Nokia.Chi.Connectivity.LucidAdaptation
                 {
                     if (!deviceHandlersAttached)
                     {
-                        this.LucidDeviceIo.OnReceived += (s, e) =>
+                        EventHandler<OnReceivedEventArgs> forward = (s, e) =>
                         {
                             byte[] data = e.Data;
                             var server = tcpServer;
@@ -135,15 +135,8 @@ namespace Nokia.Chi.Connectivity.LucidAdaptation
                                 server.Send(ref data, (uint)e.Data.Length);
                             }
                         };
-                        this.LucidDeviceIo.OnSending += (s, e) =>
-                        {
-                            byte[] data = e.Data;
-                            var server = tcpServer;
-                            if (server != null)
-                            {
-                                server.Send(ref data, (uint)e.Data.Length);
-                            }
-                        };
+                        this.LucidDeviceIo.OnReceived += forward;
+                        this.LucidDeviceIo.OnSending += forward;
                         deviceHandlersAttached = true;
                     }
 
