@@ -67,22 +67,13 @@ namespace Nokia.Tests.Wp8
     [Collection("Phone")]
     public sealed class SwitchToTestModeActivityTests : Wp8Tests
     {
-        [Fact]
-        public void WithoutDynamicLoadingNcsdRestartsThePhoneInTestMode()
+        [Theory]
+        [InlineData("\"SD\"")]
+        [InlineData("\"SD\",\"USB\"")]
+        public void WithoutDynamicLoadingOrMmosImageNcsdRestartsThePhoneInTestMode(string bootMethods)
         {
             this.Select();
-            this.Answer("\"SupportedTestModeBootMethods\":[\"SD\"]");
-            this.AnswerThenSetMode("Test");
-            this.Execute(new SwitchToTestModeActivity(5));
-            Assert.Equal("Test", this.Phone.Mode);
-            Assert.Contains("\"DeviceMode\":\"Test\"", this.Requests().Last());
-        }
-
-        [Fact]
-        public void WithDynamicLoadingButNoMmosImageNcsdRestartsThePhoneInTestMode()
-        {
-            this.Select();
-            this.Answer("\"SupportedTestModeBootMethods\":[\"SD\",\"USB\"]");
+            this.Answer("\"SupportedTestModeBootMethods\":[" + bootMethods + "]");
             this.AnswerThenSetMode("Test");
             this.Execute(new SwitchToTestModeActivity(5));
             Assert.Equal("Test", this.Phone.Mode);
