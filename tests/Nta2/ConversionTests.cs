@@ -57,6 +57,8 @@ namespace Nokia.Tests.Nta2
             Assert.Equal(30, snr.Snr);
             Assert.Equal(-2, snr.IqDifference);
             Assert.Equal(new ushort[] { 0x1234 }, snr.Data);
+            var afc = Assert.IsType<GsmRXAfcCalibResponse>(converter.IsiSubblockToBlockrespose(Bytes(0x10, 0x85, 0x00, 0x0E, 0, 0, 0, 0, 0x00, 0x02, 0x12, 0x34, 0xAB, 0xCD)));
+            Assert.Equal(new ushort[] { 0x1234, 0xABCD }, afc.Data);
         }
 
         [Fact]

@@ -71,6 +71,7 @@ namespace Nokia.Chi.Product.Nta2.Nokia.IsiAdaptation.Conversions
             var response = new GsmRXAfcCalibResponse();
             response.Status = status;
             response.Info = info;
+            response.Data = isiOffset;
             return response;
         }
     }
