@@ -38,6 +38,20 @@ namespace Nokia.NtaBlockLibrary
             this.ConfigPattern = configPattern;
         }
 
+        private LtefddTXAlignRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            duration = info.GetUInt16("Duration");
+            configPattern = info.GetUInt16("ConfigPattern");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Duration", duration);
+            info.AddValue("ConfigPattern", configPattern);
+        }
+
         #endregion
 
         #region Properties

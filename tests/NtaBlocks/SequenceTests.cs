@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using Nokia.NtaBlockLibrary;
 using Nokia.NtaBlockLibrary.InstrumentSubBlocks;
 using Nokia.NtaBlockLibrary.UISupport;
@@ -97,6 +98,21 @@ namespace Nokia.Tests.NtaBlocks
             var audio = (AudioRXTriggerRequest)sequence.Items[5].SubBlock.Clone();
             Assert.Equal(1000, audio.AudioPointTrigger.AudioFrequency);
             Assert.Equal(2, ((BlockResponse)response.Clone()).Status);
+        }
+
+        [Fact]
+        public void RequestsSurviveBinarySerialization()
+        {
+            var formatter = new BinaryFormatter();
+            var stream = new MemoryStream();
+            formatter.Serialize(stream, new FMRadioRXRFTriggerRequest(FMRadioRFSource.InternalAntenna, 100000, -2560, 50));
+            formatter.Serialize(stream, new LtefddTXAlignRequest(LteBand.Band3, "1575", 20, 4));
+            stream.Position = 0;
+
+            var trigger = (FMRadioRXRFTriggerRequest)formatter.Deserialize(stream);
+            Assert.Equal(new object[] { FMRadioRFSource.InternalAntenna, 100000u, (short)-2560, (ushort)50 }, new object[] { trigger.RfSource, trigger.Frequency, trigger.TriggerLevel, trigger.Timeout });
+            var align = (LtefddTXAlignRequest)formatter.Deserialize(stream);
+            Assert.Equal(new object[] { LteBand.Band3, "1575", (ushort)20, (ushort)4 }, new object[] { align.RFBand, align.Channel, align.Duration, align.ConfigPattern });
         }
 
         [Fact]
