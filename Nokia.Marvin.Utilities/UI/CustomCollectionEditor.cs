@@ -144,7 +144,7 @@ namespace Nokia.Marvin.Utilities.UI
             pasteToolStripMenuItem.Enabled = iData.GetDataPresent(DataFormats.Serializable);
             if (propertyGrid.SelectedObject != null) copyToolStripMenuItem.Enabled = true;
             else copyToolStripMenuItem.Enabled = false;
-            duplicateToolStripMenuItem.Enabled = true;
+            duplicateToolStripMenuItem.Enabled = propertyGrid.SelectedObject != null;
         }
 
         #endregion  //ContextMenuStrip events
