@@ -300,7 +300,7 @@ namespace Nokia.Marvin.Utilities.UI
         private void collectionListBox_MouseMove(object sender, MouseEventArgs e)
         {
             collectionListBox.MouseMove -= new MouseEventHandler(collectionListBox_MouseMove);
-            string dataString = SerializationHelper.SerializeToString(propertyGrid.SelectedObject);
+            string dataString = propertyGrid.SelectedObject == null ? null : SerializationHelper.SerializeToString(propertyGrid.SelectedObject);
             if (dataString != null)
             {
                 if (e.Button == MouseButtons.Left)

@@ -305,7 +305,7 @@ namespace Nokia.NtaBlockLibrary.UISupport
         {
             collectionListBox.MouseMove -= collectionListBox_MouseMove;
 
-            string itemData = SerializationHelper.SerializeToString(propertyGrid.SelectedObject);
+            string itemData = propertyGrid.SelectedObject == null ? null : SerializationHelper.SerializeToString(propertyGrid.SelectedObject);
 
             if (itemData != null)
             {
